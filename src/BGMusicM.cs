@@ -1,0 +1,151 @@
+using UnityEngine;
+
+public class BGMusicM : MonoBehaviour
+{
+    private bool isVolumeDownPeriod = false;
+    private float volumeTime = 0;
+    private float volumeDownDuration = 0;
+    private float PlayingVolume = 0;
+
+    void Start()
+    {
+
+    }
+
+    /// <summary>
+    /// Runs every physics step: during a duck period volume is held at 0.1, otherwise forced back
+    /// to PlayingVolume, so volumes set elsewhere last only until the next step.
+    /// </summary>
+    void FixedUpdate()
+    {
+        if (isVolumeDownPeriod)
+        {
+            // Inside FixedUpdate Time.deltaTime is the fixed step, so this counts real seconds of
+            // ducking.
+            volumeTime += Time.deltaTime;
+            GetComponent<AudioSource>().volume = 0.1f;
+            
+            if (volumeTime >= volumeDownDuration)
+            {
+                isVolumeDownPeriod = false;
+                volumeTime = 0;
+            }
+        }
+        else
+        {
+            GetComponent<AudioSource>().volume = PlayingVolume;
+        }
+    }
+
+    public void BGMusicStart()
+    {
+        Debug.Log("BG Music On");
+        // PlayingVolume is the level FixedUpdate restores to; starting with 0 would keep the music
+        // silent.
+        PlayingVolume = 1;
+        GetComponent<AudioSource>().volume = PlayingVolume;
+        if (GetComponent<AudioSource>().isPlaying)
+        {
+            GetComponent<AudioSource>().Stop();
+        }
+        GetComponent<AudioSource>().clip = Resources.Load<AudioClip>("BGMusic/BGM_VR");
+        GetComponent<AudioSource>().Play();
+    }
+
+    public void BGMusicTheoryRoomStart()
+    {
+        Debug.Log("BG Music On");
+        PlayingVolume = 1;
+        GetComponent<AudioSource>().volume = PlayingVolume;
+        if (GetComponent<AudioSource>().isPlaying)
+        {
+            GetComponent<AudioSource>().Stop();
+        }
+        GetComponent<AudioSource>().clip = Resources.Load<AudioClip>("BGMusic/BGM_TheoryRoom");
+        GetComponent<AudioSource>().Play();
+    }
+
+    public void BGMusicExperienceStart()
+    {
+        Debug.Log("BG Music On");
+        PlayingVolume = 1;
+        GetComponent<AudioSource>().volume = PlayingVolume;
+        if (GetComponent<AudioSource>().isPlaying)
+        {
+            GetComponent<AudioSource>().Stop();
+        }
+        GetComponent<AudioSource>().clip = Resources.Load<AudioClip>("BGMusic/BGM_Experience_Machinery");
+        GetComponent<AudioSource>().Play();
+    }
+
+    public void BGMusicTheoryRoomStartWithLowVolume()
+    {
+        Debug.Log("BG Music On");
+        // 0.2 becomes the restore level, so later ducking returns here, not to 1.
+        PlayingVolume = 0.2f;
+        GetComponent<AudioSource>().volume = PlayingVolume;
+        if (GetComponent<AudioSource>().isPlaying)
+        {
+            GetComponent<AudioSource>().Stop();
+        }
+        GetComponent<AudioSource>().clip = Resources.Load<AudioClip>("BGMusic/BGM_TheoryRoom");
+        GetComponent<AudioSource>().Play();
+    }
+
+    public void BGMusicStop()
+    {
+        if (GetComponent<AudioSource>().isPlaying)
+        {
+            GetComponent<AudioSource>().Stop();
+        }
+    }
+
+    public void BGMusicPause()
+    {
+        if (GetComponent<AudioSource>().isPlaying)
+        {
+            GetComponent<AudioSource>().Pause();
+        }
+    }
+
+    /// <summary>
+    /// Play only runs while isPlaying is true, which a paused source is not, so a source paused by
+    /// BGMusicPause stays paused.
+    /// </summary>
+    public void BGMusicResume()
+    {
+        if (GetComponent<AudioSource>().isPlaying)
+        {
+            GetComponent<AudioSource>().Play();
+        }
+    }
+
+    /// <summary>
+    /// These two set volume directly, but FixedUpdate overwrites it on the next step.
+    /// </summary>
+    public void BGMusicVolumeDown()
+    {
+        if (GetComponent<AudioSource>().isPlaying)
+        {
+            GetComponent<AudioSource>().volume = 0.1f;
+        }
+    }
+
+    public void BGMusicVolumeUp()
+    {
+        if (GetComponent<AudioSource>().isPlaying)
+        {
+            GetComponent<AudioSource>().volume = 1.0f;
+        }
+    }
+
+    /// <summary>
+    /// Calling again during a duck restarts the timer with the new duration.
+    /// </summary>
+    public void BGMusicVolumeDownForAWhile(float duration)
+    {
+        isVolumeDownPeriod = true;
+        volumeDownDuration = duration;
+        volumeTime = 0;
+    }
+}
