@@ -55,7 +55,7 @@ public class ActionObj : ClickedObj
 
     protected virtual void Instance_Kr_En_Init_event()
     {
-        text.text = GUIManager_PC.Instance.Language == LANGUAGE.KR ? ObjectName.KR_Name : ObjectName.EN_Name;
+        text.text = GUIManager_PC.Instance.Language == Language.Kor ? ObjectName.KR_Name : ObjectName.EN_Name;
     }
 
     public override void SetObjectData()

@@ -18,6 +18,6 @@ public class MainMenuButton : MonoBehaviour
 
     public void ClickButton()
     {
-        LevelManager.Instance.LoadingScene(SelectLevel);
+        LevelManager.Instance.LoadingScene(SelectLevel, 0);
     }
 }

@@ -57,8 +57,7 @@ public class VTLogin : MonoBehaviour, IHTTPRequestEvent
 
     public void OnClickLoginButton()
     {
-        LoginAPIManager.instance.ChangeToVTConfirm();
-        m_debugText.text = "로그인 성공!";
+        VTRequestObjectManager.instance.SendMemberLoginRequest(m_contentsID, m_accessCodeField.text, m_idField.text, m_passwordField.text, this);
     }
 
     public void OnHTTPRequestSuccess(WebHTTPResponse response)

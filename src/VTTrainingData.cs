@@ -217,7 +217,7 @@ public class VTTrainingData : MonoBehaviour, IHTTPRequestEvent
                             + " contents_id : " + m_selectOutData.data[i].contentsId + "\n"
                             + " access_info : " + m_selectOutData.data[i].accessInfo + "\n"
                             + " training_start_time : " + m_dateTime.AddMilliseconds(m_selectOutData.data[i].logstartDt.time).ToLocalTime() + "\n"
-                            + " training_time : " + (m_selectOutData.data[i].logstartDt.time - m_selectOutData.data[i].logstartDt.time) / 1000 + "sec\n"
+                            + " training_time : " + (m_selectOutData.data[i].logtotalDt.time - m_selectOutData.data[i].logstartDt.time) / 1000 + "sec\n"
                             + " training_value : " + m_selectOutData.data[i].trainingValue);
 
                     

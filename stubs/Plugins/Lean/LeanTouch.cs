@@ -1,0 +1,14 @@
+// Stand-in for the Lean Touch input plug-in (namespaces Lean and Lean.Touch): the scripts only import
+// the namespaces, so they hold plain placeholder types; no touch input is read.
+using UnityEngine;
+
+namespace Lean.Touch
+{
+    public class LeanTouch : MonoBehaviour { }
+
+    public class LeanFinger
+    {
+        public int Index;
+        public Vector2 ScreenPosition;
+    }
+}

@@ -1,0 +1,333 @@
+// Stand-in for Unity's animation: Animator, its controller and state info, and the legacy Animation
+// component. Nothing is animated; they hold parameters and track which state (or clip) plays and for
+// how long, on scaled game time. A controller's states and transitions are written by the host (the
+// scene's controller asset is missing); an Animator without one sits in no state, as in Unity.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+
+    public partial class AnimationClip : Object
+    {
+        public float length { get; set; }
+        public float frameRate { get; set; } = 60f;
+        public WrapMode wrapMode { get; set; }
+        public bool legacy { get; set; }
+    }
+
+    /// <summary>
+    /// A controller: named states (with their length) and transitions between them, on a trigger, a
+    /// bool, a number compared with a threshold, or the end of the state (exit time).
+    /// </summary>
+    public partial class RuntimeAnimatorController : Object
+    {
+        public partial class State
+        {
+            public string name;
+            public float length = 1f;
+            public bool loop;
+            public float speed = 1f;
+        }
+
+        public enum ConditionMode { If = 1, IfNot = 2, Greater = 3, Less = 4, Equals = 6, NotEqual = 7 }
+
+        public partial class Transition
+        {
+            /// <summary>Source state name; null for any state.</summary>
+            public string from;
+            public string to;
+            /// <summary>Parameter tested (a trigger or bool for If/IfNot); null for none.</summary>
+            public string parameter;
+            public ConditionMode mode = ConditionMode.If;
+            public float threshold;
+            /// <summary>Normalized time the source state must reach first; negative for none.</summary>
+            public float exitTime = -1f;
+        }
+
+        public readonly List<State> states = new List<State>();
+        public readonly List<Transition> transitions = new List<Transition>();
+
+        /// <summary>The state entered first; the first state added when not set.</summary>
+        public string defaultState;
+
+        public AnimationClip[] animationClips
+        {
+            get
+            {
+                var clips = new AnimationClip[states.Count];
+                for (int i = 0; i < clips.Length; i++)
+                    clips[i] = new AnimationClip { name = states[i].name, length = states[i].length, wrapMode = states[i].loop ? WrapMode.Loop : WrapMode.Once };
+                return clips;
+            }
+        }
+
+        public RuntimeAnimatorController AddState(string name, float length, bool loop = false)
+        {
+            states.Add(new State { name = name, length = length, loop = loop });
+            return this;
+        }
+
+        public RuntimeAnimatorController AddTransition(string from, string to, string parameter, ConditionMode mode = ConditionMode.If, float threshold = 0f, float exitTime = -1f)
+        {
+            transitions.Add(new Transition { from = from, to = to, parameter = parameter, mode = mode, threshold = threshold, exitTime = exitTime });
+            return this;
+        }
+
+        public State Find(string name)
+        {
+            foreach (State s in states) if (s.name == name) return s;
+            return null;
+        }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        internal string stateName;
+        internal float stateLength, stateTime;
+        internal bool looping;
+
+        /// <summary>True for the state's name or its full path ("Base Layer.Name").</summary>
+        public bool IsName(string name)
+        {
+            return stateName != null && (name == stateName || name == "Base Layer." + stateName);
+        }
+
+        public float normalizedTime => stateLength > 0f ? stateTime / stateLength : 0f;
+        public float length => stateLength;
+        public bool loop => looping;
+        public int shortNameHash => stateName == null ? 0 : Animator.StringToHash(stateName);
+        public int fullPathHash => stateName == null ? 0 : Animator.StringToHash("Base Layer." + stateName);
+    }
+
+    public partial class Animator : Behaviour
+    {
+        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+        readonly Dictionary<string, int> ints = new Dictionary<string, int>();
+        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        readonly HashSet<string> triggers = new HashSet<string>();
+        RuntimeAnimatorController controller;
+        RuntimeAnimatorController.State state;
+        float stateTime, lastTime;
+        float speedField = 1f;
+
+        /// <summary>Every state name passed to Play and every state entered, in order.</summary>
+        public readonly List<string> stateHistory = new List<string>();
+
+        public RuntimeAnimatorController runtimeAnimatorController
+        {
+            get { return controller; }
+            set
+            {
+                controller = value;
+                state = null;
+                lastTime = Time.time;
+                if (value != null)
+                {
+                    string first = value.defaultState ?? (value.states.Count > 0 ? value.states[0].name : null);
+                    if (first != null) Enter(value.Find(first) ?? new RuntimeAnimatorController.State { name = first }, 0f);
+                }
+            }
+        }
+
+        public bool applyRootMotion { get; set; }
+
+        public float speed
+        {
+            get { return speedField; }
+            set { Advance(); speedField = value; }
+        }
+
+        public static int StringToHash(string name)
+        {
+            unchecked
+            {
+                int h = (int)2166136261;
+                foreach (char c in name ?? "") h = (h ^ c) * 16777619;
+                return h;
+            }
+        }
+
+        void Enter(RuntimeAnimatorController.State next, float normalizedTime)
+        {
+            state = next;
+            stateTime = normalizedTime * next.length;
+            stateHistory.Add(next.name);
+        }
+
+        // Brings the current state up to the present time, then follows transitions.
+        void Advance()
+        {
+            float now = Time.time;
+            if (state != null && enabled) stateTime += Mathf.Max(0f, now - lastTime) * speedField * state.speed;
+            lastTime = now;
+            if (controller == null || state == null) return;
+            for (int guard = 0; guard < 16; guard++)
+            {
+                RuntimeAnimatorController.Transition taken = null;
+                foreach (var t in controller.transitions)
+                    if ((t.from == null || t.from == state.name) && t.to != state.name && Passes(t)) { taken = t; break; }
+                if (taken == null) return;
+                float over = 0f;
+                if (taken.exitTime >= 0f) over = stateTime - taken.exitTime * state.length;
+                if (taken.parameter != null && triggers.Contains(taken.parameter)) triggers.Remove(taken.parameter);
+                RuntimeAnimatorController.State next = controller.Find(taken.to) ?? new RuntimeAnimatorController.State { name = taken.to };
+                Enter(next, 0f);
+                stateTime = Mathf.Max(0f, over);
+            }
+        }
+
+        bool Passes(RuntimeAnimatorController.Transition t)
+        {
+            if (t.exitTime >= 0f && (state.length <= 0f ? 0f : stateTime / state.length) < t.exitTime) return false;
+            if (t.parameter == null) return t.exitTime >= 0f;
+            switch (t.mode)
+            {
+                case RuntimeAnimatorController.ConditionMode.If: return triggers.Contains(t.parameter) || GetBool(t.parameter);
+                case RuntimeAnimatorController.ConditionMode.IfNot: return !GetBool(t.parameter);
+                case RuntimeAnimatorController.ConditionMode.Greater: return Number(t.parameter) > t.threshold;
+                case RuntimeAnimatorController.ConditionMode.Less: return Number(t.parameter) < t.threshold;
+                case RuntimeAnimatorController.ConditionMode.Equals: return Number(t.parameter) == t.threshold;
+                default: return Number(t.parameter) != t.threshold;
+            }
+        }
+
+        float Number(string name) { return ints.TryGetValue(name, out int i) ? i : GetFloat(name); }
+
+        public void Play(string stateName) { Play(stateName, -1, 0f); }
+        public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
+
+        /// <summary>Enters the named state (a 1 s state when the controller does not know it, like an empty Unity state).</summary>
+        public void Play(string stateName, int layer, float normalizedTime)
+        {
+            Advance();
+            RuntimeAnimatorController.State next = controller != null ? controller.Find(stateName) : null;
+            Enter(next ?? new RuntimeAnimatorController.State { name = stateName }, float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime);
+            Advance();
+        }
+
+        public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
+
+        public void SetTrigger(string name) { triggers.Add(name); Advance(); }
+        public void ResetTrigger(string name) { triggers.Remove(name); }
+        public bool GetTrigger(string name) { return triggers.Contains(name); }
+        public void SetBool(string name, bool value) { bools[name] = value; Advance(); }
+        public bool GetBool(string name) { return bools.TryGetValue(name, out bool b) && b; }
+        public void SetFloat(string name, float value) { floats[name] = value; Advance(); }
+        public float GetFloat(string name) { return floats.TryGetValue(name, out float f) ? f : 0f; }
+        public void SetInteger(string name, int value) { ints[name] = value; Advance(); }
+        public int GetInteger(string name) { return ints.TryGetValue(name, out int i) ? i : 0; }
+
+        /// <summary>The state playing now; an empty info (no name, length 0) when in no state.</summary>
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            Advance();
+            if (state == null) return default(AnimatorStateInfo);
+            return new AnimatorStateInfo { stateName = state.name, stateLength = state.length, stateTime = stateTime, looping = state.loop };
+        }
+
+        public bool IsInTransition(int layerIndex) { return false; }
+    }
+
+    public partial class AnimationState
+    {
+        public string name { get; internal set; }
+        public AnimationClip clip { get; internal set; }
+        float speedField = 1f;
+        bool enabledField;
+
+        public float speed { get { return speedField; } set { Rebase(); speedField = value; } }
+        public float weight { get; set; } = 1f;
+        public bool enabled { get { return enabledField; } set { Rebase(); enabledField = value; } }
+        public WrapMode wrapMode { get; set; }
+        public float length => clip == null ? 0f : clip.length;
+
+        internal float baseTime, baseStamp;
+
+        /// <summary>Playback time in seconds, moving with speed on scaled time while enabled.</summary>
+        public float time
+        {
+            get { return enabledField ? baseTime + (Time.time - baseStamp) * speedField : baseTime; }
+            set { baseTime = value; baseStamp = Time.time; }
+        }
+
+        public float normalizedTime
+        {
+            get { return length > 0f ? time / length : 0f; }
+            set { time = value * length; }
+        }
+
+        internal void Rebase() { baseTime = time; baseStamp = Time.time; }
+    }
+
+    /// <summary>The legacy Animation component: named clip states, one playing at a time.</summary>
+    public partial class Animation : Behaviour, IEnumerable
+    {
+        readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+        AnimationState playingState;
+
+        public AnimationClip clip { get; set; }
+        public bool playAutomatically { get; set; } = true;
+        public WrapMode wrapMode { get; set; }
+
+        public void AddClip(AnimationClip clip, string newName)
+        {
+            states[newName] = new AnimationState { name = newName, clip = clip, wrapMode = clip.wrapMode };
+        }
+
+        /// <summary>The state of the named clip; made on first use with a blank clip, since the clips are missing.</summary>
+        public AnimationState this[string name]
+        {
+            get
+            {
+                if (!states.TryGetValue(name, out AnimationState s))
+                {
+                    var c = clip != null && clip.name == name ? clip : new AnimationClip { name = name };
+                    states[name] = s = new AnimationState { name = name, clip = c, wrapMode = c.wrapMode };
+                }
+                return s;
+            }
+        }
+
+        public bool Play() { return clip != null && Play(clip.name); }
+
+        public bool Play(string animation)
+        {
+            AnimationState s = this[animation];
+            if (playingState != null && playingState != s) { playingState.enabled = false; playingState.time = 0f; }
+            s.enabled = true;
+            playingState = s;
+            return true;
+        }
+
+        public bool IsPlaying(string name) { return isPlaying && playingState.name == name; }
+
+        /// <summary>True while a clip plays: looping, held (speed 0), or not yet at its end.</summary>
+        public bool isPlaying
+        {
+            get
+            {
+                if (playingState == null || !playingState.enabled) return false;
+                WrapMode mode = playingState.wrapMode == WrapMode.Default ? wrapMode : playingState.wrapMode;
+                if (mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever || playingState.speed == 0f) return true;
+                float t = playingState.time;
+                if (playingState.speed > 0f ? t < playingState.length : t > 0f) return true;
+                Stop();
+                return false;
+            }
+        }
+
+        public void Stop()
+        {
+            if (playingState == null) return;
+            playingState.enabled = false;
+            playingState.time = 0f;
+            playingState = null;
+        }
+
+        public void Stop(string name) { if (playingState != null && playingState.name == name) Stop(); }
+
+        public IEnumerator GetEnumerator() { return states.Values.GetEnumerator(); }
+    }
+}

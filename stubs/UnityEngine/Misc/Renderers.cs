@@ -1,0 +1,114 @@
+// Stand-in for Unity's renderers and lights: they hold their materials, colours and points and draw
+// nothing. A renderer starts with one default material, as the scene's renderers have one.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public partial class Renderer : Component
+    {
+        Material[] shared = { new Material(Shader.Find("Standard")) { name = "Default-Material" } };
+        bool[] instanced = { false };
+
+        public bool enabled { get; set; } = true;
+        public bool isVisible => enabled;
+        public int sortingOrder { get; set; }
+
+        /// <summary>The first shared material; setting it replaces all the materials with that one.</summary>
+        public Material sharedMaterial
+        {
+            get { return shared.Length > 0 ? shared[0] : null; }
+            set { sharedMaterials = new[] { value }; }
+        }
+
+        public Material[] sharedMaterials
+        {
+            get { return (Material[])shared.Clone(); }
+            set { shared = value == null ? new Material[0] : (Material[])value.Clone(); instanced = new bool[shared.Length]; }
+        }
+
+        /// <summary>This renderer's own copy of its first material (made on first access, as in Unity).</summary>
+        public Material material
+        {
+            get { return shared.Length > 0 ? Instance(0) : null; }
+            set { sharedMaterial = value; if (shared.Length > 0) instanced[0] = true; }
+        }
+
+        /// <summary>This renderer's own copies of all its materials.</summary>
+        public Material[] materials
+        {
+            get
+            {
+                for (int i = 0; i < shared.Length; i++) Instance(i);
+                return (Material[])shared.Clone();
+            }
+            set { sharedMaterials = value; for (int i = 0; i < instanced.Length; i++) instanced[i] = true; }
+        }
+
+        Material Instance(int i)
+        {
+            if (!instanced[i] && shared[i] != null)
+            {
+                shared[i] = new Material(shared[i]) { name = shared[i].name + " (Instance)" };
+                instanced[i] = true;
+            }
+            return shared[i];
+        }
+    }
+
+    public partial class MeshRenderer : Renderer { }
+
+    public partial class SkinnedMeshRenderer : Renderer { }
+
+    public partial class SpriteRenderer : Renderer
+    {
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+        public bool flipX { get; set; }
+        public bool flipY { get; set; }
+    }
+
+    public partial class LineRenderer : Renderer
+    {
+        readonly List<Vector3> points = new List<Vector3> { Vector3.zero, Vector3.zero };
+
+        public Color startColor { get; set; } = Color.white;
+        public Color endColor { get; set; } = Color.white;
+        public float startWidth { get; set; } = 1f;
+        public float endWidth { get; set; } = 1f;
+        public bool useWorldSpace { get; set; } = true;
+
+        public int positionCount
+        {
+            get { return points.Count; }
+            set
+            {
+                while (points.Count < value) points.Add(Vector3.zero);
+                if (points.Count > value) points.RemoveRange(value, points.Count - value);
+            }
+        }
+
+        public void SetPosition(int index, Vector3 position)
+        {
+            if (index >= points.Count) positionCount = index + 1;
+            points[index] = position;
+        }
+
+        public Vector3 GetPosition(int index) { return points[index]; }
+
+        public void SetPositions(Vector3[] positions)
+        {
+            points.Clear();
+            points.AddRange(positions);
+        }
+    }
+
+    public enum LightType { Spot = 0, Directional = 1, Point = 2, Area = 3 }
+
+    public partial class Light : Behaviour
+    {
+        public LightType type { get; set; } = LightType.Point;
+        public Color color { get; set; } = Color.white;
+        public float intensity { get; set; } = 1f;
+        public float range { get; set; } = 10f;
+    }
+}
