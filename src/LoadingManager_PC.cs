@@ -27,8 +27,7 @@ public class LoadingManager_PC : MonoBehaviour {
 
     public void SetFilledImage()
     {
-        // The divisor is fixed at 5, so the bar fills only when loadingTime stays 5.
-        FilledImage.fillAmount = loadingProcess / 5;
+        FilledImage.fillAmount = loadingProcess / loadingTime;
     }
 
     // Update is called once per frame

@@ -163,13 +163,13 @@ public class MainMenuManager : MonoBehaviour
                 {
                     ScenarioProgressBar.transform.Find("SN" + (i + 1) + "_On").gameObject.SetActive(true);
                     ScenarioProgressBar.transform.Find("SN" + (i + 1) + "_Off").gameObject.SetActive(false);
-                    ScenarioProgressBar.transform.Find("SN" + (i + 1) + "_TitleBtn").GetComponentInChildren<Text>().color = Color.white;
+                    ScenarioProgressBar.transform.Find("SN" + (i + 1) + "_TitleBtn").GetComponentInChildren<Text>(true).color = Color.white;
                 }
                 else
                 {
                     ScenarioProgressBar.transform.Find("SN" + (i + 1) + "_On").gameObject.SetActive(false);
                     ScenarioProgressBar.transform.Find("SN" + (i + 1) + "_Off").gameObject.SetActive(true);
-                    ScenarioProgressBar.transform.Find("SN" + (i + 1) + "_TitleBtn").GetComponentInChildren<Text>().color = Color.white;
+                    ScenarioProgressBar.transform.Find("SN" + (i + 1) + "_TitleBtn").GetComponentInChildren<Text>(true).color = Color.white;
                 }
             }
         }
@@ -181,13 +181,13 @@ public class MainMenuManager : MonoBehaviour
                 {
                     ScenarioProgressBar.transform.Find("SN" + (i + 1) + "_On").gameObject.SetActive(true);
                     ScenarioProgressBar.transform.Find("SN" + (i + 1) + "_Off").gameObject.SetActive(false);
-                    ScenarioProgressBar.transform.Find("SN" + (i + 1) + "_TitleBtn").GetComponentInChildren<Text>().color = Color.white;
+                    ScenarioProgressBar.transform.Find("SN" + (i + 1) + "_TitleBtn").GetComponentInChildren<Text>(true).color = Color.white;
                 }
                 else
                 {
                     ScenarioProgressBar.transform.Find("SN" + (i + 1) + "_On").gameObject.SetActive(false);
                     ScenarioProgressBar.transform.Find("SN" + (i + 1) + "_Off").gameObject.SetActive(true);
-                    ScenarioProgressBar.transform.Find("SN" + (i + 1) + "_TitleBtn").GetComponentInChildren<Text>().color = Color.white;
+                    ScenarioProgressBar.transform.Find("SN" + (i + 1) + "_TitleBtn").GetComponentInChildren<Text>(true).color = Color.white;
                 }
             }
         }

@@ -155,11 +155,11 @@ public class MainMenuManager_PC : MonoBehaviour {
 				if (ScenarioPrefManager.TheoryScenarioFinishSave [i] == 1) {
 					ScenarioProgressBar.transform.Find ("SN" + (i + 1).ToString () + "_On").gameObject.SetActive (true);
 					ScenarioProgressBar.transform.Find ("SN" + (i + 1).ToString () + "_Off").gameObject.SetActive (false);
-					ScenarioProgressBar.transform.Find ("SN" + (i + 1).ToString () + "_TitleBtn").GetComponentInChildren<Text> ().color = GetBarBtnTextColorForScenario (i + 1);
+					ScenarioProgressBar.transform.Find ("SN" + (i + 1).ToString () + "_TitleBtn").GetComponentInChildren<Text> (true).color = GetBarBtnTextColorForScenario (i + 1);
 				} else {
 					ScenarioProgressBar.transform.Find ("SN" + (i + 1).ToString () + "_On").gameObject.SetActive (false);
 					ScenarioProgressBar.transform.Find ("SN" + (i + 1).ToString () + "_Off").gameObject.SetActive (true);
-					ScenarioProgressBar.transform.Find ("SN" + (i + 1).ToString () + "_TitleBtn").GetComponentInChildren<Text> ().color = Color.white;
+					ScenarioProgressBar.transform.Find ("SN" + (i + 1).ToString () + "_TitleBtn").GetComponentInChildren<Text> (true).color = Color.white;
 				}
 			}
 		} else {
@@ -167,11 +167,11 @@ public class MainMenuManager_PC : MonoBehaviour {
 				if (ScenarioPrefManager.PracticeScenarioFinishSave [i] == 1) {
 					ScenarioProgressBar.transform.Find ("SN" + (i + 1).ToString () + "_On").gameObject.SetActive (true);
 					ScenarioProgressBar.transform.Find ("SN" + (i + 1).ToString () + "_Off").gameObject.SetActive (false);
-					ScenarioProgressBar.transform.Find ("SN" + (i + 1).ToString () + "_TitleBtn").GetComponentInChildren<Text> ().color = GetBarBtnTextColorForScenario (i + 1);
+					ScenarioProgressBar.transform.Find ("SN" + (i + 1).ToString () + "_TitleBtn").GetComponentInChildren<Text> (true).color = GetBarBtnTextColorForScenario (i + 1);
 				} else {
 					ScenarioProgressBar.transform.Find ("SN" + (i + 1).ToString () + "_On").gameObject.SetActive (false);
 					ScenarioProgressBar.transform.Find ("SN" + (i + 1).ToString () + "_Off").gameObject.SetActive (true);
-					ScenarioProgressBar.transform.Find ("SN" + (i + 1).ToString () + "_TitleBtn").GetComponentInChildren<Text> ().color = Color.white;
+					ScenarioProgressBar.transform.Find ("SN" + (i + 1).ToString () + "_TitleBtn").GetComponentInChildren<Text> (true).color = Color.white;
 				}
 			}
 		}

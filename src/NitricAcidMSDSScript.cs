@@ -447,9 +447,14 @@ public class NitricAcidMSDSScript : MonoBehaviour
             tmpSpriteState.highlightedSprite = tmpSprite;
             CheckMark.transform.Find("MenuBtn").GetComponent<Button>().spriteState = tmpSpriteState;
         }
-        // Always calls PracticeScenario1Manager, so VRSceneManager must carry that component
-        // wherever ticking is possible.
-        VRSceneManager.GetComponent<PracticeScenario1Manager>().PlayUISound("CheckBtnOnOff");
+        if (SceneManager.GetActiveScene().name == "Practice_Scenario1")
+        {
+            VRSceneManager.GetComponent<PracticeScenario1Manager>().PlayUISound("CheckBtnOnOff");
+        }
+        else if (SceneManager.GetActiveScene().name == "Practice_Scenario2")
+        {
+            VRSceneManager.GetComponent<PracticeScenario2Manager>().PlayUISound("CheckBtnOnOff");
+        }
         Debug.Log("Checkmark count = " + CheckMarkList.Count);
         int correctCount = 0;
         for(int i = 0; i < PageCount; i++)

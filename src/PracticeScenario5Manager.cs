@@ -424,7 +424,7 @@ public class PracticeScenario5Manager : MonoBehaviour {
 				OneBottleMoved = true;
 				// Only the first object that entered the cart is judged. It must be group 1 bottle
 				// number Group1Answer; with the value 1 that is "ChemicalBottle1_1".
-				if(CartCollider.GetComponent<CartColliderScript>().CollisionObjectList1[0] == "ChemicalBottle1_" + Group1Answer.ToString())
+				if(CartCollider.GetComponent<CartColliderScript>().CollisionObjectList1.Count > 0 && CartCollider.GetComponent<CartColliderScript>().CollisionObjectList1[0] == "ChemicalBottle1_" + Group1Answer.ToString())
 				{
 					Invoke("GoToNextStep", 2.0f);
 				}

@@ -24,6 +24,7 @@ public class Scen8ClickedObj : ClickedObj
         highlightingObject.ResetAni();
         Watercamera.SetActive(true);
         Camera.main.gameObject.SetActive(false);
+        CheckObjAnswerDelegate(this.gameObject, true);
     }
 
     //아이템 데이터 받아오는 함수

@@ -156,9 +156,9 @@ public class Scenario5BookScript : MonoBehaviour
     {
         Debug.Log("ArrangeUI Step = " + step);
 
-        // Always shows the first sprite while the counter shows currentPage; CloseBookOfIndex
-        // resets it to 1, but closing by any other path leaves it unchanged.
-        Page.GetComponent<Image>().sprite = BookPageImages[0];
+        // Shows the page the counter shows; CloseBookOfIndex resets it to 1, but closing by any
+        // other path leaves it unchanged.
+        Page.GetComponent<Image>().sprite = BookPageImages[currentPage - 1];
         PageNum.GetComponent<Text>().text = "- " + currentPage.ToString() + "/" + PageCount.ToString() + " -";
         switch (step)
         {
@@ -294,7 +294,7 @@ public class Scenario5BookScript : MonoBehaviour
 
         }
 
-        VRSceneManager.GetComponent<PracticeScenario1Manager>().PlayUISound("CheckBtnOnOff");
+        VRSceneManager.GetComponent<PracticeScenario5Manager>().PlayUISound("CheckBtnOnOff");
     }
 
     private void GetResultOfCheckMark()

@@ -274,18 +274,21 @@ public class Unit4StepReader : CsvReader
 				case CVSBLOCK.Cause:
 					if (datas.Length >= 2)
 					{
+						_Causes.Add(datas[1].Trim());
 					}
 					break;
 
 				case CVSBLOCK.FailCause:
 					if (datas.Length >= 2)
 					{
+						_FailCauses.Add(datas[1].Trim());
 					}
 					break;
 
 				case CVSBLOCK.Correct:
 					if (datas.Length >= 2)
 					{
+						_Corrects.Add(datas[1].Trim());
 					}
 					break;
 

@@ -1,7 +1,8 @@
 // Stand-in for the engine's frame loop (the engine is not available here): the host calls PlayerLoop to run
 // frames. One Step = input edges, pending Start, FixedUpdate and physics (once per step, skipped while
 // timeScale is 0), mouse events, Update, coroutines and invokes that are due, LateUpdate, end-of-frame
-// coroutines, pending destroys, pending scene loads.
+// coroutines, pending destroys, pending scene loads. Before each Step it waits up to 100 ms of real time for
+// WWW requests in flight, so a local server's answer lands within a frame while timeouts count game time.
 using System;
 
 namespace UnityEngine
@@ -11,6 +12,7 @@ namespace UnityEngine
         /// <summary>Runs one frame of deltaTime (unscaled) seconds.</summary>
         public static void Step(float deltaTime = 0.02f)
         {
+            WWW.WaitInFlight(100);
             Time.BeginFrame(deltaTime);
             Input.BeginFrame();
             Engine.RunPendingStarts();

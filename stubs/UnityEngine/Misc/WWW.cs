@@ -78,6 +78,18 @@ namespace UnityEngine
                     else request.Headers.TryAddWithoutValidation(h.Key, h.Value);
                 }
             task = Send(request);
+            lock (inFlight) inFlight.Add(task);
+        }
+
+        static readonly List<Task> inFlight = new List<Task>();
+
+        /// <summary>Waits up to milliseconds of real time for the requests still in flight (the frame loop calls
+        /// it before each frame), as a fast local network whose answers land within a frame.</summary>
+        internal static void WaitInFlight(int milliseconds)
+        {
+            Task[] tasks;
+            lock (inFlight) { inFlight.RemoveAll(t => t.IsCompleted); tasks = inFlight.ToArray(); }
+            if (tasks.Length > 0) Task.WaitAll(tasks, milliseconds);
         }
 
         async Task Send(HttpRequestMessage request)

@@ -1,0 +1,301 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The PC scenes' shared objects, and the save files reset to a fresh user.</summary>
+static class StudyQuizScene
+{
+    public static GameObject Kid(string name, GameObject parent, params Type[] t)
+    {
+        var go = Host.Make(name, parent, t);
+        go.SetActive(true);
+        return go;
+    }
+
+    public static string SaveLine(string kind, int n)
+    {
+        return File.ReadAllLines(Application.dataPath + "/Resources/Texts/ScenarioSave/tempID_" + kind + ".txt")[n - 1];
+    }
+
+    /// <summary>[LevelManager], BGMusicManager and TopButtonGroup, active; the save files all 0.</summary>
+    public static TopMenuGUIManager Common(Level level, int scenario, bool korean)
+    {
+        Debug.ClearLogs();
+        PlayerPrefs.SetInt("isKorean", korean ? 1 : 0);
+        ScenarioPrefManager.TheoryScenarioFinishSave = new int[8];
+        ScenarioPrefManager.PracticeScenarioFinishSave = new int[8];
+        ScenarioPrefManager.WriteScenarioSave();
+
+        var lm = Host.Make("[LevelManager]", null, typeof(LevelManager), typeof(PC_Reader), typeof(Fading));
+        var lev = lm.GetComponent<LevelManager>();
+        lev.level = level;
+        lev.scenarionum = scenario;
+        lev.fading = lm.GetComponent<Fading>();
+        lm.SetActive(true);
+        Host.Make("BGMusicManager", null, typeof(AudioSource), typeof(BGMusicM)).SetActive(true);
+
+        var top = Host.Make("TopButtonGroup", null, typeof(TopMenuGUIManager));
+        Kid("Full Button", top, typeof(Image), typeof(Button));
+        Kid("Option Button", top, typeof(Image), typeof(Button));
+        var tm = top.GetComponent<TopMenuGUIManager>();
+        tm.FullScreenOnOffPath = new List<string> { "TopMenu/Full", "TopMenu/Full_over", "TopMenu/Window", "TopMenu/Window_over" };
+        tm.KR_EN_Path = new List<string> { "TopMenu/Kr", "TopMenu/Kr_over", "TopMenu/En", "TopMenu/En_over" };
+        top.SetActive(true);
+        return tm;
+    }
+}
+
+public class StudyRoomTests
+{
+    [Fact]
+    public void StudyRoomObjectiveBookPagesPracticeAndLanguage()
+    {
+        Host.Reset("StudyRoom_PC");
+        var top = StudyQuizScene.Common(Level.THEORY, 1, false);
+
+        // The player: character with its camera, which targets the books.
+        var player = Host.Make("[PC_Character]", null, typeof(CharacterController), typeof(AudioSource), typeof(PC_CharacterManager));
+        Host.Set(player.GetComponent<PC_CharacterManager>(), "m_MouseLock", new PC_MouseLock());
+        var eye = StudyQuizScene.Kid("FirstPersonCharacter", player, typeof(Camera), typeof(StudyCameraTargeting));
+        eye.tag = "MainCamera";
+        eye.transform.localPosition = new Vector3(0, 1.6f, 0);
+        player.SetActive(true);
+
+        // The eight books; book 1 stands 2 m in front of scenario 1's place (1.76, 0, -3.5).
+        var tips = Host.Make("ToolTips");
+        tips.SetActive(true);
+        var books = new StudyBookAction[9];
+        for (int i = 1; i <= 8; i++)
+        {
+            var b = Host.Make("Book_Scenario" + i, null, typeof(BoxCollider), typeof(Animator), typeof(StudyCompoundObjectController), typeof(StudyBookAction));
+            b.transform.position = new Vector3(1.76f + (i - 1) * 3, 1.6f, -1.5f);
+            StudyQuizScene.Kid("Text", StudyQuizScene.Kid("Canvas", StudyQuizScene.Kid("File_New", b)), typeof(Text));
+            books[i] = b.GetComponent<StudyBookAction>();
+            books[i].ScenarioNum = i;
+            books[i].StudyingObject = StudyQuizScene.Kid("Studying", b);
+            books[i].CameraEye = eye;
+            books[i].Tooltips = tips;
+            books[i].OpeningAnimator = b.GetComponent<Animator>();
+            b.SetActive(true);
+        }
+
+        // The tooltip the room copies for each book.
+        var tip = Host.Make("BookToolTip", null, typeof(BookUIToolTip));
+        var container = StudyQuizScene.Kid("UIContainer", StudyQuizScene.Kid("TooltipCanvas", tip), typeof(Image));
+        StudyQuizScene.Kid("UITextFront", container, typeof(Text));
+        StudyQuizScene.Kid("UITextReverse", container, typeof(Text));
+        StudyQuizScene.Kid("Line", tip, typeof(LineRenderer));
+        tip.SetActive(true);
+
+        // [GUIManager] with the objective panel and the book pages.
+        var gui = Host.Make("[GUIManager]", null, typeof(GUIManager_PC));
+        var objective = Host.Make("InstructObjective", gui);
+        var objText = StudyQuizScene.Kid("Text", objective, typeof(Text));
+        var objBg = StudyQuizScene.Kid("BG", objective, typeof(Image));
+        var okBtn = StudyQuizScene.Kid("OK", objective, typeof(Image), typeof(Button));
+        var hide = StudyQuizScene.Kid("HideOnStudyUI", gui);
+        var bookGo = Host.Make("[BookStudy]", gui, typeof(StudyBookManager_PC));
+        var book = bookGo.GetComponent<StudyBookManager_PC>();
+        book.Page = StudyQuizScene.Kid("Page", bookGo, typeof(Image));
+        book.PageNum = StudyQuizScene.Kid("PageNum", bookGo, typeof(Text));
+        book.HideWhenMenuOpened = hide;
+        book.DisabledStep4 = new GameObject[0];
+        gui.SetActive(true);
+
+        var gm = Host.Make("[GameManager]", null, typeof(AudioSource), typeof(StudyManager_PC), typeof(StudyRoomSceneManager_PC), typeof(CursorManager));
+        var room = gm.GetComponent<StudyRoomSceneManager_PC>();
+        room.BGMusicManager = GameObject.Find("BGMusicManager");
+        room.InstructObjective = objective;
+        room.StudyContent = bookGo;
+        room.HideOnStudyUI = hide;
+        room.CameraRig = player;
+        room.ObjectiveTextObj = objText;
+        room.ObjectiveBGObj = objBg;
+        room.ObjectiveOKBtnObj = okBtn;
+        room.ToolTipCollection = tips;
+        room.ToolTipObj = tip;
+        var cursor = gm.GetComponent<CursorManager>();
+        cursor.pauseRing1 = StudyQuizScene.Kid("Ring1", gm, typeof(Image)).GetComponent<Image>();
+        cursor.pauseRing2 = StudyQuizScene.Kid("Ring2", gm, typeof(Image)).GetComponent<Image>();
+        Host.Set(cursor, "CursorImage", cursor.pauseRing1.transform);
+        gm.SetActive(true);
+        var audio = gm.GetComponent<AudioSource>();
+        Func<string> pageNum = () => book.PageNum.GetComponent<Text>().text;
+
+        // Scenario 1's place, its objective panel with narration; OK hides it.
+        Host.Frames(0.6f);
+        Assert.Equal(new Vector3(1.76f, 0, -3.5f), player.transform.localPosition);
+        Assert.True(objective.activeSelf);
+        Assert.Equal("Learn what to do in a nitric acid spill.", objText.GetComponent<Text>().text);
+        Assert.Equal("THE_SUB_1_En", audio.clip.name);
+        room.ObjectiveOKBtnPressed();
+        Assert.False(objective.activeSelf);
+        Assert.False(Manager.Instance.UI_IsOpen);
+
+        // Clicking book 1: its opening animation, then its pages; the theory part is saved as done.
+        Action clickBook = () =>
+        {
+            Input.SetMousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f, 0));
+            Input.SetMouseButton(0, true);
+            Host.Frames(0.04f);
+            Input.SetMouseButton(0, false);
+        };
+        clickBook();
+        Assert.True(books[1].OpeningAnimator.GetTrigger("Open"));
+        Assert.False(bookGo.activeSelf);
+        Assert.True(Host.Until(() => bookGo.activeSelf, 2));
+        Assert.Equal("1/4", pageNum());
+        Assert.Equal("TheoryS1_1_En", book.Page.GetComponent<Image>().sprite.name);
+        Assert.Equal("THE_SC1_1_En", audio.clip.name);
+        Assert.Equal("1", StudyQuizScene.SaveLine("Theory", 1));
+
+        // Next, previous and first page, each with its page's narration.
+        book.TurnToNextPage();
+        book.TurnToNextPage();
+        Host.Frames(0.3f);
+        Assert.Equal("3/4", pageNum());
+        Assert.Equal("THE_SC1_3_En", audio.clip.name);
+        book.TurnToPrevPage();
+        Host.Frames(0.3f);
+        Assert.Equal("TheoryS1_2_En", book.Page.GetComponent<Image>().sprite.name);
+        Assert.Equal("THE_SC1_2_En", audio.clip.name);
+        book.TurnToFirstPage();
+        Host.Frames(0.3f);
+        Assert.Equal("1/4", pageNum());
+        Assert.Equal("THE_SC1_1_En", audio.clip.name);
+        book.TurnToPrevPage();
+        Assert.Equal("4/4", pageNum());
+        book.TurnToNextPage();
+        Assert.Equal("1/4", pageNum());
+
+        // Closing on page 2 and opening the book again shows page 2.
+        book.TurnToNextPage();
+        book.CloseBookOfIndex();
+        Assert.False(bookGo.activeSelf);
+        Assert.False(Manager.Instance.UI_IsOpen);
+        Host.Frames(0.2f);
+        clickBook();
+        Assert.True(Host.Until(() => bookGo.activeSelf, 2));
+        Assert.Equal("2/4", pageNum());
+
+        // Korean relabels the tooltips, the books, the objective and the open page.
+        top.KR_EN_Key();
+        Assert.Equal("1. 질산 누출", tips.transform.Find("Scenario1Study/TooltipCanvas/UIContainer/UITextFront").GetComponent<Text>().text);
+        Assert.Equal("질산 누출", books[1].transform.Find("File_New/Canvas/Text").GetComponent<Text>().text);
+        Assert.Equal("질산 누출 시 대처법을 익힌다.", objText.GetComponent<Text>().text);
+        Assert.Equal("TheoryS1_2", book.Page.GetComponent<Image>().sprite.name);
+
+        // "Go to practice" loads scenario 1's practice scene.
+        book.GoToScenarioPractice();
+        Assert.True(Host.Until(() => SceneManager.GetActiveScene().name == "Practice_Scenario1_PC", 5));
+        Assert.Equal(Level.TRAINING, LevelManager.Instance.level);
+        Assert.Equal("", string.Join("\n", Debug.errors));
+    }
+}
+
+public class PcQuizTests
+{
+    /// <summary>A practice scene at its end: [GameManager], and [GUIManager]/Quiz_PC with its four answer layouts.</summary>
+    static QuizManager_PC Build(int scenario, bool korean)
+    {
+        Host.Reset("Practice_Scenario" + scenario + "_PC");
+        StudyQuizScene.Common(Level.TRAINING, scenario, korean);
+        Host.Make("[GameManager]", null, typeof(AudioSource), typeof(PracticeDefaultManager)).SetActive(true);
+
+        var gui = Host.Make("[GUIManager]", null, typeof(GUIManager_PC));
+        var go = Host.Make("Quiz_PC", gui, typeof(QuizManager_PC));
+        var quiz = go.GetComponent<QuizManager_PC>();
+        var panel = StudyQuizScene.Kid("BackgroundPanel", go, typeof(Image));
+        var bottom = StudyQuizScene.Kid("BotMenu", go, typeof(LayoutElement));
+        quiz.QuizBG = panel.GetComponent<Image>();
+        quiz.QuizText = StudyQuizScene.Kid("Question", panel, typeof(Text)).GetComponent<Text>();
+        quiz.PracticecenterImage = StudyQuizScene.Kid("PracticeCenter", panel);
+        quiz.BotMenu = bottom.GetComponent<LayoutElement>();
+        Func<string, int, Transform> answers = (name, count) =>
+        {
+            var c = Host.Make(name, bottom);
+            for (int i = 1; i <= count; i++)
+            {
+                var a = StudyQuizScene.Kid("Answer" + i, c, typeof(QuizAnswer_PC));
+                StudyQuizScene.Kid("Text", a, typeof(Text));
+                Host.Make("CheckMark", a, typeof(Image));
+            }
+            return c.transform;
+        };
+        quiz.AnswerContainer = answers("Quadruple", 4);
+        quiz.AnswerContainer_Vertical = answers("Triple", 3);
+        quiz.AnswerContainer_OX = answers("OX", 2);
+        quiz.AnswerContainer_Multiple = answers("Multiple", 4);
+        quiz.DoneBtn = Host.Make("Done", bottom, typeof(Button));
+        quiz.ResultMsg = Host.Make("ResultMsg", go);
+        quiz.ResultMsgImage = StudyQuizScene.Kid("Image", quiz.ResultMsg, typeof(Image)).GetComponent<Image>();
+        gui.SetActive(true);
+        Host.Frames(0.2f);
+        return quiz;
+    }
+
+    static string Label(Transform container, int n) { return container.Find("Answer" + n + "/Text").GetComponent<Text>().text; }
+
+    [Fact]
+    public void QuizWrongRetryRightNextLastSavesAndGoesHome()
+    {
+        var quiz = Build(1, true);
+        quiz.SetActive();
+        Assert.Equal("쏟아진 물질에 대해 먼저 확인할 것은?", quiz.QuizText.text);
+        Assert.Equal("물질안전보건자료", Label(quiz.AnswerContainer, 1));
+        Assert.Equal("SC1_QUI_1", GameObject.Find("[GameManager]").GetComponent<AudioSource>().clip.name);
+
+        quiz.CheckUserAnswer(2);
+        Assert.True(quiz.ResultMsg.activeSelf);
+        Assert.Equal("Quiz_X", quiz.ResultMsgImage.sprite.name);
+        Host.Frames(5.1f);
+        Assert.False(quiz.ResultMsg.activeSelf);
+        Assert.True(quiz.QuizText.gameObject.activeInHierarchy);
+
+        quiz.CheckUserAnswer(1);
+        Assert.Equal("Quiz_O_2", quiz.ResultMsgImage.sprite.name);
+        Host.Frames(5.1f);
+        Assert.Equal("질산이 쏟아지면 먼저 할 일은?", quiz.QuizText.text);
+        Assert.Equal("주변에 알리고 대피한다", Label(quiz.AnswerContainer, 4));
+
+        quiz.CheckUserAnswer(4);
+        Assert.Equal("Quiz_O", quiz.ResultMsgImage.sprite.name);
+        Assert.Equal("1", StudyQuizScene.SaveLine("Practice", 1));
+        Assert.Equal("0", StudyQuizScene.SaveLine("Theory", 1));
+        Assert.True(Host.Until(() => SceneManager.GetActiveScene().name == "HomeMenu_PC", 6));
+        Assert.Equal("", string.Join("\n", Debug.errors));
+    }
+
+    [Fact]
+    public void SeveralAnswerPageIsJudgedOnDoneAgainstItsExactSet()
+    {
+        var quiz = Build(3, false);
+        quiz.SetActive();
+        Assert.Equal("Choose all you do after breathing in acid vapour.", quiz.QuizText.text);
+        Assert.Equal("Tell the lab manager", Label(quiz.AnswerContainer_Multiple, 3));
+        Assert.True(quiz.DoneBtn.activeSelf);
+
+        Action<int[]> done = picks =>
+        {
+            foreach (var p in picks) quiz.CheckUserMultipleAnswers(p);
+            Assert.False(quiz.ResultMsg.activeSelf);
+            quiz.CheckUserAnswer();
+        };
+        done(new[] { 1 });
+        Assert.Equal("Quiz_X_En", quiz.ResultMsgImage.sprite.name);
+        Assert.False(quiz.AnswerContainer_Multiple.Find("Answer1/CheckMark").gameObject.activeSelf);
+        Host.Frames(5.1f);
+        done(new[] { 1, 2, 3 });
+        Assert.Equal("Quiz_X_En", quiz.ResultMsgImage.sprite.name);
+        Host.Frames(5.1f);
+        done(new[] { 3, 1 });
+        Assert.Equal("Quiz_O_En", quiz.ResultMsgImage.sprite.name);
+        Assert.Equal("1", StudyQuizScene.SaveLine("Practice", 3));
+        Assert.True(Host.Until(() => SceneManager.GetActiveScene().name == "HomeMenu_PC", 6));
+        Assert.Equal("", string.Join("\n", Debug.errors));
+    }
+}
