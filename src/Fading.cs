@@ -8,8 +8,8 @@ public class Fading : MonoBehaviour
 	public Texture2D fadeOutTexture;
 	public float fadeSpeed = 0.3f;
 	private int drawDepth = -1000;
-	private float alpha = 1.0f;
-	private int fadeDir = -1;
+	protected float alpha = 1.0f;
+	protected int fadeDir = -1;
 
 	void OnGUI()
 	{

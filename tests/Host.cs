@@ -1,6 +1,7 @@
 // Plays the host's part in the tests: builds a scene's objects inactive, sets their serialized fields
 // by reflection as the scene would, and reads private state back.
 using System;
+using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -25,6 +26,27 @@ public static class Host
         if (parent != null) go.transform.SetParent(parent.transform, false);
         foreach (var t in components) go.AddComponent(t);
         return go;
+    }
+
+    /// <summary>An active GameObject under parent with the components (Awake and OnEnable run now if the parent is active).</summary>
+    public static GameObject Child(string name, GameObject parent, params Type[] components)
+    {
+        var go = Make(name, parent, components);
+        go.SetActive(true);
+        return go;
+    }
+
+    /// <summary>The scenario save files of a fresh user, with theory scenario theoryDone (1-based; 0 for none) marked done.</summary>
+    public static void ResetSaves(int theoryDone = 0)
+    {
+        for (int i = 0; i < 8; i++) { ScenarioPrefManager.TheoryScenarioFinishSave[i] = i + 1 == theoryDone ? 1 : 0; ScenarioPrefManager.PracticeScenarioFinishSave[i] = 0; }
+        ScenarioPrefManager.WriteScenarioSave();
+    }
+
+    /// <summary>Line n (1-based) of the Theory or Practice save file of the test user.</summary>
+    public static string SaveLine(string kind, int n)
+    {
+        return File.ReadAllLines(Application.dataPath + "/Resources/Texts/ScenarioSave/tempID_" + kind + ".txt")[n - 1];
     }
 
     public static T Add<T>(GameObject go) where T : Component { return go.AddComponent<T>(); }

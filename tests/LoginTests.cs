@@ -26,12 +26,7 @@ public class LoginTests : System.IDisposable
     static string Scene { get { return SceneManager.GetActiveScene().name; } }
     static bool Idle() { return WebHTTPRequestManager.instance.IsRequestListEmpty(); }
 
-    static T Child<T>(string name, GameObject parent) where T : Component
-    {
-        var go = Host.Make(name, parent, typeof(T));
-        go.SetActive(true);
-        return go.GetComponent<T>();
-    }
+    static T Child<T>(string name, GameObject parent) where T : Component { return Host.Child(name, parent, typeof(T)).GetComponent<T>(); }
 
     void Request<T>(GameObject manager, string field, string path, HTTPRequestMethod method, string name) where T : VTRequestObjectAbstract
     {

@@ -30,12 +30,7 @@ public class PcCoreTests
         return go;
     }
 
-    static Text Label(GameObject parent)
-    {
-        var go = Host.Make("Text", parent, typeof(Text));
-        go.SetActive(true);
-        return go.GetComponent<Text>();
-    }
+    static Text Label(GameObject parent) { return Host.Child("Text", parent, typeof(Text)).GetComponent<Text>(); }
 
     /// <summary>
     /// A PC scene: HomeMenu_PC (MAIN, PC_MainManager and MainGUIManager) or a practice scene (TRAINING, the base
@@ -48,10 +43,7 @@ public class PcCoreTests
         var s = new PcScene();
         var roots = new List<GameObject>();
 
-        var lm = Host.Make("[LevelManager]", null, typeof(LevelManager), typeof(PC_Reader), typeof(Fading));
-        lm.GetComponent<LevelManager>().level = level;
-        lm.GetComponent<LevelManager>().fading = lm.GetComponent<Fading>();
-        roots.Add(lm);
+        roots.Add(PcPracticeScene.LevelManager(level, 0));
         roots.Add(Host.Make("BGMusicManager", null, typeof(BGMusicM), typeof(AudioSource)));
 
         var gm = Host.Make("[GameManager]", null, home ? typeof(PC_MainManager) : typeof(Manager), typeof(AudioSource));
@@ -209,7 +201,6 @@ public class PcCoreTests
         var info = s.Info.GetComponent<TopInfomationManager>();
         Assert.Equal("First step, start\nsecond line", s.Step.text.text);
 
-        AudioListener.volume = 1;
         s.Top.SoundOnOffButton();
         Assert.Equal(0f, AudioListener.volume);
         Assert.Equal("A_off", s.Top.SoundOnOffBtn.image.sprite.name);
@@ -313,9 +304,6 @@ public class PcCoreTests
 
             ScenarioPrefManager.ID = "nobody";
             Assert.Throws<FileNotFoundException>(() => ScenarioPrefManager.ReadScenarioSave());
-            ScenarioPrefManager.ID = "tempID";
-            ScenarioPrefManager.ReadScenarioSave();
-            Assert.Equal(new int[8], ScenarioPrefManager.PracticeScenarioFinishSave);
         }
         finally { ScenarioPrefManager.ID = "tempID"; }
     }

@@ -1,76 +1,14 @@
 // PC practice scenarios 1 to 4: each test builds its Practice_ScenarioN_PC scene as the scene file would
 // (inactive objects with their scene names, fields set, then activated), starts from the manager's Start
 // and plays the scenario through its step CSV to the quiz.
-using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static PcPracticeScene;
 
 public class PracticePc1to4Tests
 {
-    class Scene
-    {
-        public GameObject gm, gui, world;
-        public Camera cam;
-        public QuizManager_PC quiz;
-        public Text quizText;
-    }
-
-    static GameObject Child(string name, GameObject parent, params Type[] types)
-    {
-        var go = Host.Make(name, parent, types);
-        go.SetActive(true);
-        return go;
-    }
-    static Text Txt(string name, GameObject parent) { return Child(name, parent, typeof(Text)).GetComponent<Text>(); }
-    static Image Img(string name, GameObject parent) { return Child(name, parent, typeof(Image)).GetComponent<Image>(); }
-    static Button Btn(string name, GameObject parent) { return Child(name, parent, typeof(Image), typeof(Button)).GetComponent<Button>(); }
-
-    static T Frame<T>(Scene s, Frame f) where T : DefaultFrame
-    {
-        var fr = Child(f.ToString(), s.gui, typeof(T)).GetComponent<T>();
-        fr.Frame = f;
-        fr.text = Txt("Text", fr.gameObject);
-        fr.HeadTextImg = Img("HeadText", fr.gameObject);
-        return fr;
-    }
-
-    static TutorialFHT Fht(Scene s)
-    {
-        var f = Frame<TutorialFHT>(s, global::Frame.FHT);
-        f.StartButton = Btn("StartButton", f.gameObject);
-        f.ConfirmButton = Btn("ConfirmButton", f.gameObject);
-        return f;
-    }
-
-    static PC_PracticeToolTip Tip(string name, GameObject parent)
-    {
-        var go = Child(name, parent, typeof(PC_PracticeToolTip));
-        var box = Child("UIContainer", Child("TooltipCanvas", go), typeof(Image));
-        Txt("UITextFront", box);
-        Txt("UITextReverse", box);
-        Child("Line", go, typeof(LineRenderer));
-        return go.GetComponent<PC_PracticeToolTip>();
-    }
-
-    static MSDS_WaringMessage_PC Warning(GameObject parent)
-    {
-        var w = Child("WaringMessage", parent, typeof(MSDS_WaringMessage_PC)).GetComponent<MSDS_WaringMessage_PC>();
-        w.text = Txt("Text", w.gameObject);
-        w.gameObject.SetActive(false);
-        return w;
-    }
-
-    static GameObject Box(string name, GameObject parent, Vector3 pos, params Type[] types)
-    {
-        var go = Child(name, parent, types);
-        go.AddComponent<BoxCollider>();
-        go.transform.position = pos;
-        return go;
-    }
-
     static NitricAcidMSDSScript_PC Book(Scene s, string name)
     {
         var book = Child(name, s.gui, typeof(NitricAcidMSDSScript_PC)).GetComponent<NitricAcidMSDSScript_PC>();
@@ -100,98 +38,17 @@ public class PracticePc1to4Tests
         return msds;
     }
 
-    /// <summary>The objects every PC practice scene has; the scenario adds its frames and world objects in between.</summary>
-    static Scene Build(int n, Type manager, Action<Scene> scenario)
-    {
-        Host.Reset("Practice_Scenario" + n + "_PC");
-        var s = new Scene();
-        var cam = Host.Make("Main Camera", null, typeof(Camera));
-        cam.tag = "MainCamera";
-        s.cam = cam.GetComponent<Camera>();
-
-        var lm = Host.Make("[LevelManager]", null, typeof(LevelManager), typeof(PC_Reader), typeof(Fading));
-        lm.GetComponent<LevelManager>().level = Level.TRAINING;
-        lm.GetComponent<LevelManager>().scenarionum = n;
-        lm.GetComponent<LevelManager>().fading = lm.GetComponent<Fading>();
-        var bgm = Host.Make("BGMusicManager", null, typeof(AudioSource), typeof(BGMusicM));
-
-        var top = Host.Make("TopButtonGroup", null, typeof(TopMenuGUIManager));
-        Btn("Full Button", top);
-        Btn("Option Button", top);
-        var topMenu = top.GetComponent<TopMenuGUIManager>();
-        topMenu.FullScreenOnOffPath = new List<string> { "TopMenu/Full_normal", "TopMenu/Full_over", "TopMenu/Window_normal", "TopMenu/Window_over" };
-        topMenu.KR_EN_Path = new List<string> { "TopMenu/Kr_normal", "TopMenu/Kr_over", "TopMenu/En_normal", "TopMenu/En_over" };
-
-        var pc = Host.Make("[PC_Character]", null, typeof(PC_CharacterManager));
-        Host.Set(pc.GetComponent<PC_CharacterManager>(), "m_MouseLock", new PC_MouseLock());
-        var fpui = Host.Make("FirstPersonUI");
-        Child("Cursor", fpui);
-
-        s.gui = Host.Make("[GUIManager]", null, typeof(Canvas), typeof(GraphicRaycaster), typeof(GUIManager_PC));
-        var guiMgr = s.gui.GetComponent<GUIManager_PC>();
-        guiMgr.MainTextPath = "Scenario" + n + "/Practice/Practice" + n + "_Step.csv";
-        guiMgr.ObjectDataPath = "Scenario" + n + "/Practice/Practice" + n + "_ObjectData.csv";
-
-        var quiz = Child("Quiz_PC", s.gui, typeof(QuizManager_PC));
-        s.quiz = quiz.GetComponent<QuizManager_PC>();
-        s.quiz.QuizBG = Img("QuizBG", quiz);
-        s.quiz.QuizText = s.quizText = Txt("QuizText", quiz);
-        s.quiz.BotMenu = Child("BotMenu", quiz, typeof(LayoutElement)).GetComponent<LayoutElement>();
-        s.quiz.AnswerContainer = Child("AnswerContainer", quiz).transform;
-        s.quiz.AnswerContainer_Vertical = Child("AnswerContainer_Vertical", quiz).transform;
-        s.quiz.AnswerContainer_OX = Child("AnswerContainer_OX", quiz).transform;
-        s.quiz.AnswerContainer_Multiple = Child("AnswerContainer_Multiple", quiz).transform;
-        s.quiz.DoneBtn = Child("DoneBtn", quiz);
-        s.quiz.ResultMsg = Child("ResultMsg", quiz);
-        s.quiz.ResultMsgImage = Img("ResultMsgImage", s.quiz.ResultMsg);
-        s.quiz.PracticecenterImage = Child("PracticecenterImage", quiz);
-        quiz.SetActive(false);
-
-        s.gm = Host.Make("[GameManager]", null, typeof(AudioSource), manager, typeof(CursorManager));
-        var cursor = s.gm.GetComponent<CursorManager>();
-        cursor.pauseRing1 = Img("PauseRing1", fpui);
-        cursor.pauseRing2 = Img("PauseRing2", fpui);
-        s.gm.GetComponent<PracticeDefaultManager>().quizmanager_pc = s.quiz;
-
-        s.world = Host.Make("QuestTargets", null, typeof(QuestTargetManager));
-        scenario(s);
-        foreach (var go in new[] { cam, lm, bgm, top, pc, fpui, s.gui, s.world }) go.SetActive(true);
-        s.gm.SetActive(true);
-        return s;
-    }
-
-    static void Click(Scene s, GameObject target)
-    {
-        Input.SetMousePosition(Screen(s, target));
-        PlayerLoop.Step();
-        Input.SetMouseButton(0, true);
-        PlayerLoop.Step();
-        Input.SetMouseButton(0, false);
-        PlayerLoop.Step();
-    }
-
-    static Vector3 Screen(Scene s, GameObject go) { return s.cam.WorldToScreenPoint(go.transform.position); }
-
     /// <summary>Presses on obj, holds past DragObj's 0.3 s, moves the mouse onto target and lets go.</summary>
     static void Drag(Scene s, GameObject obj, GameObject target)
     {
-        Input.SetMousePosition(Screen(s, obj));
+        Input.SetMousePosition(Screen(s, obj.transform.position));
         PlayerLoop.Step();
         Input.SetMouseButton(0, true);
         Host.Frames(0.4f);
-        Input.SetMousePosition(Screen(s, target));
+        Input.SetMousePosition(Screen(s, target.transform.position));
         Host.Frames(0.1f);
         Input.SetMouseButton(0, false);
         PlayerLoop.Step();
-    }
-
-    static int Step() { return Manager.Instance.stepCount; }
-
-    static string FirstQuestion(string file)
-    {
-        foreach (var line in File.ReadAllLines(Path.Combine(Application.dataPath, "Resources/Texts", file)))
-            if (line.Trim().Length > 0) return line.Trim();
-        return null;
     }
 
     [Fact]
@@ -204,8 +61,7 @@ public class PracticePc1to4Tests
         var s = Build(1, typeof(PracticeDefaultManager), sc =>
         {
             fht = Fht(sc);
-            fhq = Frame<FHQFrame>(sc, global::Frame.FHQ);
-            fhq.StartButton = Btn("StartButton", fhq.gameObject);
+            fhq = Quest<FHQFrame>(sc, global::Frame.FHQ);
             Frame<FHBFrame>(sc, global::Frame.FHB);
             hide = Child("HideWhenQuizShow", sc.gui);
 
@@ -218,7 +74,6 @@ public class PracticePc1to4Tests
             sc.world.GetComponent<QuestTargetManager>().TargetObjectList = new[] { msds };
             sc.cam.gameObject.AddComponent<CameraTargeting>();
         });
-        Host.Frames(0.2f);
         Assert.Equal("A bottle of nitric acid fell over in the lab.\nLet's respond safely.", fht.text.text);
         Assert.Equal("MSDS", PracticeDefaultManager.Instance.ToolTipList[0].DisplayText);
 
@@ -254,8 +109,7 @@ public class PracticePc1to4Tests
         Assert.Equal("Well done! You found all the right pages.", book.WaringPopUp.text.text);
         Host.Frames(3.1f);
         Assert.False(book.gameObject.activeSelf || hide.activeSelf);
-        Assert.True(s.quiz.gameObject.activeSelf);
-        Assert.Equal(FirstQuestion("Scenario1/Quiz/Scenario1Question_En.txt"), s.quizText.text);
+        QuizOpened(s, 1);
     }
 
     [Fact]
@@ -270,8 +124,7 @@ public class PracticePc1to4Tests
         var s = Build(2, typeof(Practice2Manager), sc =>
         {
             fht = Fht(sc);
-            fhq = Frame<FHQFrame>(sc, global::Frame.FHQ);
-            fhq.StartButton = Btn("StartButton", fhq.gameObject);
+            fhq = Quest<FHQFrame>(sc, global::Frame.FHQ);
             label = Frame<FHFTQ2Frame>(sc, global::Frame.FHFTQ2);
             label.WaringMessage = Warning(sc.gui);
             book = Book(sc, "NitricAcidMSDS_Scen2_PC");
@@ -293,7 +146,6 @@ public class PracticePc1to4Tests
             sc.world.GetComponent<QuestTargetManager>().TargetObjectList = new[] { msds, ghs, bottle };
             sc.cam.gameObject.AddComponent<Scen2CameraTargeting>();
         });
-        Host.Frames(0.2f);
         Assert.Equal("GHS label", ghs.GetComponent<DragObj>().tooltip.DisplayText);
         fht.ConfirmButton.onClick.Invoke();
         fht.ConfirmButton.onClick.Invoke();
@@ -324,8 +176,8 @@ public class PracticePc1to4Tests
         Drag(s, ghs, bottle);
         Assert.Equal("Correct! You put on the right label.", label.WaringMessage.text.text);
         Host.Frames(6.1f);
-        Assert.True(s.quiz.gameObject.activeSelf && s.quiz.PracticecenterImage.activeSelf);
-        Assert.Equal(FirstQuestion("Scenario2/Quiz/Question_En.txt"), s.quizText.text);
+        QuizOpened(s, 2, "Scenario2/Quiz/Question_En.txt");
+        Assert.True(s.quiz.PracticecenterImage.activeSelf);
     }
 
     [Fact]
@@ -361,7 +213,6 @@ public class PracticePc1to4Tests
             sc.world.GetComponent<QuestTargetManager>().TargetObjectList = new[] { cabinet, gear[0], gear[1], gear[2], gear[3] };
             sc.cam.gameObject.AddComponent<Scen3CameraTargeting>();
         });
-        Host.Frames(0.2f);
         Assert.Equal("실험 전에 보호구를 착용해 봅시다.", fht.text.text);
         Assert.Equal("실험복", gear[0].GetComponent<EquipmentObj>().ToolTip.DisplayText);
         fht.ConfirmButton.onClick.Invoke();
@@ -380,9 +231,8 @@ public class PracticePc1to4Tests
             Click(s, gear[i]);
             Assert.True(Host.Until(() => !gear[i].activeSelf, 4));
         }
-        Assert.True(s.quiz.gameObject.activeSelf);
+        QuizOpened(s, 3, "Scenario3/Quiz/Scenario3Question.txt");
         Assert.Equal(5, Step());
-        Assert.Equal(FirstQuestion("Scenario3/Quiz/Scenario3Question.txt"), s.quizText.text);
     }
 
     [Fact]
@@ -417,7 +267,6 @@ public class PracticePc1to4Tests
             ani.Scene4BrokenBottle.SetActive(false);
             ani.Scene4LiquidEffect.SetActive(false);
         });
-        Host.Frames(0.2f);
         Assert.Equal("BGM_Experience_Machinery", ambient.clip.name);
         Assert.Equal("An accident happens: a bottle being carried falls.", fht.text.text);
         fht.ConfirmButton.onClick.Invoke();
@@ -441,7 +290,6 @@ public class PracticePc1to4Tests
         response.ButtonClick();
         Assert.Equal("You have seen how to respond. Now take the quiz.", fht.text.text);
         fht.ConfirmButton.onClick.Invoke();
-        Assert.True(s.quiz.gameObject.activeSelf);
-        Assert.Equal(FirstQuestion("Scenario4/Quiz/Scenario4Question_En.txt"), s.quizText.text);
+        QuizOpened(s, 4);
     }
 }

@@ -1,144 +1,14 @@
 // PC practice scenarios 5 to 8: each test builds its Practice_ScenarioN_PC scene as the scene file would
 // (inactive objects with their scene names, fields set, then activated), starts from the manager's Start
 // and plays the scenario through its step CSV to the quiz.
-using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static PcPracticeScene;
 
 public class PracticePc5to8Tests
 {
-    class Scene
-    {
-        public GameObject gm, gui, world, pc;
-        public Camera cam;
-        public QuizManager_PC quiz;
-        public Text quizText;
-    }
-
-    static GameObject Child(string name, GameObject parent, params Type[] types)
-    {
-        var go = Host.Make(name, parent, types);
-        go.SetActive(true);
-        return go;
-    }
-    static Text Txt(string name, GameObject parent) { return Child(name, parent, typeof(Text)).GetComponent<Text>(); }
-    static Image Img(string name, GameObject parent) { return Child(name, parent, typeof(Image)).GetComponent<Image>(); }
-    static Button Btn(string name, GameObject parent) { return Child(name, parent, typeof(Image), typeof(Button)).GetComponent<Button>(); }
-
-    static T Frame<T>(Scene s, Frame f) where T : DefaultFrame
-    {
-        var fr = Child(f.ToString(), s.gui, typeof(T)).GetComponent<T>();
-        fr.Frame = f;
-        fr.text = Txt("Text", fr.gameObject);
-        fr.HeadTextImg = Img("HeadText", fr.gameObject);
-        if (fr is FHQFrame) ((FHQFrame)(object)fr).StartButton = Btn("StartButton", fr.gameObject);
-        return fr;
-    }
-
-    static TutorialFHT Fht(Scene s)
-    {
-        var f = Frame<TutorialFHT>(s, global::Frame.FHT);
-        f.StartButton = Btn("StartButton", f.gameObject);
-        f.ConfirmButton = Btn("ConfirmButton", f.gameObject);
-        return f;
-    }
-
-    static PC_PracticeToolTip Tip(string name, GameObject parent)
-    {
-        var go = Child(name, parent, typeof(PC_PracticeToolTip));
-        var box = Child("UIContainer", Child("TooltipCanvas", go), typeof(Image));
-        Txt("UITextFront", box);
-        Txt("UITextReverse", box);
-        Child("Line", go, typeof(LineRenderer));
-        return go.GetComponent<PC_PracticeToolTip>();
-    }
-
-    static GameObject Box(string name, GameObject parent, Vector3 pos, Vector3 size, params Type[] types)
-    {
-        var go = Child(name, parent, types);
-        go.AddComponent<BoxCollider>().size = size;
-        go.transform.position = pos;
-        return go;
-    }
-
-    /// <summary>The objects every PC practice scene has; the scenario adds its frames and world objects.</summary>
-    static Scene Build(int n, Type manager, Action<Scene> scenario)
-    {
-        Host.Reset("Practice_Scenario" + n + "_PC");
-        var s = new Scene();
-        s.pc = Host.Make("[PC_Character]", null, typeof(PC_CharacterManager));
-        s.pc.tag = "Player";
-        Host.Set(s.pc.GetComponent<PC_CharacterManager>(), "m_MouseLock", new PC_MouseLock());
-        Host.Set(s.pc.GetComponent<PC_CharacterManager>(), "m_WalkSpeed", 2f);
-        var cam = Child("Main Camera", s.pc, typeof(Camera));
-        cam.tag = "MainCamera";
-        s.cam = cam.GetComponent<Camera>();
-
-        var lm = Host.Make("[LevelManager]", null, typeof(LevelManager), typeof(PC_Reader), typeof(Fading));
-        lm.GetComponent<LevelManager>().level = Level.TRAINING;
-        lm.GetComponent<LevelManager>().scenarionum = n;
-        lm.GetComponent<LevelManager>().fading = lm.GetComponent<Fading>();
-        var bgm = Host.Make("BGMusicManager", null, typeof(AudioSource), typeof(BGMusicM));
-        var amb = Host.Make("AmbientSoundManager", null, typeof(AudioSource), typeof(AmbientSoundManager));
-
-        var top = Host.Make("TopButtonGroup", null, typeof(TopMenuGUIManager));
-        Btn("Full Button", top);
-        Btn("Option Button", top);
-        var topMenu = top.GetComponent<TopMenuGUIManager>();
-        topMenu.FullScreenOnOffPath = new List<string> { "TopMenu/Full_normal", "TopMenu/Full_over", "TopMenu/Window_normal", "TopMenu/Window_over" };
-        topMenu.KR_EN_Path = new List<string> { "TopMenu/Kr_normal", "TopMenu/Kr_over", "TopMenu/En_normal", "TopMenu/En_over" };
-        var fpui = Host.Make("FirstPersonUI");
-        Child("Cursor", fpui);
-
-        s.gui = Host.Make("[GUIManager]", null, typeof(Canvas), typeof(GraphicRaycaster), typeof(GUIManager_PC));
-        var guiMgr = s.gui.GetComponent<GUIManager_PC>();
-        guiMgr.MainTextPath = "Scenario" + n + "/Practice/Practice" + n + "_Step.csv";
-        guiMgr.ObjectDataPath = "Scenario" + n + "/Practice/Practice" + n + "_ObjectData.csv";
-
-        var quiz = Child("Quiz_PC", s.gui, typeof(QuizManager_PC));
-        s.quiz = quiz.GetComponent<QuizManager_PC>();
-        s.quiz.QuizBG = Img("QuizBG", quiz);
-        s.quiz.QuizText = s.quizText = Txt("QuizText", quiz);
-        s.quiz.BotMenu = Child("BotMenu", quiz, typeof(LayoutElement)).GetComponent<LayoutElement>();
-        s.quiz.AnswerContainer = Child("AnswerContainer", quiz).transform;
-        s.quiz.AnswerContainer_Vertical = Child("AnswerContainer_Vertical", quiz).transform;
-        s.quiz.AnswerContainer_OX = Child("AnswerContainer_OX", quiz).transform;
-        s.quiz.AnswerContainer_Multiple = Child("AnswerContainer_Multiple", quiz).transform;
-        s.quiz.DoneBtn = Child("DoneBtn", quiz);
-        s.quiz.ResultMsg = Child("ResultMsg", quiz);
-        s.quiz.ResultMsgImage = Img("ResultMsgImage", s.quiz.ResultMsg);
-        s.quiz.PracticecenterImage = Child("PracticecenterImage", quiz);
-        quiz.SetActive(false);
-
-        s.gm = Host.Make("[GameManager]", null, typeof(AudioSource), manager, typeof(CursorManager));
-        var cursor = s.gm.GetComponent<CursorManager>();
-        cursor.pauseRing1 = Img("PauseRing1", fpui);
-        cursor.pauseRing2 = Img("PauseRing2", fpui);
-        s.gm.GetComponent<PracticeDefaultManager>().quizmanager_pc = s.quiz;
-
-        s.world = Host.Make("QuestTargets", null, typeof(QuestTargetManager));
-        scenario(s);
-        foreach (var go in new[] { lm, bgm, amb, top, s.pc, fpui, s.gui, s.world }) go.SetActive(true);
-        s.gm.SetActive(true);
-        Host.Frames(0.2f);
-        return s;
-    }
-
-    static Vector3 Screen(Scene s, Vector3 p) { return s.cam.WorldToScreenPoint(p); }
-
-    static void Click(Scene s, GameObject target)
-    {
-        Input.SetMousePosition(Screen(s, target.transform.position));
-        PlayerLoop.Step();
-        Input.SetMouseButton(0, true);
-        PlayerLoop.Step();
-        Input.SetMouseButton(0, false);
-        PlayerLoop.Step();
-    }
-
     /// <summary>Presses on the bottle, drags it to the point and lets go; returns the card the info menu showed.</summary>
     static string Drag(Scene s, GameObject bottle, Vector3 to, Image card)
     {
@@ -154,15 +24,6 @@ public class PracticePc5to8Tests
         return shown;
     }
 
-    static int Step() { return Manager.Instance.stepCount; }
-
-    static void QuizOpened(Scene s, int n)
-    {
-        Assert.True(s.quiz.gameObject.activeSelf);
-        var file = Path.Combine(Application.dataPath, "Resources/Texts/Scenario" + n + "/Quiz/Scenario" + n + "Question_En.txt");
-        Assert.Equal(Array.Find(File.ReadAllLines(file), l => l.Trim().Length > 0).Trim(), s.quizText.text);
-    }
-
     [Fact]
     public void Scenario5_BookThenRightBottlesOnTheCartOpenTheQuiz()
     {
@@ -170,17 +31,15 @@ public class PracticePc5to8Tests
         FHQFrame fhq = null;
         FHFTQ5Frame q5 = null;
         Scen5BookManager book = null;
-        GameObject bookObj = null, cart = null, hide = null;
+        GameObject bookObj = null, hide = null;
         Image card = null;
         var bottles = new Dictionary<string, GameObject>();
-        var s = Build(5, typeof(Practice5Manager), sc =>
+        var s = Build(5, typeof(Practice5Manager), player: true, scenario: sc =>
         {
             fht = Fht(sc);
-            fhq = Frame<FHQFrame>(sc, global::Frame.FHQ);
-            q5 = Frame<FHFTQ5Frame>(sc, global::Frame.FHFTQ5);
-            q5.WaringMessage = Child("WaringMessage", sc.gui, typeof(MSDS_WaringMessage_PC)).GetComponent<MSDS_WaringMessage_PC>();
-            q5.WaringMessage.text = Txt("Text", q5.WaringMessage.gameObject);
-            q5.WaringMessage.gameObject.SetActive(false);
+            fhq = Quest<FHQFrame>(sc, global::Frame.FHQ);
+            q5 = Quest<FHFTQ5Frame>(sc, global::Frame.FHFTQ5);
+            q5.WaringMessage = Warning(sc.gui);
             card = Child("ChemicalInfoMenu", sc.gui, typeof(Image), typeof(ChemicalInfoMenuManager)).GetComponent<Image>();
             card.gameObject.SetActive(false);
             hide = Child("HideWhenBookOpen", sc.gui);
@@ -210,9 +69,8 @@ public class PracticePc5to8Tests
                     bottles[name] = bottle;
                 }
             Box("DeskArea", sc.world, new Vector3(0, 0, 1.5f), Vector3.one, typeof(AreaQbj)).GetComponent<Collider>().isTrigger = true;
-            cart = Box("Cart", sc.world, new Vector3(2, 0, 3), new Vector3(2, 1, 1), typeof(Scen5AreaObj));
             var mgr = sc.gm.GetComponent<Practice5Manager>();
-            mgr.Cart = cart.GetComponent<Scen5AreaObj>();
+            mgr.Cart = Box("Cart", sc.world, new Vector3(2, 0, 3), new Vector3(2, 1, 1), typeof(Scen5AreaObj)).GetComponent<Scen5AreaObj>();
             mgr.ShieldDomes = new[] { Child("ShieldDome1", sc.world), Child("ShieldDome2", sc.world) };
             sc.cam.gameObject.AddComponent<Scen5CameraTargeting>();
         });
@@ -243,9 +101,15 @@ public class PracticePc5to8Tests
         book.CloseBookOfIndex();
         Assert.True(!Manager.Instance.UI_IsOpen && q5.text.gameObject.activeSelf);
 
+        // A blue bottle cannot be picked up yet.
+        var blue1 = bottles["ChemicalBottle2_2_1"];
+        var home = blue1.transform.position;
+        Assert.Null(Drag(s, blue1, new Vector3(2.6f, 0, 3), card));
+        Assert.Equal(home, blue1.transform.position);
+
         // A wrong green bottle: its card shows while held, then the warning, and it goes back.
         var green1 = bottles["ChemicalBottle1_1_1"];
-        var home = green1.transform.position;
+        home = green1.transform.position;
         Assert.Equal("ChemicalMaterialInfo1_1", Drag(s, green1, new Vector3(1.4f, 0, 3), card));
         Assert.True(q5.WaringMessage.gameObject.activeSelf);
         Assert.Equal("Those bottles must not be stored together.\nCheck the book again.", q5.WaringMessage.text.text);
@@ -258,15 +122,18 @@ public class PracticePc5to8Tests
         Drag(s, green2.gameObject, new Vector3(1.4f, 0, 3), card);
         Assert.Equal(3, Step());
         Host.Frames(0.2f);
-        Assert.True(bottles["ChemicalBottle2_2_1"].GetComponent<Scen5DragObj>().tooltip.gameObject.activeSelf);
+        Assert.True(blue1.GetComponent<Scen5DragObj>().tooltip.gameObject.activeSelf);
         Assert.False(green2.tooltip.gameObject.activeSelf);
 
         // A wrong blue bottle goes back, the green one stays; the right blue one opens the quiz.
-        Drag(s, bottles["ChemicalBottle2_2_2"], new Vector3(2.6f, 0, 3), card);
+        var blue2 = bottles["ChemicalBottle2_2_2"];
+        home = blue2.transform.position;
+        Drag(s, blue2, new Vector3(2.6f, 0, 3), card);
         Host.Frames(6.2f);
         Assert.Equal(3, Step());
+        Assert.Equal(home, blue2.transform.position);
         Assert.True(Vector3.Distance(new Vector3(1.4f, 0, 3), green2.transform.position) < 0.01f);
-        Drag(s, bottles["ChemicalBottle2_2_1"], new Vector3(2.6f, 0, 3), card);
+        Drag(s, blue1, new Vector3(2.6f, 0, 3), card);
         Assert.Equal("Right. These two can be stored together. Now take the quiz.", fht.text.text);
         fht.ConfirmButton.onClick.Invoke();
         QuizOpened(s, 5);
@@ -280,7 +147,7 @@ public class PracticePc5to8Tests
         TutorialFHT fht = null;
         FHWFrame fhw = null;
         Animator anim = null;
-        var s = Build(n, typeof(PracticeAnimManager), sc =>
+        var s = Build(n, typeof(PracticeAnimManager), player: true, scenario: sc =>
         {
             fht = Fht(sc);
             var fha = Frame<FHAFrame>(sc, global::Frame.FHA);
@@ -318,12 +185,12 @@ public class PracticePc5to8Tests
         FHQFrame fhq = null;
         Scen8_Fading fading = null;
         GameObject loop = null, main = null, water = null, waterCam = null, tap = null;
-        var s = Build(8, typeof(Practice8AnimManager), sc =>
+        var s = Build(8, typeof(Practice8AnimManager), player: true, scenario: sc =>
         {
             fading = sc.gm.AddComponent<Scen8_Fading>();
             fht = Fht(sc);
-            fhq = Frame<FHQFrame>(sc, global::Frame.FHQ);
-            Frame<FHQNFrame>(sc, global::Frame.FHQN);
+            fhq = Quest<FHQFrame>(sc, global::Frame.FHQ);
+            Quest<FHQNFrame>(sc, global::Frame.FHQN);
             Frame<FHSNFrame>(sc, global::Frame.FHSN);
 
             loop = Box("Scenario_8_loop3", sc.world, new Vector3(0, 0, 3), Vector3.one, typeof(Animator), typeof(Scen8AnimObj));

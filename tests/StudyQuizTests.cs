@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -9,43 +7,17 @@ using Xunit;
 /// <summary>The PC scenes' shared objects, and the save files reset to a fresh user.</summary>
 static class StudyQuizScene
 {
-    public static GameObject Kid(string name, GameObject parent, params Type[] t)
-    {
-        var go = Host.Make(name, parent, t);
-        go.SetActive(true);
-        return go;
-    }
-
-    public static string SaveLine(string kind, int n)
-    {
-        return File.ReadAllLines(Application.dataPath + "/Resources/Texts/ScenarioSave/tempID_" + kind + ".txt")[n - 1];
-    }
-
     /// <summary>[LevelManager], BGMusicManager and TopButtonGroup, active; the save files all 0.</summary>
     public static TopMenuGUIManager Common(Level level, int scenario, bool korean)
     {
         Debug.ClearLogs();
         PlayerPrefs.SetInt("isKorean", korean ? 1 : 0);
-        ScenarioPrefManager.TheoryScenarioFinishSave = new int[8];
-        ScenarioPrefManager.PracticeScenarioFinishSave = new int[8];
-        ScenarioPrefManager.WriteScenarioSave();
-
-        var lm = Host.Make("[LevelManager]", null, typeof(LevelManager), typeof(PC_Reader), typeof(Fading));
-        var lev = lm.GetComponent<LevelManager>();
-        lev.level = level;
-        lev.scenarionum = scenario;
-        lev.fading = lm.GetComponent<Fading>();
-        lm.SetActive(true);
+        Host.ResetSaves();
+        PcPracticeScene.LevelManager(level, scenario).SetActive(true);
         Host.Make("BGMusicManager", null, typeof(AudioSource), typeof(BGMusicM)).SetActive(true);
-
-        var top = Host.Make("TopButtonGroup", null, typeof(TopMenuGUIManager));
-        Kid("Full Button", top, typeof(Image), typeof(Button));
-        Kid("Option Button", top, typeof(Image), typeof(Button));
-        var tm = top.GetComponent<TopMenuGUIManager>();
-        tm.FullScreenOnOffPath = new List<string> { "TopMenu/Full", "TopMenu/Full_over", "TopMenu/Window", "TopMenu/Window_over" };
-        tm.KR_EN_Path = new List<string> { "TopMenu/Kr", "TopMenu/Kr_over", "TopMenu/En", "TopMenu/En_over" };
+        var top = PcPracticeScene.TopMenu("");
         top.SetActive(true);
-        return tm;
+        return top.GetComponent<TopMenuGUIManager>();
     }
 }
 
@@ -60,7 +32,7 @@ public class StudyRoomTests
         // The player: character with its camera, which targets the books.
         var player = Host.Make("[PC_Character]", null, typeof(CharacterController), typeof(AudioSource), typeof(PC_CharacterManager));
         Host.Set(player.GetComponent<PC_CharacterManager>(), "m_MouseLock", new PC_MouseLock());
-        var eye = StudyQuizScene.Kid("FirstPersonCharacter", player, typeof(Camera), typeof(StudyCameraTargeting));
+        var eye = Host.Child("FirstPersonCharacter", player, typeof(Camera), typeof(StudyCameraTargeting));
         eye.tag = "MainCamera";
         eye.transform.localPosition = new Vector3(0, 1.6f, 0);
         player.SetActive(true);
@@ -73,10 +45,10 @@ public class StudyRoomTests
         {
             var b = Host.Make("Book_Scenario" + i, null, typeof(BoxCollider), typeof(Animator), typeof(StudyCompoundObjectController), typeof(StudyBookAction));
             b.transform.position = new Vector3(1.76f + (i - 1) * 3, 1.6f, -1.5f);
-            StudyQuizScene.Kid("Text", StudyQuizScene.Kid("Canvas", StudyQuizScene.Kid("File_New", b)), typeof(Text));
+            Host.Child("Text", Host.Child("Canvas", Host.Child("File_New", b)), typeof(Text));
             books[i] = b.GetComponent<StudyBookAction>();
             books[i].ScenarioNum = i;
-            books[i].StudyingObject = StudyQuizScene.Kid("Studying", b);
+            books[i].StudyingObject = Host.Child("Studying", b);
             books[i].CameraEye = eye;
             books[i].Tooltips = tips;
             books[i].OpeningAnimator = b.GetComponent<Animator>();
@@ -85,23 +57,23 @@ public class StudyRoomTests
 
         // The tooltip the room copies for each book.
         var tip = Host.Make("BookToolTip", null, typeof(BookUIToolTip));
-        var container = StudyQuizScene.Kid("UIContainer", StudyQuizScene.Kid("TooltipCanvas", tip), typeof(Image));
-        StudyQuizScene.Kid("UITextFront", container, typeof(Text));
-        StudyQuizScene.Kid("UITextReverse", container, typeof(Text));
-        StudyQuizScene.Kid("Line", tip, typeof(LineRenderer));
+        var container = Host.Child("UIContainer", Host.Child("TooltipCanvas", tip), typeof(Image));
+        Host.Child("UITextFront", container, typeof(Text));
+        Host.Child("UITextReverse", container, typeof(Text));
+        Host.Child("Line", tip, typeof(LineRenderer));
         tip.SetActive(true);
 
         // [GUIManager] with the objective panel and the book pages.
         var gui = Host.Make("[GUIManager]", null, typeof(GUIManager_PC));
         var objective = Host.Make("InstructObjective", gui);
-        var objText = StudyQuizScene.Kid("Text", objective, typeof(Text));
-        var objBg = StudyQuizScene.Kid("BG", objective, typeof(Image));
-        var okBtn = StudyQuizScene.Kid("OK", objective, typeof(Image), typeof(Button));
-        var hide = StudyQuizScene.Kid("HideOnStudyUI", gui);
+        var objText = Host.Child("Text", objective, typeof(Text));
+        var objBg = Host.Child("BG", objective, typeof(Image));
+        var okBtn = Host.Child("OK", objective, typeof(Image), typeof(Button));
+        var hide = Host.Child("HideOnStudyUI", gui);
         var bookGo = Host.Make("[BookStudy]", gui, typeof(StudyBookManager_PC));
         var book = bookGo.GetComponent<StudyBookManager_PC>();
-        book.Page = StudyQuizScene.Kid("Page", bookGo, typeof(Image));
-        book.PageNum = StudyQuizScene.Kid("PageNum", bookGo, typeof(Text));
+        book.Page = Host.Child("Page", bookGo, typeof(Image));
+        book.PageNum = Host.Child("PageNum", bookGo, typeof(Text));
         book.HideWhenMenuOpened = hide;
         book.DisabledStep4 = new GameObject[0];
         gui.SetActive(true);
@@ -119,8 +91,8 @@ public class StudyRoomTests
         room.ToolTipCollection = tips;
         room.ToolTipObj = tip;
         var cursor = gm.GetComponent<CursorManager>();
-        cursor.pauseRing1 = StudyQuizScene.Kid("Ring1", gm, typeof(Image)).GetComponent<Image>();
-        cursor.pauseRing2 = StudyQuizScene.Kid("Ring2", gm, typeof(Image)).GetComponent<Image>();
+        cursor.pauseRing1 = Host.Child("Ring1", gm, typeof(Image)).GetComponent<Image>();
+        cursor.pauseRing2 = Host.Child("Ring2", gm, typeof(Image)).GetComponent<Image>();
         Host.Set(cursor, "CursorImage", cursor.pauseRing1.transform);
         gm.SetActive(true);
         var audio = gm.GetComponent<AudioSource>();
@@ -151,7 +123,7 @@ public class StudyRoomTests
         Assert.Equal("1/4", pageNum());
         Assert.Equal("TheoryS1_1_En", book.Page.GetComponent<Image>().sprite.name);
         Assert.Equal("THE_SC1_1_En", audio.clip.name);
-        Assert.Equal("1", StudyQuizScene.SaveLine("Theory", 1));
+        Assert.Equal("1", Host.SaveLine("Theory", 1));
 
         // Next, previous and first page, each with its page's narration.
         book.TurnToNextPage();
@@ -209,19 +181,19 @@ public class PcQuizTests
         var gui = Host.Make("[GUIManager]", null, typeof(GUIManager_PC));
         var go = Host.Make("Quiz_PC", gui, typeof(QuizManager_PC));
         var quiz = go.GetComponent<QuizManager_PC>();
-        var panel = StudyQuizScene.Kid("BackgroundPanel", go, typeof(Image));
-        var bottom = StudyQuizScene.Kid("BotMenu", go, typeof(LayoutElement));
+        var panel = Host.Child("BackgroundPanel", go, typeof(Image));
+        var bottom = Host.Child("BotMenu", go, typeof(LayoutElement));
         quiz.QuizBG = panel.GetComponent<Image>();
-        quiz.QuizText = StudyQuizScene.Kid("Question", panel, typeof(Text)).GetComponent<Text>();
-        quiz.PracticecenterImage = StudyQuizScene.Kid("PracticeCenter", panel);
+        quiz.QuizText = Host.Child("Question", panel, typeof(Text)).GetComponent<Text>();
+        quiz.PracticecenterImage = Host.Child("PracticeCenter", panel);
         quiz.BotMenu = bottom.GetComponent<LayoutElement>();
         Func<string, int, Transform> answers = (name, count) =>
         {
             var c = Host.Make(name, bottom);
             for (int i = 1; i <= count; i++)
             {
-                var a = StudyQuizScene.Kid("Answer" + i, c, typeof(QuizAnswer_PC));
-                StudyQuizScene.Kid("Text", a, typeof(Text));
+                var a = Host.Child("Answer" + i, c, typeof(QuizAnswer_PC));
+                Host.Child("Text", a, typeof(Text));
                 Host.Make("CheckMark", a, typeof(Image));
             }
             return c.transform;
@@ -232,7 +204,7 @@ public class PcQuizTests
         quiz.AnswerContainer_Multiple = answers("Multiple", 4);
         quiz.DoneBtn = Host.Make("Done", bottom, typeof(Button));
         quiz.ResultMsg = Host.Make("ResultMsg", go);
-        quiz.ResultMsgImage = StudyQuizScene.Kid("Image", quiz.ResultMsg, typeof(Image)).GetComponent<Image>();
+        quiz.ResultMsgImage = Host.Child("Image", quiz.ResultMsg, typeof(Image)).GetComponent<Image>();
         gui.SetActive(true);
         Host.Frames(0.2f);
         return quiz;
@@ -264,8 +236,8 @@ public class PcQuizTests
 
         quiz.CheckUserAnswer(4);
         Assert.Equal("Quiz_O", quiz.ResultMsgImage.sprite.name);
-        Assert.Equal("1", StudyQuizScene.SaveLine("Practice", 1));
-        Assert.Equal("0", StudyQuizScene.SaveLine("Theory", 1));
+        Assert.Equal("1", Host.SaveLine("Practice", 1));
+        Assert.Equal("0", Host.SaveLine("Theory", 1));
         Assert.True(Host.Until(() => SceneManager.GetActiveScene().name == "HomeMenu_PC", 6));
         Assert.Equal("", string.Join("\n", Debug.errors));
     }
@@ -294,7 +266,7 @@ public class PcQuizTests
         Host.Frames(5.1f);
         done(new[] { 3, 1 });
         Assert.Equal("Quiz_O_En", quiz.ResultMsgImage.sprite.name);
-        Assert.Equal("1", StudyQuizScene.SaveLine("Practice", 3));
+        Assert.Equal("1", Host.SaveLine("Practice", 3));
         Assert.True(Host.Until(() => SceneManager.GetActiveScene().name == "HomeMenu_PC", 6));
         Assert.Equal("", string.Join("\n", Debug.errors));
     }

@@ -56,9 +56,7 @@ public class TutorialTests
         if (korean) PlayerPrefs.SetInt("isKorean", 1);
         var s = new Scene();
 
-        var lm = Host.Make("[LevelManager]", null, typeof(LevelManager), typeof(PC_Reader), typeof(Fading));
-        lm.GetComponent<LevelManager>().level = level;
-        lm.GetComponent<LevelManager>().fading = lm.GetComponent<Fading>();
+        var lm = PcPracticeScene.LevelManager(level, 0);
         var bgm = Host.Make("BGMusicManager", null, typeof(AudioSource), typeof(BGMusicM));
 
         var top = Host.Make("TopButtonGroup", null, typeof(TopMenuGUIManager));

@@ -8,24 +8,17 @@ using UnityEngine.UI;
 using VRTK;
 using VRTK.Examples;
 using Xunit;
+using static VrScene;
 
 public class VrBaseTests
 {
     class Rig { public GameObject Root, Left, Right, CameraRig, Eye, Bgm, Load, Menu; public MainMenuManager M; }
 
-    static GameObject C(string n, GameObject p, params Type[] t) { var g = Host.Make(n, p, t); g.SetActive(true); return g; }
     static GameObject Btn(string n, GameObject p, params Type[] more) { var g = C(n, p, typeof(Image), typeof(Button)); foreach (var t in more) g.AddComponent(t); return g; }
-    static T Of<T>(GameObject g) where T : Component { return g.GetComponent<T>(); }
     static Transform F(GameObject g, string path) { return g.transform.Find(path); }
     static string Txt(GameObject g, string path) { return F(g, path).GetComponent<Text>().text; }
     static string Scene() { return SceneManager.GetActiveScene().name; }
     static string Line(string file, int i) { return File.ReadAllLines(Application.dataPath + "/Resources/Texts/" + file + ".txt")[i].Trim(); }
-
-    static void Save(int theoryDone)
-    {
-        for (int i = 0; i < 8; i++) { ScenarioPrefManager.TheoryScenarioFinishSave[i] = i + 1 == theoryDone ? 1 : 0; ScenarioPrefManager.PracticeScenarioFinishSave[i] = 0; }
-        ScenarioPrefManager.WriteScenarioSave();
-    }
 
     /// <summary>The parts every VR scene shares: rig, controllers, level switch, music, main menu; VRSceneManager left inactive.</summary>
     static Rig Build(string scene, int isKorean, int kind, int scenario)
@@ -34,7 +27,6 @@ public class VrBaseTests
         if (isKorean >= 0) PlayerPrefs.SetInt("isKorean", isKorean);
         var app = AppSingleton.Instance;
         app.KindOfScenario = kind; app.StudyScenarioNum = scenario; app.FirstTimeExecute = false; app.RealMenuOpened = false;
-        AudioListener.volume = 1;
         var r = new Rig();
         r.CameraRig = C("[CameraRig]", null, typeof(VRTK_BasicTeleport));
         r.Eye = C("Camera (eye)", r.CameraRig);
@@ -145,7 +137,7 @@ public class VrBaseTests
     [Fact]
     public void MainMenu_ButtonTwoToggles_MarksSaves_LanguageSoundQuit_ScenarioButton()
     {
-        Save(1);
+        Host.ResetSaves(1);
         var r = Build("StudyRoom", 1, 2, 2);
         BuildStudyRoom(r);
         C("GroundPlacementController", null, typeof(GroundPlacementController));
@@ -203,7 +195,7 @@ public class VrBaseTests
     [Fact]
     public void StudyRoom_ObjectiveThenBookPagesWithNarrationMarkTheory_GoToPractice()
     {
-        Save(0);
+        Host.ResetSaves();
         var r = Build("StudyRoom", 1, 2, 1);
         var s = BuildStudyRoom(r);
         var bookObj = Host.Make("Book1", null, typeof(Animator), typeof(Book_Scenario2_ActionScript));
@@ -230,7 +222,7 @@ public class VrBaseTests
         Assert.Equal("TheoryS1_1", Of<Image>(b.Page).sprite.name);
         Assert.Equal("- 1/4 -", Of<Text>(b.PageNum).text);
         Assert.Equal("THE_SC1_1", Of<AudioSource>(r.Root).clip.name);
-        Assert.Equal("1", File.ReadAllLines(Application.dataPath + "/Resources/Texts/ScenarioSave/tempID_Theory.txt")[0]);
+        Assert.Equal("1", Host.SaveLine("Theory", 1));
 
         b.TurnToNextPage();
         Host.Frames(0.3f);
@@ -251,7 +243,7 @@ public class VrBaseTests
     [Fact]
     public void Tutorial_StepsFromStartToDoor_LeadBackToHomeMenu()
     {
-        Save(0);
+        Host.ResetSaves();
         var r = Build("Tutorial", 0, 0, 0);
         var t = Host.Add<TutorialManager>(r.Root);
         t.BGMusicManager = r.Bgm; t.TR = Of<TextReader>(r.Root); t.CameraRig = r.CameraRig; t.SteamVRLoadLevel = r.Load; t.MainMenu = r.Menu;

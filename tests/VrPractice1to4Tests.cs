@@ -2,31 +2,19 @@
 // with their scene names, fields set as the scene would, then activated), starts from the manager's
 // Start and plays it as the controllers would, through the VRTK stand-in, to its quiz and the save.
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using VRTK;
 using VRTK.Examples;
 using Xunit;
+using static VrScene;
 
 public class VrPractice1to4Tests
 {
-    class S { public GameObject Root, Rig, Eye, Left, Right, Load, Menu, Follow, FollowText, Hide, Tips, Status; }
-    class Quiz { public GameObject Obj, Bg, Question, Answers, Result, Ok, No; }
-
-    static GameObject C(string n, GameObject p, params Type[] t) { var g = Host.Make(n, p, t); g.SetActive(true); return g; }
     static GameObject Lit(string n, GameObject p, params Type[] more) { return C(n, p, new[] { typeof(MeshRenderer), typeof(HighlightingObject) }.Concat(more).ToArray()); }
-    static GameObject At(GameObject g, float x, float y, float z) { g.transform.position = new Vector3(x, y, z); return g; }
-    static T Of<T>(GameObject g) where T : Component { return g.GetComponent<T>(); }
-    static string Txt(GameObject g) { return g.GetComponent<Text>().text; }
-    static void Wire(object t, params object[] kv) { for (int i = 0; i < kv.Length; i += 2) Host.Set(t, (string)kv[i], kv[i + 1]); }
     static void WireHad(object t, params object[] kv) { for (int i = 0; i < kv.Length; i += 2) try { Host.Set(t, (string)kv[i], kv[i + 1]); } catch (MissingMemberException) { } }
-    static void Reach(Func<bool> c, float s, string what) { Assert.True(Host.Until(c, s), what); }
-    static void Use(GameObject hand, GameObject obj) { Assert.True(Of<VRTK_InteractUse>(hand).Use(obj)); Of<VRTK_InteractUse>(hand).StopUse(); }
     static void Grab(GameObject hand, GameObject obj) { if (obj == null) Of<VRTK_InteractGrab>(hand).Release(); else Assert.True(Of<VRTK_InteractGrab>(hand).Grab(obj)); }
-    static string Saved(int scenario) { return File.ReadAllLines(Application.dataPath + "/Resources/Texts/ScenarioSave/tempID_Practice.txt")[scenario - 1]; }
 
     static void Tips(S s, params string[] names)
     {
@@ -34,46 +22,15 @@ public class VrPractice1to4Tests
     }
     static T Io<T>(GameObject g, bool grab, bool use) where T : VRTK_InteractableObject { var io = Of<T>(g); io.isGrabbable = grab; io.isUsable = use; return io; }
 
-    /// <summary>What every practice scene shares, with the manager M on VRSceneManager: all inactive until the test activates Root.</summary>
-    static S Build<M>(int n, int isKorean) where M : MonoBehaviour
-    {
-        Host.Reset("Practice_Scenario" + n);
-        Debug.ClearLogs();
-        PlayerPrefs.SetInt("isKorean", isKorean);
-        for (int i = 0; i < 8; i++) ScenarioPrefManager.TheoryScenarioFinishSave[i] = ScenarioPrefManager.PracticeScenarioFinishSave[i] = 0;
-        ScenarioPrefManager.WriteScenarioSave();
-        var s = new S { Rig = C("[CameraRig]", null, typeof(VRTK_BasicTeleport)), Menu = Host.Make("MainMenu"), Follow = Host.Make("FollowingGuide"), Hide = C("HideWhenQuizShow", null), Tips = C("Tooltips", null) };
-        s.Eye = At(C("Camera (eye)", s.Rig), 0f, 1.6f, 0f);
-        var hand = new[] { typeof(VRTK_ControllerEvents), typeof(VRTK_InteractTouch), typeof(VRTK_InteractGrab), typeof(VRTK_InteractUse) };
-        s.Left = C("Controller (left)", s.Rig, hand); s.Right = C("Controller (right)", s.Rig, hand);
-        s.Load = C("SteamVR_LoadLevel", null, typeof(SteamVR_LoadLevel), typeof(LevelSwitch));
-        s.FollowText = C("Text", s.Follow, typeof(Text));
-        s.Root = Host.Make("VRSceneManager", null, typeof(AudioSource), typeof(TextReader), typeof(M));
-        s.Status = Host.Make("StatusExplanationPanel", null, typeof(TextReader), typeof(StatusExplanationPanelScript));
-        Wire(Of<StatusExplanationPanelScript>(s.Status), "VRSceneManager", s.Root, "EyeCamera", s.Eye, "ControllerLeft", s.Left, "ControllerRight", s.Right, "TR", Of<TextReader>(s.Status),
-            "StatusTextObj", C("Text", s.Status, typeof(Text)), "StatusExplanationBGObj", C("BG", s.Status, typeof(Image)), "StatusOKBtnObj", C("OKBtn", s.Status, typeof(Image), typeof(Button)));
-        Wire(Of<M>(s.Root), "CameraRig", s.Rig, "VRNormalHead", s.Eye, "UICameraEye", s.Eye, "FollowingUI", s.Follow, "FollowingGuideTextObj", s.FollowText, "TR", Of<TextReader>(s.Root),
-            "BGMusicManager", C("BGMusicManager", null, typeof(AudioSource), typeof(BGMusicM)), "StatusExplainPanel", s.Status, "MainMenuUI", s.Menu, "SteamVRLoadLevel", s.Load);
-        return s;
-    }
-
-    /// <summary>Starts the scene, checks the status panel's text and, after a second of reading, presses its OK.</summary>
-    static void StartAndPressOk(S s, string status)
-    {
-        s.Root.SetActive(true);
-        Host.Frames(1f);
-        Assert.True(s.Status.activeSelf);
-        Assert.Equal(status, Txt(s.Status.transform.Find("Text").gameObject));
-        Of<StatusExplanationPanelScript>(s.Status).OKBtnPressed();
-    }
+    static S Build<M>(int n, int isKorean) where M : MonoBehaviour { return Practice<M>(n, isKorean, teleport: true); }
 
     /// <summary>A quiz panel: Menu/BackgroundPanel (question), Menu/BotMenu (Answer1..4 with MenuBtn/Text and CheckMark), Menu/ResultMsg.</summary>
-    static Quiz MakeQuiz(S s, string name, params Type[] t)
+    static Panel MakeQuiz(S s, string name, params Type[] t)
     {
-        var q = new Quiz { Obj = Host.Make(name, null, new[] { typeof(TextReader) }.Concat(t).ToArray()) };
+        var q = new Panel { Obj = Host.Make(name, null, new[] { typeof(TextReader) }.Concat(t).ToArray()) };
         var menu = C("Menu", q.Obj);
         q.Bg = C("BackgroundPanel", menu, typeof(Image));
-        q.Question = C("Question", q.Bg, typeof(Text));
+        q.Text = C("Question", q.Bg, typeof(Text));
         q.Answers = C("Answers", C("BotMenu", menu));
         for (int i = 1; i <= 4; i++)
         {
@@ -84,27 +41,10 @@ public class VrPractice1to4Tests
         q.Result = Host.Make("ResultMsg", menu);
         var box = C("Container", q.Result);
         q.Ok = C("SuccessMsg", box, typeof(Image)); q.No = C("FailureMsg", box, typeof(Image));
-        WireHad(q.Obj.GetComponent(t[0]), "ResponseTextObj", q.Question, "QuestionTextObj", q.Question, "QuizSuccessMsgImage", q.Ok, "QuizFailureMsgImage", q.No, "SteamVRLoadLevel", s.Load,
+        WireHad(q.Obj.GetComponent(t[0]), "ResponseTextObj", q.Text, "QuestionTextObj", q.Text, "QuizSuccessMsgImage", q.Ok, "QuizFailureMsgImage", q.No, "SteamVRLoadLevel", s.Load,
             "EyeCamera", s.Eye, "ControllerLeft", s.Left, "ControllerRight", s.Right, "VRSceneManager", s.Root, "TR", Of<TextReader>(q.Obj), "AnswerContainer", q.Answers, "QuizBG", q.Bg,
             "FollowingGuideUI", s.Follow, "HideWhenMenuOpened", s.Hide);
         return q;
-    }
-
-    static GameObject AnswerText(Quiz q, int i) { return q.Answers.transform.Find("Answer" + i + "/MenuBtn/Text").gameObject; }
-
-    /// <summary>Answers wrong (the question comes back after 4 s), then right: the scenario is saved as done, StudyRoom loads, nothing threw.</summary>
-    static void WrongThenRight(Quiz q, Action<int> answer, int wrong, int right, int scenario)
-    {
-        answer(wrong);
-        Assert.True(q.Result.activeSelf && !q.Bg.activeSelf && q.No.activeSelf);
-        Host.Frames(4.1f);
-        Assert.True(q.Bg.activeSelf && !q.Result.activeSelf);
-        Assert.Equal("0", Saved(scenario));
-        answer(right);
-        Assert.True(q.Ok.activeSelf);
-        Assert.Equal("1", Saved(scenario));
-        Reach(() => SceneManager.GetActiveScene().name == "StudyRoom", 6f, "StudyRoom");
-        Assert.Equal("", string.Join("\n", Debug.errors));
     }
 
     /// <summary>The nitric acid MSDS book (NitricAcidMSDSScript), shared by scenarios 1 and 2.</summary>
@@ -153,7 +93,7 @@ public class VrPractice1to4Tests
             "CabinetMark", Host.Make("CabinetMark"), "BottleMark", Host.Make("BottleMark"), "MSDSMark", Host.Make("MSDSMark"));
         Lit("Model", m.ExperimentGoggle);
 
-        StartAndPressOk(s, "Nitric acid has spilled. Check the bottle and its MSDS.");
+        StartAndPressOk(s, 1f, "Nitric acid has spilled. Check the bottle and its MSDS.");
         Reach(() => m.nowStep == 7, 1f, "step 7");
         Assert.Equal("Pick up the nitric acid bottle and put it down.", Txt(s.FollowText));
         Assert.True(m.BottleMark.activeSelf && Of<HighlightingObject>(bottle).isHighlighting);
@@ -180,14 +120,14 @@ public class VrPractice1to4Tests
         Assert.Equal("Well done. Now take the quiz.", Txt(s.FollowText));
         Reach(() => q.Obj.activeSelf, 7.5f, "quiz");
         Assert.False(s.Hide.activeSelf);
-        Assert.Equal("What do you check first about a spilled chemical?", Txt(q.Question));
+        Assert.Equal("What do you check first about a spilled chemical?", Txt(q.Text));
 
         var quiz = Of<Scenario1QuizManager>(q.Obj);
         quiz.GetUserAnswer(1);
         Host.Frames(5.1f);
         Assert.Equal(2, quiz.QuizIndex);
-        Assert.Equal("What do you do first when nitric acid spills?", Txt(q.Question));
-        Assert.Equal("Warn others and leave", Txt(AnswerText(q, 4)));
+        Assert.Equal("What do you do first when nitric acid spills?", Txt(q.Text));
+        Assert.Equal("Warn others and leave", Answer(q, 4));
         WrongThenRight(q, quiz.GetUserAnswer, 1, 4, 1);
     }
 
@@ -212,7 +152,7 @@ public class VrPractice1to4Tests
         var q = MakeQuiz(s, "Scenario2Quiz", typeof(Scenario2QuizManager));
         Wire(m, "TooltipCollection", s.Tips, "HideWhenQuizShow", s.Hide, "ControllerLeft", s.Left, "ControllerRight", s.Right, "MSDS", Msds<MSDSActionScript>(s, book),
             "GHS_Label", label, "ChemicalBottle", bottle, "MSDSBookUI", book.gameObject, "MSDSMark", Host.Make("MSDSMark"), "GHSMark", Host.Make("GHSMark"),
-            "Scenario2Quiz", q.Obj, "Quiz1QuestionText", q.Question, "QuizBG", q.Bg,
+            "Scenario2Quiz", q.Obj, "Quiz1QuestionText", q.Text, "QuizBG", q.Bg,
             "QuizSuccessMsgImage", q.Ok, "QuizFailureMsgImage", q.No);
         for (int i = 1; i <= 4; i++) Host.Set(m, "Quiz1Answer" + i + "Text", AnswerText(q, i));
         Action holdAndLabel = () =>
@@ -224,7 +164,7 @@ public class VrPractice1to4Tests
             for (int i = 0; i < 3; i++) { At(s.Left, 3f, 1f + 0.3f * i, 0f); Host.Frames(0.06f); }
         };
 
-        StartAndPressOk(s, "라벨이 없는 시약병이 있습니다. MSDS를 보고 라벨을 붙이세요.");
+        StartAndPressOk(s, 1f, "라벨이 없는 시약병이 있습니다. MSDS를 보고 라벨을 붙이세요.");
         Reach(() => m.nowStep == 2, 1f, "step 2");
         Assert.Equal("MSDS로 걸어가세요.", Txt(s.FollowText));
         Host.Frames(0.2f);
@@ -260,8 +200,8 @@ public class VrPractice1to4Tests
         Assert.Equal("맞습니다! 올바른 라벨을 붙였습니다.", Txt(s.FollowText));
         Reach(() => m.nowStep == 9, 5.5f, "step 9");
         Reach(() => q.Obj.activeSelf, 8.5f, "quiz");
-        Assert.Equal("피부에 황산이 묻으면 먼저 할 일은?", Txt(q.Question));
-        Assert.Equal("많은 물로 씻는다", Txt(AnswerText(q, 3)));
+        Assert.Equal("피부에 황산이 묻으면 먼저 할 일은?", Txt(q.Text));
+        Assert.Equal("많은 물로 씻는다", Answer(q, 3));
         WrongThenRight(q, m.GetUserAnswer, 1, 3, 2);
     }
 
@@ -289,13 +229,13 @@ public class VrPractice1to4Tests
             Wire(Host.Add<GrapAnimation>(ctl), "VRTK_CE", Of<VRTK_ControllerEvents>(ctl), "animationTimeline", Of<Animation>(bare));
             Wire(m, side + "Controller", ctl, side + "BareArm", bare, side + "GloveArm", Host.Make(side + "GloveArm", null, typeof(Animation)),
                 side + "BareHandModel", C(side + "BareHandModel", null), side + "GloveHandModel", C(side + "GloveHandModel", null));
-            C("CustomGrabAttachPoint", (GameObject)Host.Get<GameObject>(m, side + "GloveHandModel"), typeof(Rigidbody));
+            C("CustomGrabAttachPoint", Host.Get<GameObject>(m, side + "GloveHandModel"), typeof(Rigidbody));
         }
         var q = MakeQuiz(s, "Scenario3Quiz", typeof(Scenario3QuizManager));
         Wire(m, "TooltipCollection", s.Tips, "HideWhenQuizShow", s.Hide, "CabinetDoorManager", cabinet, "LeftDoor", door, "RightDoor", Lit("RightDoor", null),
             "CabinetMark", Host.Make("CabinetMark"), "Scenario3Quiz", q.Obj, "SteamVRSDK", C("SDKSetup", null, typeof(VRTK_SDKSetup)));
 
-        StartAndPressOk(s, "Put on your protective gear before handling the acid.");
+        StartAndPressOk(s, 1f, "Put on your protective gear before handling the acid.");
         Reach(() => m.nowStep == 2, 1f, "step 2");
         Assert.Equal("Open the equipment cabinet.", Txt(s.FollowText));
         Assert.True(m.CabinetMark.activeSelf && !s.Tips.transform.Find("ProtectCoatTooltip").gameObject.activeSelf);
@@ -324,7 +264,7 @@ public class VrPractice1to4Tests
         Reach(() => m.nowStep == 7, 1f, "step 7");
         Assert.Equal("Well done. Now take the quiz.", Txt(s.FollowText));
         Reach(() => q.Obj.activeSelf, 4.5f, "quiz");
-        Assert.Equal("Choose all you do after breathing in acid vapour.", Txt(q.Question));
+        Assert.Equal("Choose all you do after breathing in acid vapour.", Txt(q.Text));
         var quiz = Of<Scenario3QuizManager>(q.Obj);
         quiz.CheckMarkOnOff(1); quiz.CheckMarkOnOff(2);
         Assert.True(q.Answers.transform.Find("Answer2/CheckMark").gameObject.activeSelf);
@@ -341,7 +281,7 @@ public class VrPractice1to4Tests
         var q = MakeQuiz(s, "Scenario4Quiz", typeof(Scenario5QuizManager));
         Wire(m, "MainAnimator", C("Incident", null, typeof(Animator)).GetComponent<Animator>(), "IncidentResponse", resp.Obj, "Scenario4Quiz", q.Obj);
 
-        StartAndPressOk(s, "A colleague is carrying a bottle. Watch what happens.");
+        StartAndPressOk(s, 1f, "A colleague is carrying a bottle. Watch what happens.");
         Host.Frames(0.5f);
         Assert.False(m.MainAnimator.GetBool("StartAni"));
         Reach(() => m.MainAnimator.GetBool("StartAni"), 1f, "animation");
@@ -349,16 +289,16 @@ public class VrPractice1to4Tests
         Host.Frames(19f);
         Assert.False(resp.Obj.activeSelf);
         Reach(() => resp.Obj.activeSelf, 1.5f, "response");
-        Assert.Equal("\nStop, drop and roll.\nCool the burn with water.", Txt(resp.Question));
-        Assert.Equal("OK", Txt(AnswerText(resp, 1)));
+        Assert.Equal("\nStop, drop and roll.\nCool the burn with water.", Txt(resp.Text));
+        Assert.Equal("OK", Answer(resp, 1));
 
         resp.Obj.GetComponent<Scenario4Response>().GetUserAnswer(1);
         Assert.False(resp.Obj.activeSelf);
         Reach(() => m.nowStep == 3, 1f, "step 3");
         Assert.Equal("You have seen how to respond. Now take the quiz.", Txt(s.FollowText));
         Reach(() => q.Obj.activeSelf, 4.5f, "quiz");
-        Assert.Equal("What do you use on a small lab fire?", Txt(q.Question));
-        Assert.Equal("A fire extinguisher", Txt(AnswerText(q, 4)));
+        Assert.Equal("What do you use on a small lab fire?", Txt(q.Text));
+        Assert.Equal("A fire extinguisher", Answer(q, 4));
         WrongThenRight(q, q.Obj.GetComponent<Scenario5QuizManager>().GetUserAnswer, 3, 4, 4);
     }
 }

@@ -4,74 +4,21 @@
 // (Scenario5QuizManager) of scenarios 5 to 8 to the save and StudyRoom (scenario 4's branch is played
 // in VrPractice1to4Tests).
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using VRTK;
 using VRTK.Examples;
 using Xunit;
+using static VrScene;
 
 public class VrPractice5to8Tests
 {
-    class S { public GameObject Root, Rig, Eye, Left, Right, Load, Follow, FollowText, Hide, Tips, Status; }
-    class Panel { public GameObject Obj, Bg, Text, Answers, Result; }
-
-    static GameObject C(string n, GameObject p, params Type[] t) { var g = Host.Make(n, p, t); g.SetActive(true); return g; }
-    static GameObject At(GameObject g, float x, float y, float z) { g.transform.position = new Vector3(x, y, z); return g; }
-    static T Of<T>(GameObject g) where T : Component { return g.GetComponent<T>(); }
-    static string Txt(GameObject g) { return g.GetComponent<Text>().text; }
     static string Sprite(GameObject g) { return g.GetComponent<Image>().sprite.name; }
-    static void Wire(object t, params object[] kv) { for (int i = 0; i < kv.Length; i += 2) Host.Set(t, (string)kv[i], kv[i + 1]); }
-    static void Reach(Func<bool> c, float s, string what) { Assert.True(Host.Until(c, s), what); }
-    static void Use(GameObject hand, GameObject obj) { Assert.True(Of<VRTK_InteractUse>(hand).Use(obj)); Of<VRTK_InteractUse>(hand).StopUse(); }
-    static string Saved(int n) { return File.ReadAllLines(Application.dataPath + "/Resources/Texts/ScenarioSave/tempID_Practice.txt")[n - 1]; }
-    static string Answer(Panel p, int i) { return Txt(p.Answers.transform.Find("Answer" + i + "/MenuBtn/Text").gameObject); }
 
-    /// <summary>What every practice scene shares, with the manager M on VRSceneManager; inactive until Root is activated.</summary>
-    static S Build<M>(int n) where M : MonoBehaviour
-    {
-        Host.Reset("Practice_Scenario" + n);
-        Debug.ClearLogs();
-        PlayerPrefs.SetInt("isKorean", 0);
-        for (int i = 0; i < 8; i++) ScenarioPrefManager.TheoryScenarioFinishSave[i] = ScenarioPrefManager.PracticeScenarioFinishSave[i] = 0;
-        ScenarioPrefManager.WriteScenarioSave();
-        var s = new S();
-        s.Rig = C("[CameraRig]", null);
-        s.Eye = C("Camera (eye)", s.Rig);
-        s.Eye.transform.localPosition = new Vector3(0f, 1.6f, 0f);
-        var hand = new[] { typeof(VRTK_ControllerEvents), typeof(VRTK_InteractTouch), typeof(VRTK_InteractGrab), typeof(VRTK_InteractUse) };
-        s.Left = At(C("Controller (left)", s.Rig, hand), -0.3f, 1f, 0f);
-        s.Right = At(C("Controller (right)", s.Rig, hand), 0.3f, 1f, 0f);
-        s.Load = C("SteamVR_LoadLevel", null, typeof(SteamVR_LoadLevel), typeof(LevelSwitch));
-        s.Follow = Host.Make("FollowingGuide");
-        s.FollowText = C("Text", s.Follow, typeof(Text));
-        s.Hide = C("HideWhenQuizShow", null);
-        s.Tips = C("Tooltips", null);
-        C("AmbientSoundManager", null, typeof(AudioSource), typeof(AmbientSoundManager));
-        s.Root = Host.Make("VRSceneManager", null, typeof(AudioSource), typeof(TextReader), typeof(M));
-        s.Status = Host.Make("StatusExplanationPanel", null, typeof(TextReader), typeof(StatusExplanationPanelScript));
-        var p = Of<StatusExplanationPanelScript>(s.Status);
-        p.VRSceneManager = s.Root; p.EyeCamera = s.Eye; p.ControllerLeft = s.Left; p.ControllerRight = s.Right; p.TR = Of<TextReader>(s.Status);
-        p.StatusTextObj = C("Text", s.Status, typeof(Text)); p.StatusExplanationBGObj = C("BG", s.Status, typeof(Image));
-        p.StatusOKBtnObj = C("OKBtn", s.Status, typeof(Image), typeof(Button));
-        Wire(Of<M>(s.Root), "CameraRig", s.Rig, "VRNormalHead", s.Eye, "UICameraEye", s.Eye, "FollowingUI", s.Follow, "FollowingGuideTextObj", s.FollowText,
-            "BGMusicManager", C("BGMusicManager", null, typeof(AudioSource), typeof(BGMusicM)), "TR", Of<TextReader>(s.Root), "StatusExplainPanel", s.Status,
-            "MainMenuUI", Host.Make("MainMenu"), "SteamVRLoadLevel", s.Load);
-        return s;
-    }
+    static S Build<M>(int n) where M : MonoBehaviour { return Practice<M>(n, 0, handsApart: true, ambient: true); }
 
-    static void StartAndPressOk(S s, string status)
-    {
-        s.Root.SetActive(true);
-        Host.Frames(0.1f);
-        Assert.True(s.Status.activeSelf);
-        Assert.Equal(status, Txt(s.Status.transform.Find("Text").gameObject));
-        Of<StatusExplanationPanelScript>(s.Status).OKBtnPressed();
-    }
-
-    /// <summary>A quiz or response panel: Menu/BackgroundPanel (text), Menu/BotMenu/Answers (Answer1..4 with MenuBtn/Text), Menu/ResultMsg.</summary>
+    /// <summary>A quiz or response panel: Menu/BackgroundPanel (text), Menu/BotMenu/Answers (Answer1..4 with MenuBtn/Text), Menu/ResultMsg (Success/FailureMsg on quizzes).</summary>
     static Panel MakePanel(S s, string name, Type script)
     {
         var q = new Panel { Obj = Host.Make(name, null, typeof(TextReader), script) };
@@ -86,7 +33,7 @@ public class VrPractice5to8Tests
         Wire(m, "EyeCamera", s.Eye, "ControllerLeft", s.Left, "ControllerRight", s.Right, "VRSceneManager", s.Root, "TR", Of<TextReader>(q.Obj),
             "AnswerContainer", q.Answers, "QuizBG", q.Bg, "FollowingGuideUI", s.Follow, "SteamVRLoadLevel", s.Load);
         if (m is Scenario4Response) Wire(m, "ResponseTextObj", q.Text);
-        else Wire(m, "QuestionTextObj", q.Text, "QuizSuccessMsgImage", C("SuccessMsg", box, typeof(Image)), "QuizFailureMsgImage", C("FailureMsg", box, typeof(Image)));
+        else Wire(m, "QuestionTextObj", q.Text, "QuizSuccessMsgImage", q.Ok = C("SuccessMsg", box, typeof(Image)), "QuizFailureMsgImage", q.No = C("FailureMsg", box, typeof(Image)));
         return q;
     }
 
@@ -150,7 +97,7 @@ public class VrPractice5to8Tests
             Assert.Equal(0, Of<CartColliderScript>(cartCollider).CollidedObjNumber);
         };
 
-        StartAndPressOk(s, "Move two chemicals that may be stored together to the cart.");
+        StartAndPressOk(s, 0.1f, "Move two chemicals that may be stored together to the cart.");
         Reach(() => m.nowStep == 7, 1f, "step 7");
         Assert.Equal("Walk to the desks with the bottles.", Txt(s.FollowText));
         Assert.Equal("Blue 3", s.Tips.transform.Find("BottleTooltip2_3").GetComponent<VRTK_ObjectTooltip>().displayText);
@@ -213,7 +160,7 @@ public class VrPractice5to8Tests
         Wire(Of<M>(s.Root), "MainAnimator", animator, "IncidentResponse", resp.Obj, "ScenarioQuiz", q.Obj);
         Func<int> step = () => Host.Get<int>(Of<M>(s.Root), "nowStep");
 
-        StartAndPressOk(s, status);
+        StartAndPressOk(s, 0.1f, status);
         Host.Frames(0.5f);
         Assert.False(animator.GetBool("StartAni"));
         Reach(() => animator.GetBool("StartAni"), 1f, "animation");
@@ -271,7 +218,7 @@ public class VrPractice5to8Tests
             "OBIEmitter", C("ObiEmitter", null, typeof(Obi.ObiEmitter)), "WaterTap", tap, "WaterCollider", water);
         Of<Obi.ObiEmitter>(m.OBIEmitter).speed = 1f;
 
-        StartAndPressOk(s, "A student is working with a corrosive chemical. Watch what happens.");
+        StartAndPressOk(s, 0.1f, "A student is working with a corrosive chemical. Watch what happens.");
         Assert.Equal(0f, Of<Obi.ObiEmitter>(m.OBIEmitter).speed);
         Reach(() => m.nowStep == 2, 1.5f, "step 2");
         Assert.Equal("Walk to the desk.", Txt(s.FollowText));
@@ -332,16 +279,7 @@ public class VrPractice5to8Tests
         q.Obj.SetActive(true);
         Assert.Equal(question, Txt(q.Text));
         Assert.Equal(answers, Enumerable.Range(1, 4).Select(i => Answer(q, i)).Where(a => a != "").ToArray());
-        quiz.GetUserAnswer(wrong);
-        Assert.True(q.Result.activeSelf && !q.Bg.activeSelf && q.Result.transform.Find("Container/FailureMsg").gameObject.activeSelf);
-        Host.Frames(4.1f);
-        Assert.True(q.Bg.activeSelf && !q.Result.activeSelf);
-        Assert.Equal("0", Saved(n));
-        quiz.GetUserAnswer(right);
-        Assert.True(q.Result.transform.Find("Container/SuccessMsg").gameObject.activeSelf);
-        Assert.Equal("1", Saved(n));
-        Reach(() => SceneManager.GetActiveScene().name == "StudyRoom", 6f, "StudyRoom");
-        Assert.Equal("", string.Join("\n", Debug.errors));
+        WrongThenRight(q, quiz.GetUserAnswer, wrong, right, n);
     }
 
     [Fact]

@@ -4,10 +4,5 @@ using UnityEngine;
 
 namespace DigitalRuby.LightningBolt
 {
-    public class LightningBoltScript : MonoBehaviour
-    {
-        public GameObject StartObject;
-        public GameObject EndObject;
-        public float Duration = 0.05f;
-    }
+    public class LightningBoltScript : MonoBehaviour { }
 }

@@ -11,8 +11,6 @@ public class HighlighterController : MonoBehaviour
 
     protected Highlighter h;
 
-    public Highlighter highlighter { get { Ensure(); return h; } }
-
     protected virtual void Awake()
     {
         Ensure();

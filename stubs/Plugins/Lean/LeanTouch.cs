@@ -5,10 +5,4 @@ using UnityEngine;
 namespace Lean.Touch
 {
     public class LeanTouch : MonoBehaviour { }
-
-    public class LeanFinger
-    {
-        public int Index;
-        public Vector2 ScreenPosition;
-    }
 }

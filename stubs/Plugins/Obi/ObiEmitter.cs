@@ -8,7 +8,5 @@ namespace Obi
     {
         /// <summary>Particle emission speed; 0 stops emitting.</summary>
         public float speed = 0f;
-
-        public bool isEmitting { get { return enabled && speed > 0f; } }
     }
 }

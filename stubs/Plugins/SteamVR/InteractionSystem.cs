@@ -4,8 +4,5 @@ using UnityEngine;
 
 namespace Valve.VR.InteractionSystem
 {
-    public class Player : MonoBehaviour
-    {
-        public Transform trackingOriginTransform;
-    }
+    public class Player : MonoBehaviour { }
 }

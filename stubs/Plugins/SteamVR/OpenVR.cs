@@ -5,8 +5,7 @@ namespace Valve.VR
     public enum ETrackingUniverseOrigin
     {
         TrackingUniverseSeated = 0,
-        TrackingUniverseStanding = 1,
-        TrackingUniverseRawAndUncalibrated = 2
+        TrackingUniverseStanding = 1
     }
 
     public class CVRSystem
@@ -21,7 +20,6 @@ namespace Valve.VR
         private ETrackingUniverseOrigin trackingSpace = ETrackingUniverseOrigin.TrackingUniverseStanding;
 
         public void SetTrackingSpace(ETrackingUniverseOrigin eOrigin) { trackingSpace = eOrigin; }
-        public ETrackingUniverseOrigin GetTrackingSpace() { return trackingSpace; }
     }
 
     public class OpenVR

@@ -23,8 +23,6 @@ namespace UnityStandardAssets.Utility
             originalFov = camera.fieldOfView;
         }
 
-        public void ChangeCamera(Camera camera) { Camera = camera; }
-
         public IEnumerator FOVKickUp()
         {
             float t = FOVIncrease != 0f ? Mathf.Abs((Camera.fieldOfView - originalFov) / FOVIncrease) * TimeToIncrease : 0f;

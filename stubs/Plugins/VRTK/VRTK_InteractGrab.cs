@@ -13,9 +13,6 @@ namespace VRTK
         public VRTK_ControllerEvents controllerEvents;
         public VRTK_InteractTouch interactTouch;
 
-        public event ObjectInteractEventHandler ControllerGrabInteractableObject;
-        public event ObjectInteractEventHandler ControllerUngrabInteractableObject;
-
         protected GameObject grabbedObject;
         private VRTK_ControllerEvents hooked;
 
@@ -46,7 +43,6 @@ namespace VRTK
             io.parentBeforeGrab = io.transform.parent;
             io.transform.SetParent(AttachTransform, true);
             io.Grabbed(this);
-            if (ControllerGrabInteractableObject != null) ControllerGrabInteractableObject(this, VRTK_InteractTouch.Args(grabbedObject));
             return true;
         }
 
@@ -63,10 +59,9 @@ namespace VRTK
                 io.parentBeforeGrab = null;
                 io.Ungrabbed(this);
             }
-            if (ControllerUngrabInteractableObject != null) ControllerUngrabInteractableObject(this, VRTK_InteractTouch.Args(previous));
         }
 
-        public void ForceRelease(bool applyGrabbingObjectVelocity = false) { Release(); }
+        public void ForceRelease() { Release(); }
 
         public void AttemptGrab()
         {

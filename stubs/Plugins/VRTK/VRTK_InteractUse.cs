@@ -11,13 +11,8 @@ namespace VRTK
         public VRTK_InteractTouch interactTouch;
         public VRTK_InteractGrab interactGrab;
 
-        public event ObjectInteractEventHandler ControllerUseInteractableObject;
-        public event ObjectInteractEventHandler ControllerUnuseInteractableObject;
-
         protected GameObject usingObject;
         private VRTK_ControllerEvents hooked;
-
-        public GameObject GetUsingObject() { return usingObject; }
 
         /// <summary>
         /// Touches and starts using obj (or the interactable above it). False when it is missing, not
@@ -38,7 +33,6 @@ namespace VRTK
 
             usingObject = io.gameObject;
             io.StartUsing(this);
-            if (ControllerUseInteractableObject != null) ControllerUseInteractableObject(this, VRTK_InteractTouch.Args(usingObject));
             return true;
         }
 
@@ -49,11 +43,9 @@ namespace VRTK
             usingObject = null;
             VRTK_InteractableObject io = previous.GetComponent<VRTK_InteractableObject>();
             if (io != null) io.StopUsing(this);
-            if (ControllerUnuseInteractableObject != null) ControllerUnuseInteractableObject(this, VRTK_InteractTouch.Args(previous));
         }
 
         public void ForceStopUsing() { StopUse(); }
-        public void ForceResetUsing() { StopUse(); }
 
         /// <summary>Uses the object held by this controller, else the touched one.</summary>
         public void AttemptUse()

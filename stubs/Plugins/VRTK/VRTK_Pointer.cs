@@ -1,15 +1,10 @@
 // Stand-in for VRTK's pointer classes (Virtual Reality Toolkit plug-in): VRTK_Pointer and its
-// renderers, as plain state (which renderer, enabled). Nothing is cast or drawn.
+// renderers, as plain state (which renderer). Nothing is cast or drawn.
 using UnityEngine;
 
 namespace VRTK
 {
-    public abstract class VRTK_BasePointerRenderer : MonoBehaviour
-    {
-        public float maximumLength = 100f;
-        public Color validCollisionColor = Color.green;
-        public Color invalidCollisionColor = Color.red;
-    }
+    public abstract class VRTK_BasePointerRenderer : MonoBehaviour { }
 
     public class VRTK_StraightPointerRenderer : VRTK_BasePointerRenderer { }
 
@@ -18,7 +13,5 @@ namespace VRTK
     public class VRTK_Pointer : MonoBehaviour
     {
         public VRTK_BasePointerRenderer pointerRenderer;
-        public bool enableTeleport = true;
-        public VRTK_ControllerEvents controllerEvents;
     }
 }

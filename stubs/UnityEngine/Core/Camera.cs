@@ -1,15 +1,13 @@
 // Stand-in for UnityEngine.Camera (the engine is not available here): projection settings and the
-// screen/viewport/world conversions (perspective or orthographic, screen size from Screen), rendering as a
-// no-op; and the OnMouse* messages sent each frame to the collider under the mouse, seen from Camera.main.
+// screen/viewport/world conversions (perspective or orthographic, screen size from Screen); and the
+// OnMouse* messages sent each frame to the collider under the mouse, seen from Camera.main.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-    public enum RenderingPath { UsePlayerSettings = -1, VertexLit = 0, Forward = 1, DeferredLighting = 2, DeferredShading = 3 }
-    [Flags] public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2, MotionVectors = 4 }
-    public enum StereoTargetEyeMask { None = 0, Left = 1, Right = 2, Both = 3 }
+    public enum CameraClearFlags { Skybox = 1 }
+    public enum RenderingPath { UsePlayerSettings = -1, DeferredShading = 3 }
 
     public partial class Camera : Behaviour
     {
@@ -25,20 +23,13 @@ namespace UnityEngine
         public float depth { get; set; }
         public RenderTexture targetTexture { get; set; }
         public RenderingPath renderingPath { get; set; } = RenderingPath.UsePlayerSettings;
-        public RenderingPath actualRenderingPath => renderingPath == RenderingPath.UsePlayerSettings ? RenderingPath.Forward : renderingPath;
-        public DepthTextureMode depthTextureMode { get; set; }
-        public StereoTargetEyeMask stereoTargetEye { get; set; } = StereoTargetEyeMask.Both;
         public bool useOcclusionCulling { get; set; } = true;
         public bool allowHDR { get; set; } = true;
         [Obsolete] public bool hdr { get => allowHDR; set => allowHDR = value; }
-        public bool allowMSAA { get; set; } = true;
-        public bool stereoEnabled => false;
-        public int targetDisplay { get; set; }
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 
         float? m_Aspect;
         public float aspect { get => m_Aspect ?? (pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f); set => m_Aspect = value; }
-        public void ResetAspect() => m_Aspect = null;
 
         float TargetWidth => targetTexture != null ? targetTexture.width : Screen.width;
         float TargetHeight => targetTexture != null ? targetTexture.height : Screen.height;
@@ -49,8 +40,6 @@ namespace UnityEngine
         }
         public int pixelWidth => (int)(rect.width * TargetWidth);
         public int pixelHeight => (int)(rect.height * TargetHeight);
-        public int scaledPixelWidth => pixelWidth;
-        public int scaledPixelHeight => pixelHeight;
 
         // ---- the camera list ----
 
@@ -71,37 +60,6 @@ namespace UnityEngine
                 foreach (var c in Enabled()) if (c.CompareTag("MainCamera")) return c;
                 return null;
             }
-        }
-
-        public static Camera current => main;
-
-        public static Camera[] allCameras => new List<Camera>(Enabled()).ToArray();
-        public static int allCamerasCount => allCameras.Length;
-        public static int GetAllCameras(Camera[] cameras)
-        {
-            var all = allCameras;
-            int n = Math.Min(all.Length, cameras.Length);
-            Array.Copy(all, cameras, n);
-            return n;
-        }
-
-        public void Render() { }
-        public void RenderWithShader(Shader shader, string replacementTag) { }
-        public void SetReplacementShader(Shader shader, string replacementTag) { }
-        public void ResetReplacementShader() { }
-
-        public void CopyFrom(Camera other)
-        {
-            if (other == null) return;
-            fieldOfView = other.fieldOfView; orthographic = other.orthographic; orthographicSize = other.orthographicSize;
-            nearClipPlane = other.nearClipPlane; farClipPlane = other.farClipPlane; cullingMask = other.cullingMask;
-            clearFlags = other.clearFlags; backgroundColor = other.backgroundColor; depth = other.depth;
-            targetTexture = other.targetTexture; renderingPath = other.renderingPath; rect = other.rect;
-            depthTextureMode = other.depthTextureMode; useOcclusionCulling = other.useOcclusionCulling; allowHDR = other.allowHDR;
-            allowMSAA = other.allowMSAA; m_Aspect = other.m_Aspect;
-            transform.position = other.transform.position;
-            transform.rotation = other.transform.rotation;
-            transform.localScale = other.transform.localScale;
         }
 
         // ---- conversions ----
@@ -152,18 +110,6 @@ namespace UnityEngine
         }
 
         public Ray ScreenPointToRay(Vector3 p) => ViewportPointToRay(ScreenToViewportPoint(p));
-
-        public Matrix4x4 worldToCameraMatrix => Matrix4x4.Scale(new Vector3(1f, 1f, -1f)) * transform.worldToLocalMatrix;
-        public Matrix4x4 cameraToWorldMatrix => worldToCameraMatrix.inverse;
-        public Matrix4x4 projectionMatrix
-        {
-            get => orthographic
-                ? Matrix4x4.Ortho(-orthographicSize * aspect, orthographicSize * aspect, -orthographicSize, orthographicSize, nearClipPlane, farClipPlane)
-                : Matrix4x4.Perspective(fieldOfView, aspect, nearClipPlane, farClipPlane);
-            set { }
-        }
-        public void ResetProjectionMatrix() { }
-        public void ResetWorldToCameraMatrix() { }
     }
 
     /// <summary>Unity's mouse events (OnMouseEnter/Over/Exit/Down/Drag/Up/UpAsButton), once per frame before Update.</summary>

@@ -32,7 +32,7 @@ namespace UnityEngine
             {
                 var ft = from.transform;
                 var tt = ft is RectTransform ? new RectTransform() : new Transform();
-                var go = new GameObject(from.name, tt) { tag = from.tag, layer = from.layer, m_ActiveSelf = from.m_ActiveSelf, isStatic = from.isStatic, hideFlags = from.hideFlags };
+                var go = new GameObject(from.name, tt) { tag = from.tag, layer = from.layer, m_ActiveSelf = from.m_ActiveSelf };
                 created.Add(go);
                 map[from] = go;
                 map[ft] = tt;

@@ -1,7 +1,7 @@
 // Stand-in for Unity's coroutine scheduler and Invoke timers (the engine is not available here): yield
-// instructions (null, WaitForSeconds, WaitForSecondsRealtime, WaitUntil, WaitWhile, WaitForEndOfFrame,
-// WaitForFixedUpdate, nested IEnumerator and Coroutine, AsyncOperation, CustomYieldInstruction), resumed by
-// PlayerLoop at Unity's points of the frame; Invoke/InvokeRepeating by method name on scaled time.
+// instructions (null, WaitForSeconds, WaitUntil, WaitForEndOfFrame, WaitForFixedUpdate, nested IEnumerator
+// and Coroutine, AsyncOperation, CustomYieldInstruction), resumed by PlayerLoop at Unity's points of the
+// frame; Invoke by method name on scaled time.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -28,36 +28,11 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-    public partial class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        float m_WaitUntil = -1f;
-        public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (m_WaitUntil < 0f) m_WaitUntil = Time.realtimeSinceStartup + waitTime;
-                bool wait = Time.realtimeSinceStartup < m_WaitUntil;
-                if (!wait) m_WaitUntil = -1f;
-                return wait;
-            }
-        }
-        public override void Reset() { m_WaitUntil = -1f; }
-    }
-
     public sealed partial class WaitUntil : CustomYieldInstruction
     {
         readonly Func<bool> m_Predicate;
         public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
         public override bool keepWaiting => !m_Predicate();
-    }
-
-    public sealed partial class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting => m_Predicate();
     }
 
     public partial class AsyncOperation : YieldInstruction
@@ -66,7 +41,6 @@ namespace UnityEngine
         internal float m_Progress;
         public bool isDone => m_IsDone;
         public float progress => m_Progress;
-        public int priority { get; set; }
         public bool allowSceneActivation { get; set; } = true;
         public event Action<AsyncOperation> completed;
 
@@ -84,7 +58,6 @@ namespace UnityEngine
 
         internal MonoBehaviour m_Owner;
         internal IEnumerator m_Root;
-        internal string m_MethodName;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal Wait m_Wait;
         internal object m_WaitOn;
@@ -99,7 +72,7 @@ namespace UnityEngine
     {
         static readonly List<Coroutine> s_Running = new List<Coroutine>();
 
-        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) throw new NullReferenceException("routine is null");
             if (!owner || !owner.gameObject.m_ActiveState)
@@ -107,7 +80,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + (owner ? owner.name : "null") + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { m_Owner = owner, m_Root = routine, m_MethodName = methodName };
+            var co = new Coroutine { m_Owner = owner, m_Root = routine };
             co.m_Stack.Push(routine);
             s_Running.Add(co);
             Advance(co);
@@ -223,23 +196,20 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public string method;
-            public float due, repeat;
+            public float due;
         }
 
         static readonly List<Entry> s_Entries = new List<Entry>();
 
-        internal static void Add(MonoBehaviour owner, string method, float time, float repeat)
+        internal static void Add(MonoBehaviour owner, string method, float time)
         {
             if (Messages.Find(owner.GetType(), method, null) == null)
                 Debug.LogError("Trying to Invoke method: " + owner.GetType().Name + "." + method + " couldn't be called.");
-            s_Entries.Add(new Entry { owner = owner, method = method, due = Time.time + Math.Max(0f, time), repeat = repeat });
+            s_Entries.Add(new Entry { owner = owner, method = method, due = Time.time + Math.Max(0f, time) });
         }
 
         internal static void Cancel(MonoBehaviour owner, string method) =>
             s_Entries.RemoveAll(e => ReferenceEquals(e.owner, owner) && (method == null || e.method == method));
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method) =>
-            s_Entries.Exists(e => ReferenceEquals(e.owner, owner) && (method == null || e.method == method));
 
         /// <summary>Calls every invoke that is due by scaled time.</summary>
         internal static void Run()
@@ -248,8 +218,7 @@ namespace UnityEngine
             {
                 if (!s_Entries.Contains(e) || e.due > Time.time) continue;
                 if (!e.owner) { s_Entries.Remove(e); continue; }
-                if (e.repeat > 0f) e.due += e.repeat;
-                else s_Entries.Remove(e);
+                s_Entries.Remove(e);
                 var m = Messages.Find(e.owner.GetType(), e.method, null);
                 if (m != null) Messages.Call(e.owner, m, null);
             }

@@ -20,18 +20,6 @@ namespace UnityEngine
 
         internal static GameObject[] AllGameObjects() => s_Objects.ToArray();
 
-        internal static int RootIndex(Transform t)
-        {
-            int i = 0;
-            foreach (var go in s_Objects)
-            {
-                if (go.transform.m_Parent is not null || go.transform.root.gameObject.m_Scene != t.gameObject.m_Scene) continue;
-                if (ReferenceEquals(go.transform, t)) return i;
-                i++;
-            }
-            return -1;
-        }
-
         internal static List<Object> FindLive(Type type, bool includeInactive)
         {
             var result = new List<Object>();
@@ -308,7 +296,6 @@ namespace UnityEngine
 
     public partial class MissingReferenceException : Exception
     {
-        public MissingReferenceException() { }
         public MissingReferenceException(string message) : base(message) { }
     }
 
@@ -361,7 +348,7 @@ namespace UnityEngine
                 return null;
             }
             if (result is IEnumerator routine && target is MonoBehaviour mb && m.ReturnType == typeof(IEnumerator) && !mb.m_Destroyed)
-                Coroutines.Start(mb, routine, null);
+                Coroutines.Start(mb, routine);
             return result;
         }
 

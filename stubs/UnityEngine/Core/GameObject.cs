@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.GameObject (the engine is not available here): a component list, activation
-// (driving Awake/OnEnable/OnDisable), tag and layer, Find by name or path, FindWithTag, SendMessage,
+// (driving Awake/OnEnable/OnDisable), tag and layer, Find by name or path, FindGameObjectsWithTag, SendMessage,
 // CreatePrimitive and the scene the object belongs to.
 using System;
 using System.Collections.Generic;
@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
-    public enum PrimitiveType { Sphere = 0, Capsule = 1, Cylinder = 2, Cube = 3, Plane = 4, Quad = 5 }
+    public enum PrimitiveType { Sphere = 0, Capsule = 1, Cylinder = 2, Plane = 4, Quad = 5 }
 
     public sealed partial class GameObject : Object
     {
@@ -54,7 +54,6 @@ namespace UnityEngine
 
         public bool activeSelf => m_ActiveSelf;
         public bool activeInHierarchy => !m_Destroyed && m_ActiveSelf && (transform.m_Parent is null || transform.m_Parent.gameObject.activeInHierarchy);
-        [Obsolete] public bool active { get => activeInHierarchy; set => SetActive(value); }
 
         public void SetActive(bool value)
         {
@@ -66,9 +65,6 @@ namespace UnityEngine
         public string tag { get => m_Tag; set => m_Tag = string.IsNullOrEmpty(value) ? "Untagged" : value; }
         public bool CompareTag(string tag) => m_Tag == tag;
         public int layer { get; set; }
-        public bool isStatic { get; set; }
-
-        public Scene scene => new Scene(transform.root.gameObject.m_Scene);
 
         // ---- components ----
 
@@ -83,23 +79,8 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 
-        public Component GetComponent(string type)
-        {
-            foreach (var c in m_Components) if (c.GetType().Name == type || c.GetType().FullName == type) return c;
-            return null;
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
-        public Component[] GetComponents(Type type) => Collect(type, false, false, false).ToArray();
         public T[] GetComponents<T>() => Cast<T>(Collect(typeof(T), false, false, false));
-        public void GetComponents<T>(List<T> results) { results.Clear(); foreach (var c in Collect(typeof(T), false, false, false)) results.Add((T)(object)c); }
 
-        public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             var list = Collect(type, true, false, includeInactive, true);
@@ -108,33 +89,15 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() => (T)(object)GetComponentInChildren(typeof(T), false);
         public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
 
-        public Component[] GetComponentsInChildren(Type type) => GetComponentsInChildren(type, false);
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive) => Collect(type, true, false, includeInactive).ToArray();
         public T[] GetComponentsInChildren<T>() => Cast<T>(Collect(typeof(T), true, false, false));
         public T[] GetComponentsInChildren<T>(bool includeInactive) => Cast<T>(Collect(typeof(T), true, false, includeInactive));
-        public void GetComponentsInChildren<T>(List<T> results) => GetComponentsInChildren(false, results);
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-        {
-            results.Clear();
-            foreach (var c in Collect(typeof(T), true, false, includeInactive)) results.Add((T)(object)c);
-        }
 
-        public Component GetComponentInParent(Type type) => GetComponentInParent(type, false);
         public Component GetComponentInParent(Type type, bool includeInactive)
         {
             var list = Collect(type, false, true, includeInactive, true);
             return list.Count > 0 ? list[0] : null;
         }
-        public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T), false);
         public T GetComponentInParent<T>(bool includeInactive) => (T)(object)GetComponentInParent(typeof(T), includeInactive);
-        public Component[] GetComponentsInParent(Type type, bool includeInactive = false) => Collect(type, false, true, includeInactive).ToArray();
-        public T[] GetComponentsInParent<T>() => Cast<T>(Collect(typeof(T), false, true, false));
-        public T[] GetComponentsInParent<T>(bool includeInactive) => Cast<T>(Collect(typeof(T), false, true, includeInactive));
-        public void GetComponentsInParent<T>(bool includeInactive, List<T> results)
-        {
-            results.Clear();
-            foreach (var c in Collect(typeof(T), false, true, includeInactive)) results.Add((T)(object)c);
-        }
 
         static T[] Cast<T>(List<Component> list)
         {
@@ -167,43 +130,11 @@ namespace UnityEngine
 
         // ---- messages ----
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool found = activeInHierarchy && Messages.SendToObject(this, methodName, value, true);
             if (!found && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string methodName, object parameter) => BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            bool found = false;
-            void Down(GameObject go)
-            {
-                if (!go.activeInHierarchy) return;
-                found |= Messages.SendToObject(go, methodName, parameter, true);
-                foreach (var child in go.transform.m_Children.ToArray()) Down(child.gameObject);
-            }
-            Down(this);
-            if (!found && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-
-        public void SendMessageUpwards(string methodName) => SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessageUpwards(string methodName, object value) => SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver);
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) => SendMessageUpwards(methodName, null, options);
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            bool found = false;
-            for (var t = transform; t is not null; t = t.m_Parent)
-                if (t.gameObject.activeInHierarchy) found |= Messages.SendToObject(t.gameObject, methodName, value, true);
-            if (!found && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
         }
 
         // ---- finding ----
@@ -226,15 +157,6 @@ namespace UnityEngine
                 if (ok && rooted && t.m_Parent is not null) ok = false;
                 if (ok) return go;
             }
-            return null;
-        }
-
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (var go in Engine.AllGameObjects())
-                if (go.activeInHierarchy && go.m_Tag == tag) return go;
             return null;
         }
 

@@ -2,19 +2,10 @@
 // semantics for destroyed objects, Destroy at the end of the frame, Instantiate cloning a hierarchy,
 // DontDestroyOnLoad and FindObject(s)OfType over the live scene objects.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.Reflection;
 
 namespace UnityEngine
 {
-    [Flags]
-    public enum HideFlags
-    {
-        None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8,
-        DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61
-    }
-
     public partial class Object
     {
         static int s_NextId;
@@ -26,10 +17,6 @@ namespace UnityEngine
         internal virtual string GetObjectName() => m_Name;
         internal virtual void SetObjectName(string value) => m_Name = value ?? "";
 
-        public HideFlags hideFlags { get; set; }
-
-        public int GetInstanceID() => m_InstanceId;
-
         public override int GetHashCode() => m_InstanceId;
 
         public override bool Equals(object other)
@@ -39,8 +26,6 @@ namespace UnityEngine
         }
 
         public override string ToString() => m_Destroyed ? "null" : name + " (" + GetType().FullName + ")";
-
-        internal bool IsAlive => !m_Destroyed;
 
         static bool Same(Object a, Object b)
         {
@@ -69,22 +54,6 @@ namespace UnityEngine
             Engine.QueueDestroy(obj, Time.time + Math.Max(0f, t));
         }
 
-        public static void DestroyImmediate(Object obj) => DestroyImmediate(obj, false);
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-        {
-            if (!obj) return;
-            if (obj is Transform)
-            {
-                Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
-                return;
-            }
-            Engine.DestroyNow(obj, true);
-        }
-
-        public static void DestroyObject(Object obj) => Destroy(obj);
-        public static void DestroyObject(Object obj, float t) => Destroy(obj, t);
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -105,10 +74,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-
-        public static Object[] FindObjectsOfType(Type type) => Engine.FindLive(type, false).ToArray();
-
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             var list = Engine.FindLive(typeof(T), false);
@@ -120,22 +85,8 @@ namespace UnityEngine
         // ---- instantiation ----
 
         public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null, null);
-        public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, false, null, null);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) =>
-            Cloner.Clone(original, parent, instantiateInWorldSpace, null, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
-            Cloner.Clone(original, null, true, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) =>
-            Cloner.Clone(original, parent, true, position, rotation);
 
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object =>
-            (T)Instantiate((Object)original, parent, worldPositionStays);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            (T)Instantiate((Object)original, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            (T)Instantiate((Object)original, position, rotation, parent);
 
         /// <summary>Memberwise copy for objects that are neither GameObjects nor Components (materials, assets).</summary>
         internal Object ShallowClone()

@@ -1,6 +1,6 @@
 // Stand-in for the engine's frame loop (the engine is not available here): the host calls PlayerLoop to run
 // frames. One Step = input edges, pending Start, FixedUpdate and physics (once per step, skipped while
-// timeScale is 0), mouse events, Update, coroutines and invokes that are due, LateUpdate, end-of-frame
+// timeScale is 0), mouse events, Update, coroutines and invokes that are due, LateUpdate, OnGUI, end-of-frame
 // coroutines, pending destroys, pending scene loads. Before each Step it waits up to 100 ms of real time for
 // WWW requests in flight, so a local server's answer lands within a frame while timeouts count game time.
 using System;
@@ -19,7 +19,6 @@ namespace UnityEngine
 
             if (Time.timeScale > 0f)
             {
-                Time.AdvanceFixed();
                 Time.s_InFixedStep = true;
                 try
                 {
@@ -36,6 +35,7 @@ namespace UnityEngine
             Invokes.Run();
             Coroutines.RunUpdate();
             Engine.RunFrameMessage("LateUpdate");
+            Engine.RunFrameMessage("OnGUI");
             Coroutines.Run(Coroutine.Wait.EndOfFrame);
             Engine.RunPendingDestroys();
             SceneManagement.SceneManager.RunPendingLoads();
@@ -76,6 +76,9 @@ namespace UnityEngine
             PlayerPrefs.DeleteAll();
             Application.quitRequested = false;
             Application.quitExitCode = 0;
+            AudioListener.volume = 1f;
+            AudioListener.pause = false;
+            Screen.fullScreenMode = FullScreenMode.FullScreenWindow;
         }
     }
 }

@@ -10,13 +10,10 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode { Single = 0, Additive = 1 }
 
-    public enum UnloadSceneOptions { None = 0, UnloadAllEmbeddedSceneObjects = 1 }
-
     internal sealed class SceneData
     {
         internal int handle;
         internal string name;
-        internal bool loaded;
     }
 
     public partial struct Scene : IEquatable<Scene>
@@ -26,30 +23,8 @@ namespace UnityEngine.SceneManagement
 
         public int handle => m_Data?.handle ?? 0;
         public string name => m_Data?.name;
-        public string path => m_Data == null ? null : "Assets/Scenes/" + m_Data.name + ".unity";
         public int buildIndex => m_Data == null ? -1 : SceneManager.buildScenes.IndexOf(m_Data.name);
-        public bool isLoaded => m_Data != null && m_Data.loaded;
-        public bool isDirty => false;
-        public bool IsValid() => m_Data != null;
-        public int rootCount => GetRootGameObjects().Length;
 
-        public GameObject[] GetRootGameObjects()
-        {
-            var list = new List<GameObject>();
-            GetRootGameObjects(list);
-            return list.ToArray();
-        }
-
-        public void GetRootGameObjects(List<GameObject> rootGameObjects)
-        {
-            rootGameObjects.Clear();
-            if (m_Data == null) return;
-            foreach (var go in Engine.AllGameObjects())
-                if (!go.m_Destroyed && go.transform.m_Parent is null && go.m_Scene == m_Data) rootGameObjects.Add(go);
-        }
-
-        public static bool operator ==(Scene a, Scene b) => a.m_Data == b.m_Data;
-        public static bool operator !=(Scene a, Scene b) => a.m_Data != b.m_Data;
         public bool Equals(Scene other) => m_Data == other.m_Data;
         public override bool Equals(object other) => other is Scene s && Equals(s);
         public override int GetHashCode() => handle;
@@ -65,7 +40,7 @@ namespace UnityEngine.SceneManagement
         static readonly List<SceneData> s_Loaded = new List<SceneData>();
         static readonly List<(string name, LoadSceneMode mode, AsyncOperation op)> s_Pending = new List<(string, LoadSceneMode, AsyncOperation)>();
         internal static SceneData ActiveSceneData = NewScene("");
-        internal static readonly SceneData DontDestroyOnLoadScene = new SceneData { handle = -1, name = "DontDestroyOnLoad", loaded = true };
+        internal static readonly SceneData DontDestroyOnLoadScene = new SceneData { handle = -1, name = "DontDestroyOnLoad" };
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
         public static event UnityAction<Scene> sceneUnloaded;
@@ -73,60 +48,18 @@ namespace UnityEngine.SceneManagement
 
         static SceneData NewScene(string name)
         {
-            var data = new SceneData { handle = s_NextHandle++, name = name, loaded = true };
+            var data = new SceneData { handle = s_NextHandle++, name = name };
             s_Loaded.Add(data);
             return data;
         }
 
-        public static int sceneCount => s_Loaded.Count;
-        public static int sceneCountInBuildSettings => buildScenes.Count;
-
         public static Scene GetActiveScene() => new Scene(ActiveSceneData);
-
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (!scene.IsValid() || !scene.isLoaded) return false;
-            var old = GetActiveScene();
-            ActiveSceneData = s_Loaded.Find(d => d.handle == scene.handle);
-            activeSceneChanged?.Invoke(old, scene);
-            return true;
-        }
-
-        public static Scene GetSceneAt(int index) => new Scene(s_Loaded[index]);
-        public static Scene GetSceneByName(string name) => new Scene(s_Loaded.Find(d => d.name == name));
-        public static Scene GetSceneByBuildIndex(int buildIndex) =>
-            buildIndex >= 0 && buildIndex < buildScenes.Count ? GetSceneByName(buildScenes[buildIndex]) : default(Scene);
 
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
         public static void LoadScene(string sceneName, LoadSceneMode mode) => Queue(sceneName, mode);
-        public static void LoadScene(int sceneBuildIndex) => LoadScene(sceneBuildIndex, LoadSceneMode.Single);
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) => Queue(NameOf(sceneBuildIndex), mode);
 
         public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => Queue(sceneName, mode);
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => LoadSceneAsync(sceneBuildIndex, LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) => Queue(NameOf(sceneBuildIndex), mode);
-
-        public static AsyncOperation UnloadSceneAsync(string sceneName) => UnloadSceneAsync(GetSceneByName(sceneName));
-        public static AsyncOperation UnloadSceneAsync(Scene scene)
-        {
-            var op = new AsyncOperation();
-            var data = s_Loaded.Find(d => d.handle == scene.handle);
-            if (data == null) return null;
-            Engine.DestroyScene(data);
-            data.loaded = false;
-            s_Loaded.Remove(data);
-            sceneUnloaded?.Invoke(scene);
-            op.Complete();
-            return op;
-        }
-
-        static string NameOf(int index)
-        {
-            if (index >= 0 && index < buildScenes.Count) return buildScenes[index];
-            Debug.LogError("Cannot load scene: Invalid scene with build index " + index + " (SceneManager.buildScenes has " + buildScenes.Count + ").");
-            return null;
-        }
 
         static AsyncOperation Queue(string name, LoadSceneMode mode)
         {
@@ -164,13 +97,11 @@ namespace UnityEngine.SceneManagement
             foreach (var data in s_Loaded.ToArray())
             {
                 Engine.DestroyScene(data);
-                data.loaded = false;
                 s_Loaded.Remove(data);
                 sceneUnloaded?.Invoke(new Scene(data));
             }
             var old = GetActiveScene();
             ActiveSceneData = NewScene(name);
-            Time.s_LevelLoadTime = Time.time;
             var scene = GetActiveScene();
             activeSceneChanged?.Invoke(old, scene);
             foreach (var b in Engine.s_Behaviours.ToArray())

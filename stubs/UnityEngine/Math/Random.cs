@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Random: a seedable xorshift128 generator with Unity's ranges
+// Stand-in for Unity's UnityEngine.Random: a xorshift128 generator with Unity's ranges
 // (int Range excludes max, float Range and value include both ends).
 using System;
 
@@ -8,11 +8,9 @@ namespace UnityEngine
     {
         static uint s0, s1, s2, s3;
 
-        static Random() { InitState(Environment.TickCount); }
-
-        public static void InitState(int seed)
+        static Random()
         {
-            s0 = (uint)seed;
+            s0 = (uint)Environment.TickCount;
             s1 = s0 * 1812433253u + 1u;
             s2 = s1 * 1812433253u + 1u;
             s3 = s2 * 1812433253u + 1u;
@@ -45,38 +43,6 @@ namespace UnityEngine
                     Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
                     if (v.sqrMagnitude <= 1f) return v;
                 }
-            }
-        }
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector3 v = insideUnitSphere;
-                    if (v.sqrMagnitude > 1e-6f) return v.normalized;
-                }
-            }
-        }
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector2 v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-                    if (v.sqrMagnitude <= 1f) return v;
-                }
-            }
-        }
-        public static Quaternion rotation
-        {
-            get
-            {
-                // Uniform over rotations (Shoemake).
-                float u1 = value, u2 = value * 2f * Mathf.PI, u3 = value * 2f * Mathf.PI;
-                float a = Mathf.Sqrt(1f - u1), b = Mathf.Sqrt(u1);
-                return new Quaternion(a * Mathf.Sin(u2), a * Mathf.Cos(u2), b * Mathf.Sin(u3), b * Mathf.Cos(u3));
             }
         }
     }

@@ -2,19 +2,13 @@
 // component. Nothing is animated; they hold parameters and track which state (or clip) plays and for
 // how long, on scaled game time. A controller's states and transitions are written by the host (the
 // scene's controller asset is missing); an Animator without one sits in no state, as in Unity.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-
     public partial class AnimationClip : Object
     {
         public float length { get; set; }
-        public float frameRate { get; set; } = 60f;
-        public WrapMode wrapMode { get; set; }
-        public bool legacy { get; set; }
     }
 
     /// <summary>
@@ -52,17 +46,6 @@ namespace UnityEngine
         /// <summary>The state entered first; the first state added when not set.</summary>
         public string defaultState;
 
-        public AnimationClip[] animationClips
-        {
-            get
-            {
-                var clips = new AnimationClip[states.Count];
-                for (int i = 0; i < clips.Length; i++)
-                    clips[i] = new AnimationClip { name = states[i].name, length = states[i].length, wrapMode = states[i].loop ? WrapMode.Loop : WrapMode.Once };
-                return clips;
-            }
-        }
-
         public RuntimeAnimatorController AddState(string name, float length, bool loop = false)
         {
             states.Add(new State { name = name, length = length, loop = loop });
@@ -86,7 +69,6 @@ namespace UnityEngine
     {
         internal string stateName;
         internal float stateLength, stateTime;
-        internal bool looping;
 
         /// <summary>True for the state's name or its full path ("Base Layer.Name").</summary>
         public bool IsName(string name)
@@ -96,9 +78,6 @@ namespace UnityEngine
 
         public float normalizedTime => stateLength > 0f ? stateTime / stateLength : 0f;
         public float length => stateLength;
-        public bool loop => looping;
-        public int shortNameHash => stateName == null ? 0 : Animator.StringToHash(stateName);
-        public int fullPathHash => stateName == null ? 0 : Animator.StringToHash("Base Layer." + stateName);
     }
 
     public partial class Animator : Behaviour
@@ -111,9 +90,6 @@ namespace UnityEngine
         RuntimeAnimatorController.State state;
         float stateTime, lastTime;
         float speedField = 1f;
-
-        /// <summary>Every state name passed to Play and every state entered, in order.</summary>
-        public readonly List<string> stateHistory = new List<string>();
 
         public RuntimeAnimatorController runtimeAnimatorController
         {
@@ -131,29 +107,16 @@ namespace UnityEngine
             }
         }
 
-        public bool applyRootMotion { get; set; }
-
         public float speed
         {
             get { return speedField; }
             set { Advance(); speedField = value; }
         }
 
-        public static int StringToHash(string name)
-        {
-            unchecked
-            {
-                int h = (int)2166136261;
-                foreach (char c in name ?? "") h = (h ^ c) * 16777619;
-                return h;
-            }
-        }
-
         void Enter(RuntimeAnimatorController.State next, float normalizedTime)
         {
             state = next;
             stateTime = normalizedTime * next.length;
-            stateHistory.Add(next.name);
         }
 
         // Brings the current state up to the present time, then follows transitions.
@@ -195,39 +158,19 @@ namespace UnityEngine
 
         float Number(string name) { return ints.TryGetValue(name, out int i) ? i : GetFloat(name); }
 
-        public void Play(string stateName) { Play(stateName, -1, 0f); }
-        public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
-
-        /// <summary>Enters the named state (a 1 s state when the controller does not know it, like an empty Unity state).</summary>
-        public void Play(string stateName, int layer, float normalizedTime)
-        {
-            Advance();
-            RuntimeAnimatorController.State next = controller != null ? controller.Find(stateName) : null;
-            Enter(next ?? new RuntimeAnimatorController.State { name = stateName }, float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime);
-            Advance();
-        }
-
-        public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
-
         public void SetTrigger(string name) { triggers.Add(name); Advance(); }
-        public void ResetTrigger(string name) { triggers.Remove(name); }
         public bool GetTrigger(string name) { return triggers.Contains(name); }
         public void SetBool(string name, bool value) { bools[name] = value; Advance(); }
         public bool GetBool(string name) { return bools.TryGetValue(name, out bool b) && b; }
-        public void SetFloat(string name, float value) { floats[name] = value; Advance(); }
         public float GetFloat(string name) { return floats.TryGetValue(name, out float f) ? f : 0f; }
-        public void SetInteger(string name, int value) { ints[name] = value; Advance(); }
-        public int GetInteger(string name) { return ints.TryGetValue(name, out int i) ? i : 0; }
 
         /// <summary>The state playing now; an empty info (no name, length 0) when in no state.</summary>
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             Advance();
             if (state == null) return default(AnimatorStateInfo);
-            return new AnimatorStateInfo { stateName = state.name, stateLength = state.length, stateTime = stateTime, looping = state.loop };
+            return new AnimatorStateInfo { stateName = state.name, stateLength = state.length, stateTime = stateTime };
         }
-
-        public bool IsInTransition(int layerIndex) { return false; }
     }
 
     public partial class AnimationState
@@ -238,9 +181,7 @@ namespace UnityEngine
         bool enabledField;
 
         public float speed { get { return speedField; } set { Rebase(); speedField = value; } }
-        public float weight { get; set; } = 1f;
         public bool enabled { get { return enabledField; } set { Rebase(); enabledField = value; } }
-        public WrapMode wrapMode { get; set; }
         public float length => clip == null ? 0f : clip.length;
 
         internal float baseTime, baseStamp;
@@ -252,29 +193,17 @@ namespace UnityEngine
             set { baseTime = value; baseStamp = Time.time; }
         }
 
-        public float normalizedTime
-        {
-            get { return length > 0f ? time / length : 0f; }
-            set { time = value * length; }
-        }
 
         internal void Rebase() { baseTime = time; baseStamp = Time.time; }
     }
 
     /// <summary>The legacy Animation component: named clip states, one playing at a time.</summary>
-    public partial class Animation : Behaviour, IEnumerable
+    public partial class Animation : Behaviour
     {
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         AnimationState playingState;
 
         public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
-        public WrapMode wrapMode { get; set; }
-
-        public void AddClip(AnimationClip clip, string newName)
-        {
-            states[newName] = new AnimationState { name = newName, clip = clip, wrapMode = clip.wrapMode };
-        }
 
         /// <summary>The state of the named clip; made on first use with a blank clip, since the clips are missing.</summary>
         public AnimationState this[string name]
@@ -284,13 +213,11 @@ namespace UnityEngine
                 if (!states.TryGetValue(name, out AnimationState s))
                 {
                     var c = clip != null && clip.name == name ? clip : new AnimationClip { name = name };
-                    states[name] = s = new AnimationState { name = name, clip = c, wrapMode = c.wrapMode };
+                    states[name] = s = new AnimationState { name = name, clip = c };
                 }
                 return s;
             }
         }
-
-        public bool Play() { return clip != null && Play(clip.name); }
 
         public bool Play(string animation)
         {
@@ -300,34 +227,5 @@ namespace UnityEngine
             playingState = s;
             return true;
         }
-
-        public bool IsPlaying(string name) { return isPlaying && playingState.name == name; }
-
-        /// <summary>True while a clip plays: looping, held (speed 0), or not yet at its end.</summary>
-        public bool isPlaying
-        {
-            get
-            {
-                if (playingState == null || !playingState.enabled) return false;
-                WrapMode mode = playingState.wrapMode == WrapMode.Default ? wrapMode : playingState.wrapMode;
-                if (mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever || playingState.speed == 0f) return true;
-                float t = playingState.time;
-                if (playingState.speed > 0f ? t < playingState.length : t > 0f) return true;
-                Stop();
-                return false;
-            }
-        }
-
-        public void Stop()
-        {
-            if (playingState == null) return;
-            playingState.enabled = false;
-            playingState.time = 0f;
-            playingState = null;
-        }
-
-        public void Stop(string name) { if (playingState != null && playingState.name == name) Stop(); }
-
-        public IEnumerator GetEnumerator() { return states.Values.GetEnumerator(); }
     }
 }

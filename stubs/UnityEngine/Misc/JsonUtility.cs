@@ -1,6 +1,6 @@
-// Stand-in for UnityEngine.JsonUtility: JSON to and from objects the way Unity's serializer sees them
+// Stand-in for UnityEngine.JsonUtility: JSON to objects the way Unity's serializer sees them
 // (public fields and [SerializeField] private ones, nested classes/structs, arrays and List<T>; no
-// properties, dictionaries or object references), parsed and written with System.Text.Json.
+// properties, dictionaries or object references), parsed with System.Text.Json.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,19 +16,6 @@ namespace UnityEngine
     {
         const int MaxDepth = 10;
 
-        public static string ToJson(object obj) { return ToJson(obj, false); }
-
-        public static string ToJson(object obj, bool prettyPrint)
-        {
-            if (obj == null) return "";
-            using (var stream = new MemoryStream())
-            {
-                using (var writer = new Utf8JsonWriter(stream, new JsonWriterOptions { Indented = prettyPrint, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
-                    WriteObject(writer, obj, 0);
-                return Encoding.UTF8.GetString(stream.ToArray());
-            }
-        }
-
         public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
 
         public static object FromJson(string json, Type type)
@@ -37,14 +24,6 @@ namespace UnityEngine
             object target = Activator.CreateInstance(type, true);
             using (var doc = Parse(json))
                 return ReadObject(doc.RootElement, target, 0);
-        }
-
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            if (objectToOverwrite == null) throw new ArgumentNullException(nameof(objectToOverwrite));
-            if (string.IsNullOrWhiteSpace(json)) return;
-            using (var doc = Parse(json))
-                ReadObject(doc.RootElement, objectToOverwrite, 0);
         }
 
         static JsonDocument Parse(string json)
@@ -79,42 +58,6 @@ namespace UnityEngine
         static bool IsElement(Type t)
         {
             return !t.IsArray && !(t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) && IsSerializable(t);
-        }
-
-        // ---- writing ----
-
-        static void WriteObject(Utf8JsonWriter w, object obj, int depth)
-        {
-            w.WriteStartObject();
-            if (depth <= MaxDepth)
-                foreach (FieldInfo f in SerializedFields(obj.GetType()))
-                {
-                    w.WritePropertyName(f.Name);
-                    WriteValue(w, f.GetValue(obj), f.FieldType, depth);
-                }
-            w.WriteEndObject();
-        }
-
-        static void WriteValue(Utf8JsonWriter w, object value, Type type, int depth)
-        {
-            if (type == typeof(string)) { w.WriteStringValue((string)value ?? ""); return; }
-            if (type == typeof(bool)) { w.WriteBooleanValue((bool)value); return; }
-            if (type.IsEnum) { w.WriteNumberValue(Convert.ToInt64(value)); return; }
-            if (type == typeof(float)) { w.WriteRawValue(((float)value).ToString("R", CultureInfo.InvariantCulture)); return; }
-            if (type == typeof(double)) { w.WriteNumberValue((double)value); return; }
-            if (type == typeof(char)) { w.WriteNumberValue((char)value); return; }
-            if (type == typeof(ulong)) { w.WriteNumberValue((ulong)value); return; }
-            if (type.IsPrimitive) { w.WriteNumberValue(Convert.ToInt64(value)); return; }
-            if (type.IsArray || type.IsGenericType)
-            {
-                Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-                w.WriteStartArray();
-                if (value != null)
-                    foreach (object item in (IEnumerable)value) WriteValue(w, item, element, depth + 1);
-                w.WriteEndArray();
-                return;
-            }
-            WriteObject(w, value ?? Activator.CreateInstance(type, true), depth + 1);
         }
 
         // ---- reading ----

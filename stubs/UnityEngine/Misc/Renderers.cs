@@ -10,8 +10,6 @@ namespace UnityEngine
         bool[] instanced = { false };
 
         public bool enabled { get; set; } = true;
-        public bool isVisible => enabled;
-        public int sortingOrder { get; set; }
 
         /// <summary>The first shared material; setting it replaces all the materials with that one.</summary>
         public Material sharedMaterial
@@ -59,13 +57,7 @@ namespace UnityEngine
 
     public partial class SkinnedMeshRenderer : Renderer { }
 
-    public partial class SpriteRenderer : Renderer
-    {
-        public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
-    }
+    public partial class SpriteRenderer : Renderer { }
 
     public partial class LineRenderer : Renderer
     {
@@ -75,7 +67,6 @@ namespace UnityEngine
         public Color endColor { get; set; } = Color.white;
         public float startWidth { get; set; } = 1f;
         public float endWidth { get; set; } = 1f;
-        public bool useWorldSpace { get; set; } = true;
 
         public int positionCount
         {
@@ -92,23 +83,7 @@ namespace UnityEngine
             if (index >= points.Count) positionCount = index + 1;
             points[index] = position;
         }
-
-        public Vector3 GetPosition(int index) { return points[index]; }
-
-        public void SetPositions(Vector3[] positions)
-        {
-            points.Clear();
-            points.AddRange(positions);
-        }
     }
 
-    public enum LightType { Spot = 0, Directional = 1, Point = 2, Area = 3 }
-
-    public partial class Light : Behaviour
-    {
-        public LightType type { get; set; } = LightType.Point;
-        public Color color { get; set; } = Color.white;
-        public float intensity { get; set; } = 1f;
-        public float range { get; set; } = 10f;
-    }
+    public partial class Light : Behaviour { }
 }

@@ -50,38 +50,6 @@ namespace UnityEngine
             return asset;
         }
 
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            var list = new List<T>();
-            foreach (Object o in LoadAll(path, typeof(T))) list.Add((T)o);
-            return list.ToArray();
-        }
-
-        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(TextAsset)); }
-
-        /// <summary>The text assets in a folder (only the text exists here), or the one asset at that path.</summary>
-        public static Object[] LoadAll(string path, Type systemTypeInstance)
-        {
-            var list = new List<Object>();
-            string dir = Path.Combine(Application.dataPath, "Resources", path ?? "");
-            if (systemTypeInstance.IsAssignableFrom(typeof(TextAsset)) && Directory.Exists(dir))
-            {
-                var files = new List<string>(Directory.GetFiles(dir));
-                files.Sort(StringComparer.Ordinal);
-                foreach (string f in files)
-                    if (Array.IndexOf(textExtensions, Path.GetExtension(f).ToLowerInvariant()) >= 0)
-                        list.Add(Load((path ?? "").TrimEnd('/') + "/" + Path.GetFileNameWithoutExtension(f), typeof(TextAsset)));
-            }
-            else
-            {
-                Object one = Load(path, systemTypeInstance);
-                if (one != null) list.Add(one);
-            }
-            return list.ToArray();
-        }
-
-        public static void UnloadAsset(Object assetToUnload) { }
-
         public static AsyncOperation UnloadUnusedAssets()
         {
             var op = new AsyncOperation();

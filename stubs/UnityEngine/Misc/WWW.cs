@@ -16,10 +16,6 @@ namespace UnityEngine
         readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 
         public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-
-        /// <summary>The fields added so far, in order.</summary>
-        public IList<KeyValuePair<string, string>> fieldList => fields;
 
         /// <summary>The body, url-encoded (application/x-www-form-urlencoded).</summary>
         public byte[] data
@@ -55,8 +51,6 @@ namespace UnityEngine
         public WWW(string url) : this(url, (byte[])null, null) { }
 
         public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
 
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
@@ -116,18 +110,12 @@ namespace UnityEngine
 
         public override bool keepWaiting => !isDone;
 
-        public float progress => isDone ? 1f : 0f;
-
         /// <summary>Null on success, else the failure ("404 Not Found", a connection error, ...).</summary>
         public string error => isDone ? failure : null;
 
         public byte[] bytes => isDone ? body : new byte[0];
 
         public string text => Encoding.UTF8.GetString(bytes);
-
-        public Dictionary<string, string> responseHeaders => isDone ? headersIn : new Dictionary<string, string>();
-
-        public int bytesDownloaded => bytes.Length;
 
         public void Dispose()
         {

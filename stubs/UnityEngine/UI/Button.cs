@@ -1,11 +1,10 @@
-// Stand-in for Unity's UI Button: a click (pointer click or onClick.Invoke()) calls the onClick listeners.
+// Stand-in for Unity's UI Button: onClick holds the listeners a click calls.
 using System;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public partial class Button : Selectable, IPointerClickHandler
+    public partial class Button : Selectable
     {
         [Serializable]
         public partial class ButtonClickedEvent : UnityEvent { }
@@ -13,18 +12,5 @@ namespace UnityEngine.UI
         [SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
         public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
-
-        private void Press()
-        {
-            if (!IsActive() || !IsInteractable()) return;
-            m_OnClick.Invoke();
-        }
-
-        /// <summary>A left click on an active, interactable button invokes onClick.</summary>
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left) return;
-            Press();
-        }
     }
 }

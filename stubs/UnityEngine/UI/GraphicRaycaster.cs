@@ -7,25 +7,9 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(Canvas))]
     public partial class GraphicRaycaster : BaseRaycaster
     {
-        public enum BlockingObjects { None = 0, TwoD = 1, ThreeD = 2, All = 3 }
-
         [SerializeField] private bool m_IgnoreReversedGraphics = true;
-        [SerializeField] private BlockingObjects m_BlockingObjects = BlockingObjects.None;
-
-        public bool ignoreReversedGraphics { get { return m_IgnoreReversedGraphics; } set { m_IgnoreReversedGraphics = value; } }
-        public BlockingObjects blockingObjects { get { return m_BlockingObjects; } set { m_BlockingObjects = value; } }
 
         private Canvas canvas { get { return GetComponent<Canvas>(); } }
-
-        public override int sortOrderPriority
-        {
-            get { var c = canvas; return c != null && c.renderMode == RenderMode.ScreenSpaceOverlay ? c.sortingOrder : base.sortOrderPriority; }
-        }
-
-        public override int renderOrderPriority
-        {
-            get { var c = canvas; return c != null && c.renderMode == RenderMode.ScreenSpaceOverlay ? c.rootCanvas.renderOrder : base.renderOrderPriority; }
-        }
 
         /// <summary>None for an overlay canvas (its rect positions are screen pixels); otherwise the canvas camera or the main camera.</summary>
         public override Camera eventCamera
@@ -39,7 +23,7 @@ namespace UnityEngine.UI
             }
         }
 
-        public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
+        public void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
         {
             var c = canvas;
             if (c == null || !c.enabled) return;
@@ -78,13 +62,6 @@ namespace UnityEngine.UI
                 {
                     gameObject = g.gameObject,
                     module = this,
-                    distance = distance,
-                    screenPosition = point,
-                    worldPosition = cam != null ? ray.origin + ray.direction * distance : new Vector3(point.x, point.y, t.position.z),
-                    index = resultAppendList.Count,
-                    depth = g.depth,
-                    sortingLayer = c.sortingLayerID,
-                    sortingOrder = c.sortingOrder,
                 });
             }
         }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI InputField: text (limited and validated by content type) raising onValueChanged, focus, and onEndEdit when editing ends.
+// Stand-in for Unity's UI InputField: text (limited and validated) raising onValueChanged, focus, and onEndEdit when editing ends.
 // While focused it takes the frame's typed keys (Input.inputString): characters, backspace, Return ends a single line, Escape cancels.
 using System;
 using System.Text;
@@ -9,17 +9,15 @@ namespace UnityEngine.UI
 {
     public partial class InputField : Selectable, IPointerClickHandler
     {
-        public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
-        public enum InputType { Standard, AutoCorrect, Password }
-        public enum CharacterValidation { None, Integer, Decimal, Alphanumeric, Name, EmailAddress }
-        public enum LineType { SingleLine, MultiLineSubmit, MultiLineNewline }
+        public enum InputType { Standard, Password }
+        public enum CharacterValidation { None, Integer, Decimal, Alphanumeric }
+        public enum LineType { SingleLine, MultiLineNewline }
 
         [Serializable] public partial class SubmitEvent : UnityEvent<string> { }
         [Serializable] public partial class OnChangeEvent : UnityEvent<string> { }
 
         [SerializeField] protected Text m_TextComponent;
         [SerializeField] protected Graphic m_Placeholder;
-        [SerializeField] private ContentType m_ContentType = ContentType.Standard;
         [SerializeField] private InputType m_InputType = InputType.Standard;
         [SerializeField] private char m_AsteriskChar = '*';
         [SerializeField] private CharacterValidation m_CharacterValidation = CharacterValidation.None;
@@ -35,56 +33,7 @@ namespace UnityEngine.UI
         private string m_OriginalText = string.Empty;
         private bool m_WasCanceled;
 
-        public Text textComponent { get { return m_TextComponent; } set { m_TextComponent = value; UpdateLabel(); } }
-        public Graphic placeholder { get { return m_Placeholder; } set { m_Placeholder = value; UpdateLabel(); } }
-        public char asteriskChar { get { return m_AsteriskChar; } set { m_AsteriskChar = value; UpdateLabel(); } }
-        public InputType inputType { get { return m_InputType; } set { m_InputType = value; m_ContentType = ContentType.Custom; UpdateLabel(); } }
-        public LineType lineType { get { return m_LineType; } set { m_LineType = value; } }
-        public CharacterValidation characterValidation { get { return m_CharacterValidation; } set { m_CharacterValidation = value; } }
-        public int characterLimit { get { return m_CharacterLimit; } set { m_CharacterLimit = Math.Max(0, value); SetText(m_Text, true); } }
-        public bool readOnly { get { return m_ReadOnly; } set { m_ReadOnly = value; } }
-        public bool shouldActivateOnSelect { get { return m_ShouldActivateOnSelect; } set { m_ShouldActivateOnSelect = value; } }
-        public bool multiLine { get { return m_LineType != LineType.SingleLine; } }
-        public bool isFocused { get { return m_HasFocus; } }
-        public bool wasCanceled { get { return m_WasCanceled; } }
-        public int caretPosition { get; set; }
-
-        public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
-        public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-
-        /// <summary>The content type sets the input type, line type and validation it stands for.</summary>
-        public ContentType contentType
-        {
-            get { return m_ContentType; }
-            set
-            {
-                m_ContentType = value;
-                switch (value)
-                {
-                    case ContentType.Standard: Enforce(InputType.Standard, CharacterValidation.None, null); break;
-                    case ContentType.Autocorrected: Enforce(InputType.AutoCorrect, CharacterValidation.None, null); break;
-                    case ContentType.IntegerNumber: Enforce(InputType.Standard, CharacterValidation.Integer, LineType.SingleLine); break;
-                    case ContentType.DecimalNumber: Enforce(InputType.Standard, CharacterValidation.Decimal, LineType.SingleLine); break;
-                    case ContentType.Alphanumeric: Enforce(InputType.Standard, CharacterValidation.Alphanumeric, LineType.SingleLine); break;
-                    case ContentType.Name: Enforce(InputType.Standard, CharacterValidation.Name, LineType.SingleLine); break;
-                    case ContentType.EmailAddress: Enforce(InputType.Standard, CharacterValidation.EmailAddress, LineType.SingleLine); break;
-                    case ContentType.Password: Enforce(InputType.Password, CharacterValidation.None, LineType.SingleLine); break;
-                    case ContentType.Pin: Enforce(InputType.Password, CharacterValidation.Integer, LineType.SingleLine); break;
-                }
-                UpdateLabel();
-            }
-        }
-
-        private void Enforce(InputType input, CharacterValidation validation, LineType? line)
-        {
-            m_InputType = input;
-            m_CharacterValidation = validation;
-            if (line.HasValue) m_LineType = line.Value;
-        }
-
         public string text { get { return m_Text; } set { SetText(value, true); } }
-
-        public void SetTextWithoutNotify(string input) { SetText(input, false); }
 
         /// <summary>Stores the text after validation and the character limit; onValueChanged fires when it changed.</summary>
         protected virtual void SetText(string value, bool sendCallback)
@@ -93,7 +42,6 @@ namespace UnityEngine.UI
             if (m_CharacterLimit > 0 && value.Length > m_CharacterLimit) value = value.Substring(0, m_CharacterLimit);
             if (m_Text == value) return;
             m_Text = value;
-            caretPosition = m_Text.Length;
             UpdateLabel();
             if (sendCallback) m_OnValueChanged.Invoke(m_Text);
         }
@@ -153,7 +101,6 @@ namespace UnityEngine.UI
             m_HasFocus = true;
             m_WasCanceled = false;
             m_OriginalText = m_Text;
-            caretPosition = m_Text.Length;
         }
 
         /// <summary>Ends editing and raises onEndEdit with the text.</summary>
@@ -182,9 +129,6 @@ namespace UnityEngine.UI
                 else text = m_Text + c;
             }
         }
-
-        public void MoveTextEnd(bool shift) { caretPosition = m_Text.Length; }
-        public void MoveTextStart(bool shift) { caretPosition = 0; }
 
         public override void OnSelect(BaseEventData eventData)
         {

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Selectable (UnityEngine.UI): interactable state, pointer states with sprite swap, selection and navigation.
+// Stand-in for Unity's Selectable (UnityEngine.UI): interactable state, sprite swap, selection and navigation.
 using System;
 using UnityEngine.EventSystems;
 
@@ -19,20 +19,17 @@ namespace UnityEngine.UI
     public partial struct Navigation
     {
         [Flags]
-        public enum Mode { None = 0, Horizontal = 1, Vertical = 2, Automatic = 3, Explicit = 4 }
+        public enum Mode { None = 0, Vertical = 2, Automatic = 3, Explicit = 4 }
 
         public Mode mode { get; set; }
-        public Selectable selectOnUp { get; set; }
         public Selectable selectOnDown { get; set; }
-        public Selectable selectOnLeft { get; set; }
-        public Selectable selectOnRight { get; set; }
 
         public static Navigation defaultNavigation { get { return new Navigation { mode = Mode.Automatic }; } }
     }
 
-    public partial class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
+    public partial class Selectable : UIBehaviour, ISelectHandler, IDeselectHandler
     {
-        public enum Transition { None, ColorTint, SpriteSwap, Animation }
+        public enum Transition { ColorTint, SpriteSwap }
         protected enum SelectionState { Normal, Highlighted, Pressed, Selected, Disabled }
 
         [SerializeField] private Navigation m_Navigation = Navigation.defaultNavigation;
@@ -46,7 +43,6 @@ namespace UnityEngine.UI
         protected bool hasSelection { get; set; }
 
         public Navigation navigation { get { return m_Navigation; } set { m_Navigation = value; } }
-        public Transition transition { get { return m_Transition; } set { m_Transition = value; OnSetProperty(); } }
         public SpriteState spriteState { get { return m_SpriteState; } set { m_SpriteState = value; OnSetProperty(); } }
 
         /// <summary>The graphic the transitions act on; the Graphic on the same object when not set, as Awake picks it.</summary>
@@ -80,17 +76,9 @@ namespace UnityEngine.UI
             base.OnDisable();
         }
 
-        /// <summary>Interactable and not under a CanvasGroup that turns interaction off.</summary>
         public virtual bool IsInteractable()
         {
             if (!m_Interactable) return false;
-            for (var t = transform; t != null; t = t.parent)
-            {
-                var g = t.GetComponent<CanvasGroup>();
-                if (g == null || !g.enabled) continue;
-                if (!g.interactable) return false;
-                if (g.ignoreParentGroups) break;
-            }
             return true;
         }
 
@@ -171,9 +159,6 @@ namespace UnityEngine.UI
             return new Vector3(r.center.x + r.width * dx * 0.5f, r.center.y + r.height * dy * 0.5f, 0f);
         }
 
-        public virtual Selectable FindSelectableOnLeft() { return Find(m_Navigation.selectOnLeft, Navigation.Mode.Horizontal, Vector3.left); }
-        public virtual Selectable FindSelectableOnRight() { return Find(m_Navigation.selectOnRight, Navigation.Mode.Horizontal, Vector3.right); }
-        public virtual Selectable FindSelectableOnUp() { return Find(m_Navigation.selectOnUp, Navigation.Mode.Vertical, Vector3.up); }
         public virtual Selectable FindSelectableOnDown() { return Find(m_Navigation.selectOnDown, Navigation.Mode.Vertical, Vector3.down); }
 
         private Selectable Find(Selectable explicitTarget, Navigation.Mode axis, Vector3 dir)
@@ -181,42 +166,6 @@ namespace UnityEngine.UI
             if (m_Navigation.mode == Navigation.Mode.Explicit) return explicitTarget;
             if ((m_Navigation.mode & axis) != 0) return FindSelectable(transform.rotation * dir);
             return null;
-        }
-
-        /// <summary>Makes this the EventSystem's selected object.</summary>
-        public virtual void Select()
-        {
-            var es = EventSystem.current;
-            if (es == null || es.alreadySelecting) return;
-            es.SetSelectedGameObject(gameObject);
-        }
-
-        public virtual void OnPointerDown(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left) return;
-            if (IsInteractable() && m_Navigation.mode != Navigation.Mode.None && EventSystem.current != null)
-                EventSystem.current.SetSelectedGameObject(gameObject, eventData);
-            isPointerDown = true;
-            EvaluateAndTransitionToSelectionState();
-        }
-
-        public virtual void OnPointerUp(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left) return;
-            isPointerDown = false;
-            EvaluateAndTransitionToSelectionState();
-        }
-
-        public virtual void OnPointerEnter(PointerEventData eventData)
-        {
-            isPointerInside = true;
-            EvaluateAndTransitionToSelectionState();
-        }
-
-        public virtual void OnPointerExit(PointerEventData eventData)
-        {
-            isPointerInside = false;
-            EvaluateAndTransitionToSelectionState();
         }
 
         public virtual void OnSelect(BaseEventData eventData)

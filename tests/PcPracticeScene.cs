@@ -1,0 +1,206 @@
+// The host-side builders the PC practice tests share: a Practice_ScenarioN_PC scene's common objects
+// (inactive, fields set, then activated as the scene would), its frames, tooltips and props, and the
+// mouse click and quiz checks the scenarios end on.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public static class PcPracticeScene
+{
+    public class Scene
+    {
+        public GameObject gm, gui, world, pc;
+        public Camera cam;
+        public QuizManager_PC quiz;
+        public Text quizText;
+    }
+
+    public static GameObject Child(string name, GameObject parent, params Type[] types) { return Host.Child(name, parent, types); }
+    public static Text Txt(string name, GameObject parent) { return Child(name, parent, typeof(Text)).GetComponent<Text>(); }
+    public static Image Img(string name, GameObject parent) { return Child(name, parent, typeof(Image)).GetComponent<Image>(); }
+    public static Button Btn(string name, GameObject parent) { return Child(name, parent, typeof(Image), typeof(Button)).GetComponent<Button>(); }
+
+    public static T Frame<T>(Scene s, Frame f) where T : DefaultFrame
+    {
+        var fr = Child(f.ToString(), s.gui, typeof(T)).GetComponent<T>();
+        fr.Frame = f;
+        fr.text = Txt("Text", fr.gameObject);
+        fr.HeadTextImg = Img("HeadText", fr.gameObject);
+        return fr;
+    }
+
+    /// <summary>A quest frame with its StartButton.</summary>
+    public static T Quest<T>(Scene s, Frame f) where T : FHQFrame
+    {
+        var fr = Frame<T>(s, f);
+        fr.StartButton = Btn("StartButton", fr.gameObject);
+        return fr;
+    }
+
+    public static TutorialFHT Fht(Scene s)
+    {
+        var f = Frame<TutorialFHT>(s, global::Frame.FHT);
+        f.StartButton = Btn("StartButton", f.gameObject);
+        f.ConfirmButton = Btn("ConfirmButton", f.gameObject);
+        return f;
+    }
+
+    public static PC_PracticeToolTip Tip(string name, GameObject parent)
+    {
+        var go = Child(name, parent, typeof(PC_PracticeToolTip));
+        var box = Child("UIContainer", Child("TooltipCanvas", go), typeof(Image));
+        Txt("UITextFront", box);
+        Txt("UITextReverse", box);
+        Child("Line", go, typeof(LineRenderer));
+        return go.GetComponent<PC_PracticeToolTip>();
+    }
+
+    public static MSDS_WaringMessage_PC Warning(GameObject parent)
+    {
+        var w = Child("WaringMessage", parent, typeof(MSDS_WaringMessage_PC)).GetComponent<MSDS_WaringMessage_PC>();
+        w.text = Txt("Text", w.gameObject);
+        w.gameObject.SetActive(false);
+        return w;
+    }
+
+    /// <summary>An active child with a BoxCollider (of its default size) at pos.</summary>
+    public static GameObject Box(string name, GameObject parent, Vector3 pos, params Type[] types)
+    {
+        var go = Child(name, parent, types);
+        go.AddComponent<BoxCollider>();
+        go.transform.position = pos;
+        return go;
+    }
+
+    public static GameObject Box(string name, GameObject parent, Vector3 pos, Vector3 size, params Type[] types)
+    {
+        var go = Box(name, parent, pos, types);
+        go.GetComponent<BoxCollider>().size = size;
+        return go;
+    }
+
+    /// <summary>An inactive [LevelManager] (PC_Reader, Fading) at level for scenario.</summary>
+    public static GameObject LevelManager(Level level, int scenario)
+    {
+        var lm = Host.Make("[LevelManager]", null, typeof(LevelManager), typeof(PC_Reader), typeof(Fading));
+        var m = lm.GetComponent<LevelManager>();
+        m.level = level;
+        m.scenarionum = scenario;
+        m.fading = lm.GetComponent<Fading>();
+        return lm;
+    }
+
+    /// <summary>An inactive TopButtonGroup with its Full and Option buttons; its sprites end in normal ("_normal" or "").</summary>
+    public static GameObject TopMenu(string normal)
+    {
+        var top = Host.Make("TopButtonGroup", null, typeof(TopMenuGUIManager));
+        Btn("Full Button", top);
+        Btn("Option Button", top);
+        var topMenu = top.GetComponent<TopMenuGUIManager>();
+        topMenu.FullScreenOnOffPath = new List<string> { "TopMenu/Full" + normal, "TopMenu/Full_over", "TopMenu/Window" + normal, "TopMenu/Window_over" };
+        topMenu.KR_EN_Path = new List<string> { "TopMenu/Kr" + normal, "TopMenu/Kr_over", "TopMenu/En" + normal, "TopMenu/En_over" };
+        return top;
+    }
+
+    /// <summary>
+    /// The objects every PC practice scene has; the scenario adds its frames and world objects, then all is
+    /// activated and run 0.2 s. With player, the character (tagged Player, walking) carries the camera and the
+    /// scene has an AmbientSoundManager; without, the camera stands alone.
+    /// </summary>
+    public static Scene Build(int n, Type manager, Action<Scene> scenario, bool player = false)
+    {
+        Host.Reset("Practice_Scenario" + n + "_PC");
+        var s = new Scene();
+        GameObject cam;
+        if (player)
+        {
+            s.pc = PcCharacter();
+            s.pc.tag = "Player";
+            Host.Set(s.pc.GetComponent<PC_CharacterManager>(), "m_WalkSpeed", 2f);
+            cam = Child("Main Camera", s.pc, typeof(Camera));
+        }
+        else cam = Host.Make("Main Camera", null, typeof(Camera));
+        cam.tag = "MainCamera";
+        s.cam = cam.GetComponent<Camera>();
+
+        var lm = LevelManager(Level.TRAINING, n);
+        var bgm = Host.Make("BGMusicManager", null, typeof(AudioSource), typeof(BGMusicM));
+        var amb = player ? Host.Make("AmbientSoundManager", null, typeof(AudioSource), typeof(AmbientSoundManager)) : null;
+        var top = TopMenu("_normal");
+        if (!player) s.pc = PcCharacter();
+        var fpui = Host.Make("FirstPersonUI");
+        Child("Cursor", fpui);
+
+        s.gui = Host.Make("[GUIManager]", null, typeof(Canvas), typeof(GraphicRaycaster), typeof(GUIManager_PC));
+        var guiMgr = s.gui.GetComponent<GUIManager_PC>();
+        guiMgr.MainTextPath = "Scenario" + n + "/Practice/Practice" + n + "_Step.csv";
+        guiMgr.ObjectDataPath = "Scenario" + n + "/Practice/Practice" + n + "_ObjectData.csv";
+
+        var quiz = Child("Quiz_PC", s.gui, typeof(QuizManager_PC));
+        s.quiz = quiz.GetComponent<QuizManager_PC>();
+        s.quiz.QuizBG = Img("QuizBG", quiz);
+        s.quiz.QuizText = s.quizText = Txt("QuizText", quiz);
+        s.quiz.BotMenu = Child("BotMenu", quiz, typeof(LayoutElement)).GetComponent<LayoutElement>();
+        s.quiz.AnswerContainer = Child("AnswerContainer", quiz).transform;
+        s.quiz.AnswerContainer_Vertical = Child("AnswerContainer_Vertical", quiz).transform;
+        s.quiz.AnswerContainer_OX = Child("AnswerContainer_OX", quiz).transform;
+        s.quiz.AnswerContainer_Multiple = Child("AnswerContainer_Multiple", quiz).transform;
+        s.quiz.DoneBtn = Child("DoneBtn", quiz);
+        s.quiz.ResultMsg = Child("ResultMsg", quiz);
+        s.quiz.ResultMsgImage = Img("ResultMsgImage", s.quiz.ResultMsg);
+        s.quiz.PracticecenterImage = Child("PracticecenterImage", quiz);
+        quiz.SetActive(false);
+
+        s.gm = Host.Make("[GameManager]", null, typeof(AudioSource), manager, typeof(CursorManager));
+        var cursor = s.gm.GetComponent<CursorManager>();
+        cursor.pauseRing1 = Img("PauseRing1", fpui);
+        cursor.pauseRing2 = Img("PauseRing2", fpui);
+        s.gm.GetComponent<PracticeDefaultManager>().quizmanager_pc = s.quiz;
+
+        s.world = Host.Make("QuestTargets", null, typeof(QuestTargetManager));
+        scenario(s);
+        var roots = player ? new[] { lm, bgm, amb, top, s.pc, fpui, s.gui, s.world } : new[] { cam, lm, bgm, top, s.pc, fpui, s.gui, s.world };
+        foreach (var go in roots) go.SetActive(true);
+        s.gm.SetActive(true);
+        Host.Frames(0.2f);
+        return s;
+    }
+
+    static GameObject PcCharacter()
+    {
+        var pc = Host.Make("[PC_Character]", null, typeof(PC_CharacterManager));
+        Host.Set(pc.GetComponent<PC_CharacterManager>(), "m_MouseLock", new PC_MouseLock());
+        return pc;
+    }
+
+    public static Vector3 Screen(Scene s, Vector3 p) { return s.cam.WorldToScreenPoint(p); }
+
+    public static void Click(Scene s, GameObject target)
+    {
+        Input.SetMousePosition(Screen(s, target.transform.position));
+        PlayerLoop.Step();
+        Input.SetMouseButton(0, true);
+        PlayerLoop.Step();
+        Input.SetMouseButton(0, false);
+        PlayerLoop.Step();
+    }
+
+    public static int Step() { return Manager.Instance.stepCount; }
+
+    /// <summary>The first non-empty line of a text under Resources/Texts.</summary>
+    public static string FirstQuestion(string file)
+    {
+        return File.ReadAllLines(Path.Combine(Application.dataPath, "Resources/Texts", file)).First(l => l.Trim().Length > 0).Trim();
+    }
+
+    /// <summary>The quiz is up with the first question of its file (by default ScenarioN/Quiz/ScenarioNQuestion_En.txt).</summary>
+    public static void QuizOpened(Scene s, int n, string file = null)
+    {
+        Assert.True(s.quiz.gameObject.activeSelf);
+        Assert.Equal(FirstQuestion(file ?? "Scenario" + n + "/Quiz/Scenario" + n + "Question_En.txt"), s.quizText.text);
+    }
+}
