@@ -58,7 +58,7 @@ public class CameraTargeting : MonoBehaviour
 
         if (Physics.Raycast(ray, out hit, targetingRayLength, targetObjectLayerMask))
         {
-            DefaultObj target = FindDefaultObj(hit.collider.transform);
+            DefaultObj target = hit.collider.GetComponent<DefaultObj>();
 
             if (target != null)
             {
@@ -74,22 +74,5 @@ public class CameraTargeting : MonoBehaviour
                 CursorManager.Instance.LockOff();
             }
         }
-    }
-
-    /// <summary>
-    /// The DefaultObj on the hit collider's object or, for a part such as a door leaf, on the
-    /// nearest parent that has one.
-    /// </summary>
-    protected DefaultObj FindDefaultObj(Transform hitTransform)
-    {
-        for (Transform t = hitTransform; t != null; t = t.parent)
-        {
-            DefaultObj obj = t.GetComponent<DefaultObj>();
-            if (obj != null)
-            {
-                return obj;
-            }
-        }
-        return null;
     }
 }

@@ -4,9 +4,7 @@ using UnityEngine;
 /// On scenario 8's water collider under the tap: leftHandDone and rightHandDone turn true when a
 /// collider of the left or right hand enters it, and stay true. A hand is known by the scene
 /// manager's hand objects (PracticeScenario8Manager on "VRSceneManager": the controllers, hands,
-/// arms and their models) that the collider is part of, or else by a "left" or "right" in the name
-/// of the collider's object or a parent (SteamVR names them "Controller (left)" and
-/// "Controller (right)").
+/// arms and their models) that the collider is part of.
 /// </summary>
 public class WaterColliderCheck : MonoBehaviour
 {
@@ -28,22 +26,6 @@ public class WaterColliderCheck : MonoBehaviour
             if (IsPartOf(hand, manager.RightController, manager.RightHand, manager.RightArm, manager.RightShortHandModel, manager.RightLongArmModel))
             {
                 rightHandDone = true;
-                return;
-            }
-        }
-
-        for (Transform t = hand; t != null; t = t.parent)
-        {
-            string name = t.name.ToLower();
-            if (name.Contains("left"))
-            {
-                leftHandDone = true;
-                return;
-            }
-            if (name.Contains("right"))
-            {
-                rightHandDone = true;
-                return;
             }
         }
     }
