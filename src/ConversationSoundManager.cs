@@ -9,27 +9,8 @@ using UnityEngine;
 [RequireComponent(typeof(AudioSource))]
 public class ConversationSoundManager : EffectSoundManager
 {
-    void Awake()
-    {
-        if (BGMusicManager == null)
-        {
-            BGMusicManager = GameObject.Find("BGMusicManager");
-        }
-    }
-
     public void PlayConversationSound(AudioClip clip)
     {
-        if (BGMusicManager != null && BGMusicManager.GetComponent<BGMusicM>() != null)
-        {
-            PlayEffectSound(clip);
-        }
-        else
-        {
-            // No music to lower: play the line alone.
-            AudioSource source = GetComponent<AudioSource>();
-            source.Stop();
-            source.clip = clip;
-            source.Play();
-        }
+        PlayEffectSound(clip);
     }
 }

@@ -267,6 +267,7 @@ public class PracticePc1to4Tests
             ani.Scene4BrokenBottle.SetActive(false);
             ani.Scene4LiquidEffect.SetActive(false);
         });
+        voice.GetComponent<ConversationSoundManager>().BGMusicManager = GameObject.Find("BGMusicManager");
         Assert.Equal("BGM_Experience_Machinery", ambient.clip.name);
         Assert.Equal("An accident happens: a bottle being carried falls.", fht.text.text);
         fht.ConfirmButton.onClick.Invoke();
