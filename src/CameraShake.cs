@@ -41,15 +41,4 @@ public class CameraShake : MonoBehaviour
             }
         }
     }
-
-    void OnDisable()
-    {
-        // A shake cut short leaves the object where it was.
-        if (shaking)
-        {
-            transform.localPosition = originalPosition;
-            shaking = false;
-            shaketrue = false;
-        }
-    }
 }
