@@ -78,15 +78,6 @@ public static class Host
         return (T)(m is FieldInfo f ? f.GetValue(obj) : ((PropertyInfo)m).GetValue(obj));
     }
 
-    /// <summary>Calls a method of any access, as a scene's button or animation event would.</summary>
-    public static object Call(object target, string method, params object[] args)
-    {
-        for (var t = target.GetType(); t != null; t = t.BaseType)
-            foreach (var mi in t.GetMethods(All | BindingFlags.DeclaredOnly))
-                if (mi.Name == method && mi.GetParameters().Length == args.Length) return mi.Invoke(target, args);
-        throw new MissingMethodException(method);
-    }
-
     public static void Frames(float seconds) { PlayerLoop.Run(seconds); }
 
     public static bool Until(Func<bool> condition, float maxSeconds = 30f) { return PlayerLoop.RunUntil(condition, maxSeconds); }

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -21,16 +22,10 @@ public class PcCoreTests
         public Button Btn(string name) { return Top.TopBtns[name]; }
     }
 
-    /// <summary>A button with an Image, active under its (inactive) parent.</summary>
-    static GameObject Ui(string name, GameObject parent, params Type[] extra)
-    {
-        var go = Host.Make(name, parent, typeof(Image));
-        foreach (var t in extra) go.AddComponent(t);
-        go.SetActive(true);
-        return go;
-    }
+    /// <summary>An active child with an Image and the extra components.</summary>
+    static GameObject Ui(string name, GameObject parent, params Type[] extra) { return Host.Child(name, parent, new[] { typeof(Image) }.Concat(extra).ToArray()); }
 
-    static Text Label(GameObject parent) { return Host.Child("Text", parent, typeof(Text)).GetComponent<Text>(); }
+    static Text Label(GameObject parent) { return PcPracticeScene.Txt("Text", parent); }
 
     /// <summary>
     /// A PC scene: HomeMenu_PC (MAIN, PC_MainManager and MainGUIManager) or a practice scene (TRAINING, the base
@@ -58,8 +53,7 @@ public class PcCoreTests
             var ring = Ui("Cursor", fpUi).GetComponent<Image>();
             cursor.pauseRing1 = cursor.pauseRing2 = ring;
             roots.Add(fpUi);
-            var pc = Host.Make("[PC_Character]", null, typeof(PC_CharacterManager));
-            Host.Set(pc.GetComponent<PC_CharacterManager>(), "m_MouseLock", new PC_MouseLock());
+            var pc = PcPracticeScene.PcCharacter();
             var cam = Host.Make("Camera", pc, typeof(Camera));
             cam.tag = "MainCamera";
             cam.SetActive(true);

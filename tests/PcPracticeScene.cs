@@ -22,11 +22,19 @@ public static class PcPracticeScene
     public static GameObject Child(string name, GameObject parent, params Type[] types) { return Host.Child(name, parent, types); }
     public static Text Txt(string name, GameObject parent) { return Child(name, parent, typeof(Text)).GetComponent<Text>(); }
     public static Image Img(string name, GameObject parent) { return Child(name, parent, typeof(Image)).GetComponent<Image>(); }
-    public static Button Btn(string name, GameObject parent) { return Child(name, parent, typeof(Image), typeof(Button)).GetComponent<Button>(); }
-
-    public static T Frame<T>(Scene s, Frame f) where T : DefaultFrame
+    public static Button Btn(string name, GameObject parent, params Type[] more)
     {
-        var fr = Child(f.ToString(), s.gui, typeof(T)).GetComponent<T>();
+        var go = Child(name, parent, typeof(Image), typeof(Button));
+        foreach (var t in more) go.AddComponent(t);
+        return go.GetComponent<Button>();
+    }
+
+    public static T Frame<T>(Scene s, Frame f) where T : DefaultFrame { return Frame<T>(s.gui, f); }
+
+    /// <summary>A frame named for its Frame under gui, with its text and head image.</summary>
+    public static T Frame<T>(GameObject gui, Frame f) where T : DefaultFrame
+    {
+        var fr = Child(f.ToString(), gui, typeof(T)).GetComponent<T>();
         fr.Frame = f;
         fr.text = Txt("Text", fr.gameObject);
         fr.HeadTextImg = Img("HeadText", fr.gameObject);
@@ -41,22 +49,29 @@ public static class PcPracticeScene
         return fr;
     }
 
-    public static TutorialFHT Fht(Scene s)
+    public static TutorialFHT Fht(Scene s) { return Fht(s.gui); }
+
+    /// <summary>The FHT frame with its Start and Confirm buttons.</summary>
+    public static TutorialFHT Fht(GameObject gui)
     {
-        var f = Frame<TutorialFHT>(s, global::Frame.FHT);
+        var f = Frame<TutorialFHT>(gui, global::Frame.FHT);
         f.StartButton = Btn("StartButton", f.gameObject);
         f.ConfirmButton = Btn("ConfirmButton", f.gameObject);
         return f;
     }
 
-    public static PC_PracticeToolTip Tip(string name, GameObject parent)
+    public static PC_PracticeToolTip Tip(string name, GameObject parent) { return Tip<PC_PracticeToolTip>(name, parent); }
+
+    /// <summary>A tooltip T with its TooltipCanvas/UIContainer texts and its Line.</summary>
+    public static T Tip<T>(string name, GameObject parent) where T : Component
     {
-        var go = Child(name, parent, typeof(PC_PracticeToolTip));
+        var go = Host.Make(name, parent, typeof(T));
         var box = Child("UIContainer", Child("TooltipCanvas", go), typeof(Image));
         Txt("UITextFront", box);
         Txt("UITextReverse", box);
         Child("Line", go, typeof(LineRenderer));
-        return go.GetComponent<PC_PracticeToolTip>();
+        go.SetActive(true);
+        return go.GetComponent<T>();
     }
 
     public static MSDS_WaringMessage_PC Warning(GameObject parent)
@@ -81,6 +96,41 @@ public static class PcPracticeScene
         var go = Box(name, parent, pos, types);
         go.GetComponent<BoxCollider>().size = size;
         return go;
+    }
+
+    /// <summary>
+    /// [GUIManager]/Quiz_PC, inactive: the question on its BackgroundPanel, and in BotMenu the four answer layouts
+    /// (Answer1..n with Text and CheckMark), Done and the result message.
+    /// </summary>
+    public static QuizManager_PC Quiz(GameObject gui)
+    {
+        var go = Host.Make("Quiz_PC", gui, typeof(QuizManager_PC));
+        var quiz = go.GetComponent<QuizManager_PC>();
+        var panel = Child("BackgroundPanel", go, typeof(Image));
+        var bottom = Child("BotMenu", go, typeof(LayoutElement));
+        quiz.QuizBG = panel.GetComponent<Image>();
+        quiz.QuizText = Txt("Question", panel);
+        quiz.PracticecenterImage = Child("PracticeCenter", panel);
+        quiz.BotMenu = bottom.GetComponent<LayoutElement>();
+        Func<string, int, Transform> answers = (name, count) =>
+        {
+            var c = Host.Make(name, bottom);
+            for (int i = 1; i <= count; i++)
+            {
+                var a = Child("Answer" + i, c, typeof(QuizAnswer_PC));
+                Txt("Text", a);
+                Host.Make("CheckMark", a, typeof(Image));
+            }
+            return c.transform;
+        };
+        quiz.AnswerContainer = answers("Quadruple", 4);
+        quiz.AnswerContainer_Vertical = answers("Triple", 3);
+        quiz.AnswerContainer_OX = answers("OX", 2);
+        quiz.AnswerContainer_Multiple = answers("Multiple", 4);
+        quiz.DoneBtn = Host.Make("Done", bottom, typeof(Button));
+        quiz.ResultMsg = Host.Make("ResultMsg", go);
+        quiz.ResultMsgImage = Img("Image", quiz.ResultMsg);
+        return quiz;
     }
 
     /// <summary>An inactive [LevelManager] (PC_Reader, Fading) at level for scenario.</summary>
@@ -140,20 +190,8 @@ public static class PcPracticeScene
         guiMgr.MainTextPath = "Scenario" + n + "/Practice/Practice" + n + "_Step.csv";
         guiMgr.ObjectDataPath = "Scenario" + n + "/Practice/Practice" + n + "_ObjectData.csv";
 
-        var quiz = Child("Quiz_PC", s.gui, typeof(QuizManager_PC));
-        s.quiz = quiz.GetComponent<QuizManager_PC>();
-        s.quiz.QuizBG = Img("QuizBG", quiz);
-        s.quiz.QuizText = s.quizText = Txt("QuizText", quiz);
-        s.quiz.BotMenu = Child("BotMenu", quiz, typeof(LayoutElement)).GetComponent<LayoutElement>();
-        s.quiz.AnswerContainer = Child("AnswerContainer", quiz).transform;
-        s.quiz.AnswerContainer_Vertical = Child("AnswerContainer_Vertical", quiz).transform;
-        s.quiz.AnswerContainer_OX = Child("AnswerContainer_OX", quiz).transform;
-        s.quiz.AnswerContainer_Multiple = Child("AnswerContainer_Multiple", quiz).transform;
-        s.quiz.DoneBtn = Child("DoneBtn", quiz);
-        s.quiz.ResultMsg = Child("ResultMsg", quiz);
-        s.quiz.ResultMsgImage = Img("ResultMsgImage", s.quiz.ResultMsg);
-        s.quiz.PracticecenterImage = Child("PracticecenterImage", quiz);
-        quiz.SetActive(false);
+        s.quiz = Quiz(s.gui);
+        s.quizText = s.quiz.QuizText;
 
         s.gm = Host.Make("[GameManager]", null, typeof(AudioSource), manager, typeof(CursorManager));
         var cursor = s.gm.GetComponent<CursorManager>();
@@ -170,7 +208,8 @@ public static class PcPracticeScene
         return s;
     }
 
-    static GameObject PcCharacter()
+    /// <summary>An inactive [PC_Character] with its mouse lock.</summary>
+    public static GameObject PcCharacter()
     {
         var pc = Host.Make("[PC_Character]", null, typeof(PC_CharacterManager));
         Host.Set(pc.GetComponent<PC_CharacterManager>(), "m_MouseLock", new PC_MouseLock());
@@ -183,6 +222,16 @@ public static class PcPracticeScene
     {
         Input.SetMousePosition(Screen(s, target.transform.position));
         PlayerLoop.Step();
+        Input.SetMouseButton(0, true);
+        PlayerLoop.Step();
+        Input.SetMouseButton(0, false);
+        PlayerLoop.Step();
+    }
+
+    /// <summary>A left click at the centre of the screen, where the first-person camera looks.</summary>
+    public static void ClickCentre()
+    {
+        Input.SetMousePosition(new Vector3(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f, 0));
         Input.SetMouseButton(0, true);
         PlayerLoop.Step();
         Input.SetMouseButton(0, false);

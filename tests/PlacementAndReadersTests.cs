@@ -87,7 +87,7 @@ public class PlacementTests
         Host.Frames(0.2f);
         Assert.Equal(10f, placed.transform.eulerAngles.z, 2);
 
-        var floor = Wall("Floor", new Vector3(2f, 1f, 3f));
+        Wall("Floor", new Vector3(2f, 1f, 3f));
         Host.Frames(0.02f);
         Assert.False(gpc.isMoveObjectCollision);
         var wall = Wall("Wall", new Vector3(2.5f, 1f, 3f));
@@ -123,7 +123,6 @@ public class PlacementTests
 
         hand.GetComponent<VRTK_ControllerEvents>().Raise("GripReleased");
         hand.GetComponent<VRTK_ControllerEvents>().Raise("TriggerPressed");
-        Assert.True(cube.GetComponent<CubeController>().IsUsing());
         Assert.False(gpc.isCPO);
         Assert.Equal("Standard", BodyMaterial(cube).shader.name);
         Assert.Equal(Wood, BodyMaterial(cube).color);

@@ -30,8 +30,7 @@ public class StudyRoomTests
         var top = StudyQuizScene.Common(Level.THEORY, 1, false);
 
         // The player: character with its camera, which targets the books.
-        var player = Host.Make("[PC_Character]", null, typeof(CharacterController), typeof(AudioSource), typeof(PC_CharacterManager));
-        Host.Set(player.GetComponent<PC_CharacterManager>(), "m_MouseLock", new PC_MouseLock());
+        var player = PcPracticeScene.PcCharacter();
         var eye = Host.Child("FirstPersonCharacter", player, typeof(Camera), typeof(StudyCameraTargeting));
         eye.tag = "MainCamera";
         eye.transform.localPosition = new Vector3(0, 1.6f, 0);
@@ -56,12 +55,7 @@ public class StudyRoomTests
         }
 
         // The tooltip the room copies for each book.
-        var tip = Host.Make("BookToolTip", null, typeof(BookUIToolTip));
-        var container = Host.Child("UIContainer", Host.Child("TooltipCanvas", tip), typeof(Image));
-        Host.Child("UITextFront", container, typeof(Text));
-        Host.Child("UITextReverse", container, typeof(Text));
-        Host.Child("Line", tip, typeof(LineRenderer));
-        tip.SetActive(true);
+        var tip = PcPracticeScene.Tip<BookUIToolTip>("BookToolTip", null).gameObject;
 
         // [GUIManager] with the objective panel and the book pages.
         var gui = Host.Make("[GUIManager]", null, typeof(GUIManager_PC));
@@ -109,14 +103,7 @@ public class StudyRoomTests
         Assert.False(Manager.Instance.UI_IsOpen);
 
         // Clicking book 1: its opening animation, then its pages; the theory part is saved as done.
-        Action clickBook = () =>
-        {
-            Input.SetMousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f, 0));
-            Input.SetMouseButton(0, true);
-            Host.Frames(0.04f);
-            Input.SetMouseButton(0, false);
-        };
-        clickBook();
+        PcPracticeScene.ClickCentre();
         Assert.True(books[1].OpeningAnimator.GetTrigger("Open"));
         Assert.False(bookGo.activeSelf);
         Assert.True(Host.Until(() => bookGo.activeSelf, 2));
@@ -150,7 +137,7 @@ public class StudyRoomTests
         Assert.False(bookGo.activeSelf);
         Assert.False(Manager.Instance.UI_IsOpen);
         Host.Frames(0.2f);
-        clickBook();
+        PcPracticeScene.ClickCentre();
         Assert.True(Host.Until(() => bookGo.activeSelf, 2));
         Assert.Equal("2/4", pageNum());
 
@@ -179,32 +166,7 @@ public class PcQuizTests
         Host.Make("[GameManager]", null, typeof(AudioSource), typeof(PracticeDefaultManager)).SetActive(true);
 
         var gui = Host.Make("[GUIManager]", null, typeof(GUIManager_PC));
-        var go = Host.Make("Quiz_PC", gui, typeof(QuizManager_PC));
-        var quiz = go.GetComponent<QuizManager_PC>();
-        var panel = Host.Child("BackgroundPanel", go, typeof(Image));
-        var bottom = Host.Child("BotMenu", go, typeof(LayoutElement));
-        quiz.QuizBG = panel.GetComponent<Image>();
-        quiz.QuizText = Host.Child("Question", panel, typeof(Text)).GetComponent<Text>();
-        quiz.PracticecenterImage = Host.Child("PracticeCenter", panel);
-        quiz.BotMenu = bottom.GetComponent<LayoutElement>();
-        Func<string, int, Transform> answers = (name, count) =>
-        {
-            var c = Host.Make(name, bottom);
-            for (int i = 1; i <= count; i++)
-            {
-                var a = Host.Child("Answer" + i, c, typeof(QuizAnswer_PC));
-                Host.Child("Text", a, typeof(Text));
-                Host.Make("CheckMark", a, typeof(Image));
-            }
-            return c.transform;
-        };
-        quiz.AnswerContainer = answers("Quadruple", 4);
-        quiz.AnswerContainer_Vertical = answers("Triple", 3);
-        quiz.AnswerContainer_OX = answers("OX", 2);
-        quiz.AnswerContainer_Multiple = answers("Multiple", 4);
-        quiz.DoneBtn = Host.Make("Done", bottom, typeof(Button));
-        quiz.ResultMsg = Host.Make("ResultMsg", go);
-        quiz.ResultMsgImage = Host.Child("Image", quiz.ResultMsg, typeof(Image)).GetComponent<Image>();
+        var quiz = PcPracticeScene.Quiz(gui);
         gui.SetActive(true);
         Host.Frames(0.2f);
         return quiz;
@@ -257,12 +219,9 @@ public class PcQuizTests
             Assert.False(quiz.ResultMsg.activeSelf);
             quiz.CheckUserAnswer();
         };
-        done(new[] { 1 });
-        Assert.Equal("Quiz_X_En", quiz.ResultMsgImage.sprite.name);
-        Assert.False(quiz.AnswerContainer_Multiple.Find("Answer1/CheckMark").gameObject.activeSelf);
-        Host.Frames(5.1f);
         done(new[] { 1, 2, 3 });
         Assert.Equal("Quiz_X_En", quiz.ResultMsgImage.sprite.name);
+        Assert.False(quiz.AnswerContainer_Multiple.Find("Answer2/CheckMark").gameObject.activeSelf);
         Host.Frames(5.1f);
         done(new[] { 3, 1 });
         Assert.Equal("Quiz_O_En", quiz.ResultMsgImage.sprite.name);

@@ -1,11 +1,11 @@
 // Issue 4: Tutorial_PC from its first step to StudyRoom_PC, walking and clicking in a PC scene, and
 // the 3D object viewer. The tests build the Tutorial_PC scene's objects as the scene holds them.
-using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static PcPracticeScene;
 
 public class TutorialTests
 {
@@ -23,33 +23,6 @@ public class TutorialTests
         public Obj3DSilder Silder;
     }
 
-    static GameObject Obj(string name, GameObject parent, params Type[] t)
-    {
-        var go = Host.Make(name, parent, t);
-        if (parent != null) go.SetActive(true);
-        return go;
-    }
-
-    static Button Btn(string name, GameObject parent, params Type[] more)
-    {
-        var go = Obj(name, parent, typeof(Image), typeof(Button));
-        foreach (var t in more) go.AddComponent(t);
-        var b = go.GetComponent<Button>();
-        b.targetGraphic = go.GetComponent<Image>();
-        return b;
-    }
-
-    static Text Txt(string name, GameObject parent) { return Obj(name, parent, typeof(Text)).GetComponent<Text>(); }
-
-    static T Frame<T>(string name, GameObject parent, Frame frame, out Text text) where T : DefaultFrame
-    {
-        var f = Obj(name, parent, typeof(T)).GetComponent<T>();
-        Host.Set(f, "frame", frame);
-        f.text = text = Txt("Text", f.gameObject);
-        f.HeadTextImg = Obj("Head", f.gameObject, typeof(Image)).GetComponent<Image>();
-        return f;
-    }
-
     static Scene Build(Level level = Level.TUTO, bool korean = false)
     {
         Host.Reset("Tutorial_PC");
@@ -59,61 +32,58 @@ public class TutorialTests
         var lm = PcPracticeScene.LevelManager(level, 0);
         var bgm = Host.Make("BGMusicManager", null, typeof(AudioSource), typeof(BGMusicM));
 
-        var top = Host.Make("TopButtonGroup", null, typeof(TopMenuGUIManager));
-        Btn("Full Button", top);
-        s.Language = Btn("Option Button", top);
-        var tm = top.GetComponent<TopMenuGUIManager>();
-        s.Language.onClick.AddListener(tm.KR_EN_Key);
-        tm.FullScreenOnOffPath = new System.Collections.Generic.List<string> { "F0", "F1", "F2", "F3" };
-        tm.KR_EN_Path = new System.Collections.Generic.List<string> { "K0", "K1", "K2", "K3" };
+        var top = TopMenu("_normal");
+        s.Language = top.transform.Find("Option Button").GetComponent<Button>();
+        s.Language.onClick.AddListener(top.GetComponent<TopMenuGUIManager>().KR_EN_Key);
         var fpui = Host.Make("FirstPersonUI", null);
-        Obj("Cursor", fpui);
+        Child("Cursor", fpui);
 
         // [GUIManager] with its frames, active inside as TutorialGUIManager_PC's note asks.
         var gui = Host.Make("[GUIManager]", null, typeof(TutorialGUIManager_PC));
         var gm = gui.GetComponent<TutorialGUIManager_PC>();
         gm.MainTextPath = "Tutorial_PC/TutorialStep.csv";
         gm.ObjectDataPath = "Tutorial_PC/TutorialObjectData.csv";
-        var fht = Frame<TutorialFHT>("FHT", gui, global::Frame.FHT, out s.FhtText);
-        fht.StartButton = s.Start = Btn("StartButton", fht.gameObject);
-        fht.ConfirmButton = s.Confirm = Btn("ConfirmButton", fht.gameObject);
-        var fhti = Frame<TutorialFHTI>("FHTI", gui, global::Frame.FHTI, out s.FhtiText);
-        fhti.ImagePanel = s.ImagePanel = Obj("ImagePanel", fhti.gameObject);
+        var fht = Fht(gui);
+        s.FhtText = fht.text; s.Start = fht.StartButton; s.Confirm = fht.ConfirmButton;
+        var fhti = Frame<TutorialFHTI>(gui, global::Frame.FHTI);
+        s.FhtiText = fhti.text;
+        fhti.ImagePanel = s.ImagePanel = Child("ImagePanel", fhti.gameObject);
         fhti.ImagePrefab = Host.Make("ImagePrefab", fhti.gameObject, typeof(Image));
         fhti.PreBtn = s.Pre = Btn("PreButton", fhti.gameObject);
         fhti.NextBtn = s.Next = Btn("NextButton", fhti.gameObject);
-        var fhq = Frame<FHQFrame>("FHQ", gui, global::Frame.FHQ, out s.FhqText);
+        var fhq = Frame<FHQFrame>(gui, global::Frame.FHQ);
+        s.FhqText = fhq.text;
         fhq.StartButton = s.QuestOk = Btn("OkButton", fhq.gameObject);
         s.QuestOk.onClick.AddListener(fhq.ButtonClick);
-        Frame<FHQNFrame>("FHQN", gui, global::Frame.FHQN, out _);
-        Frame<FHFTQFrame>("FHFTQ", gui, global::Frame.FHFTQ, out s.FhftqText);
+        Frame<FHQNFrame>(gui, global::Frame.FHQN);
+        s.FhftqText = Frame<FHFTQFrame>(gui, global::Frame.FHFTQ).text;
 
         var game = Host.Make("[GameManager]", null, typeof(AudioSource), typeof(TutorialManager_PC), typeof(CursorManager));
         s.Manager = game.GetComponent<TutorialManager_PC>();
         var cm = game.GetComponent<CursorManager>();
-        cm.pauseRing1 = Obj("Ring1", fpui, typeof(Image)).GetComponent<Image>();
-        cm.pauseRing2 = Obj("Ring2", fpui, typeof(Image)).GetComponent<Image>();
+        cm.pauseRing1 = Img("Ring1", fpui);
+        cm.pauseRing2 = Img("Ring2", fpui);
         cm.GreenGazer = Resources.Load<Sprite>("Green");
 
         // The 3D viewer: its Content (the 3D monitor) holds the title, the close button, the view and the zoom slider.
         var viewer = Host.Make("[OBJ3DVIEWER]", null, typeof(Obj3DViewer));
         var ov = viewer.GetComponent<Obj3DViewer>();
-        ov.ShowContent = s.Content = Obj("Content", viewer);
+        ov.ShowContent = s.Content = Child("Content", viewer);
         ov.TargetObjectName = s.ViewerTitle = Txt("Title", s.Content);
         s.Close = Btn("CloseButton", s.Content, typeof(UIBtnClickObj));
         s.Close.onClick.AddListener(ov.CloseButton);
-        s.ViewerCamera = Obj("ViewerCamera", viewer, typeof(Camera)).GetComponent<Camera>();
-        s.Viewer3D = Obj("View", s.Content, typeof(Camera3DViewer)).GetComponent<Camera3DViewer>();
+        s.ViewerCamera = Child("ViewerCamera", viewer, typeof(Camera)).GetComponent<Camera>();
+        s.Viewer3D = Child("View", s.Content, typeof(Camera3DViewer)).GetComponent<Camera3DViewer>();
         s.Viewer3D.m_camera = s.ViewerCamera;
         s.Viewer3D.m_fMinDistance = 10; s.Viewer3D.m_fMaxDistance = 60; s.Viewer3D.m_fDistance = 60;
-        var slider = Obj("Slider", s.Content, typeof(Slider), typeof(Obj3DSilder));
+        var slider = Child("Slider", s.Content, typeof(Slider), typeof(Obj3DSilder));
         s.Slider = slider.GetComponent<Slider>();
         s.Slider.minValue = 0.2f; s.Slider.maxValue = 1f; s.Slider.value = 1f;
         s.Silder = slider.GetComponent<Obj3DSilder>();
         s.Silder.camera3DViewer = s.Viewer3D;
         s.Slider.onValueChanged.AddListener(v => s.Silder.SliderValueChange());
         s.BeakerModel = Host.Make("Beaker", viewer, typeof(PopUpViewObj));
-        Obj("Pivot", s.BeakerModel).transform.position = new Vector3(100, 0, 0);
+        Child("Pivot", s.BeakerModel).transform.position = new Vector3(100, 0, 0);
         s.BeakerModel.GetComponent<PopUpViewObj>().camera3DViewer = s.Viewer3D;
         s.BeakerModel.GetComponent<PopUpViewObj>().DistanceToCameraValue = 0.5f;
         ov.Obj3DList = new System.Collections.Generic.List<GameObject> { s.BeakerModel };
@@ -134,22 +104,22 @@ public class TutorialTests
         Host.Set(pc, "m_StickToGroundForce", 10f); Host.Set(pc, "m_GravityMultiplier", 2f); Host.Set(pc, "m_StepInterval", 5f);
         Host.Set(pc, "m_MouseLock", new PC_MouseLock());
         Host.Set(pc, "m_FootstepSounds", new[] { Resources.Load<AudioClip>("Step1"), Resources.Load<AudioClip>("Step2") });
-        var cam = Obj("Main Camera", s.Character, typeof(Camera), typeof(CameraTargeting));
+        var cam = Child("Main Camera", s.Character, typeof(Camera), typeof(CameraTargeting));
         cam.tag = "MainCamera";
         cam.transform.localPosition = new Vector3(0, 0.8f, 0);
 
         // Quest targets: the beaker and the door stand in the room, the area appears at its step.
         var targets = Host.Make("QuestTargets", null, typeof(QuestTargetManager));
-        s.Beaker = Obj("Beaker", targets, typeof(BoxCollider), typeof(Tuto_ClickedObj));
+        s.Beaker = Child("Beaker", targets, typeof(BoxCollider), typeof(Tuto_ClickedObj));
         s.Beaker.transform.position = new Vector3(0, 1.8f, 3);
-        var door = Obj("Door", targets, typeof(BoxCollider), typeof(Animator), typeof(ActionObj));
+        var door = Child("Door", targets, typeof(BoxCollider), typeof(Animator), typeof(ActionObj));
         door.transform.position = new Vector3(0, 1.8f, 6);
         var anim = door.GetComponent<Animator>();
         anim.runtimeAnimatorController = new RuntimeAnimatorController().AddState("Idle", 1f, true).AddState("DoorOpen", 1f)
             .AddTransition("Idle", "DoorOpen", "DoorOpen");
         door.GetComponent<ActionObj>().animator = anim;
         door.GetComponent<ActionObj>().text = s.DoorLabel = Txt("Label", door);
-        s.Area = Obj("Area", targets, typeof(BoxCollider), typeof(AreaQbj));
+        s.Area = Child("Area", targets, typeof(BoxCollider), typeof(AreaQbj));
         s.Area.GetComponent<BoxCollider>().isTrigger = true;
         s.Area.GetComponent<BoxCollider>().size = new Vector3(2, 2, 2);
         s.Area.transform.position = new Vector3(0, 1, -3);
@@ -160,15 +130,6 @@ public class TutorialTests
         foreach (var go in new[] { lm, bgm, top, fpui, gui, game, viewer, hud, floor, s.Character, targets }) go.SetActive(true);
         Assert.True(Host.Until(() => s.FhtText.text != ""));
         return s;
-    }
-
-    static void Click()
-    {
-        Input.SetMousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f, 0));
-        Input.SetMouseButton(0, true);
-        PlayerLoop.Step();
-        Input.SetMouseButton(0, false);
-        PlayerLoop.Step();
     }
 
     /// <summary>Start, two information pages, then the first quest's panel closed with its button.</summary>
@@ -201,7 +162,7 @@ public class TutorialTests
 
         // Quest 1: click the beaker, then close its 3D view.
         s.QuestOk.onClick.Invoke();
-        Click();
+        ClickCentre();
         Assert.True(Host.Until(() => s.BeakerModel.activeSelf, 1));
         Assert.Equal(3, s.Manager.stepCount);
         s.Close.onClick.Invoke();
@@ -213,7 +174,7 @@ public class TutorialTests
         Assert.Equal("Open the door.", s.FhftqText.text);
 
         // Quest 3: the door opens and its animation plays through.
-        Click();
+        ClickCentre();
         Assert.True(Host.Until(() => s.Manager.stepCount == 6, 3));
 
         // Quest 4: walk backwards into the area; past the last row StudyRoom_PC loads.
@@ -255,7 +216,7 @@ public class TutorialTests
 
         // A click on the beaker reaches its CheckIsClear: it is held and its 3D view opens, a UI
         // that frees the cursor and stops walking.
-        Click();
+        ClickCentre();
         Assert.Same(s.Beaker.GetComponent<Tuto_ClickedObj>(), s.Manager.HaveItem);
         Assert.True(Host.Until(() => s.BeakerModel.activeSelf, 1));
         Host.Frames(0.04f);
@@ -271,7 +232,7 @@ public class TutorialTests
     {
         var s = Build(korean: true);
         ToFirstQuest(s);
-        Click();
+        ClickCentre();
         Assert.True(Host.Until(() => s.BeakerModel.activeSelf, 1));
         Assert.Equal("비커", s.ViewerTitle.text);
         Assert.False(s.Beaker.activeSelf);
@@ -313,6 +274,7 @@ public class TutorialTests
         Assert.True(s.Content.activeSelf);
         Assert.Equal(4, s.Manager.stepCount);
     }
+
     [Fact]
     public void QuestStepWaitsForAllItsTargetsWhileItsPanelBlocksClicks()
     {
@@ -322,7 +284,7 @@ public class TutorialTests
         s.Next.onClick.Invoke();
 
         // The quest panel is open: a world click does not reach the beaker.
-        Click();
+        ClickCentre();
         Host.Frames(0.1f);
         Assert.True(s.Beaker.activeSelf);
         Assert.False(s.BeakerModel.activeSelf);
@@ -331,7 +293,7 @@ public class TutorialTests
         s.QuestOk.onClick.Invoke();
         s.Close.onClick.Invoke();
         Assert.Equal(3, s.Manager.stepCount);
-        Click();
+        ClickCentre();
         Assert.Equal(4, s.Manager.stepCount);
         Assert.True(Host.Until(() => s.BeakerModel.activeSelf, 1));
 
@@ -349,7 +311,7 @@ public class TutorialTests
         s.Next.onClick.Invoke();
         s.Next.onClick.Invoke();
         s.QuestOk.onClick.Invoke();
-        Click();
+        ClickCentre();
         Assert.True(Host.Until(() => s.BeakerModel.activeSelf, 1));
 
         s.Close.onClick.Invoke();

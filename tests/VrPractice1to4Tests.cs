@@ -13,7 +13,6 @@ using static VrScene;
 public class VrPractice1to4Tests
 {
     static GameObject Lit(string n, GameObject p, params Type[] more) { return C(n, p, new[] { typeof(MeshRenderer), typeof(HighlightingObject) }.Concat(more).ToArray()); }
-    static void WireHad(object t, params object[] kv) { for (int i = 0; i < kv.Length; i += 2) try { Host.Set(t, (string)kv[i], kv[i + 1]); } catch (MissingMemberException) { } }
     static void Grab(GameObject hand, GameObject obj) { if (obj == null) Of<VRTK_InteractGrab>(hand).Release(); else Assert.True(Of<VRTK_InteractGrab>(hand).Grab(obj)); }
 
     static void Tips(S s, params string[] names)
@@ -23,29 +22,6 @@ public class VrPractice1to4Tests
     static T Io<T>(GameObject g, bool grab, bool use) where T : VRTK_InteractableObject { var io = Of<T>(g); io.isGrabbable = grab; io.isUsable = use; return io; }
 
     static S Build<M>(int n, int isKorean) where M : MonoBehaviour { return Practice<M>(n, isKorean, teleport: true); }
-
-    /// <summary>A quiz panel: Menu/BackgroundPanel (question), Menu/BotMenu (Answer1..4 with MenuBtn/Text and CheckMark), Menu/ResultMsg.</summary>
-    static Panel MakeQuiz(S s, string name, params Type[] t)
-    {
-        var q = new Panel { Obj = Host.Make(name, null, new[] { typeof(TextReader) }.Concat(t).ToArray()) };
-        var menu = C("Menu", q.Obj);
-        q.Bg = C("BackgroundPanel", menu, typeof(Image));
-        q.Text = C("Question", q.Bg, typeof(Text));
-        q.Answers = C("Answers", C("BotMenu", menu));
-        for (int i = 1; i <= 4; i++)
-        {
-            var a = C("Answer" + i, q.Answers);
-            C("Text", C("MenuBtn", a, typeof(Image), typeof(Button)), typeof(Text));
-            Host.Make("CheckMark", a, typeof(Image), typeof(Button));
-        }
-        q.Result = Host.Make("ResultMsg", menu);
-        var box = C("Container", q.Result);
-        q.Ok = C("SuccessMsg", box, typeof(Image)); q.No = C("FailureMsg", box, typeof(Image));
-        WireHad(q.Obj.GetComponent(t[0]), "ResponseTextObj", q.Text, "QuestionTextObj", q.Text, "QuizSuccessMsgImage", q.Ok, "QuizFailureMsgImage", q.No, "SteamVRLoadLevel", s.Load,
-            "EyeCamera", s.Eye, "ControllerLeft", s.Left, "ControllerRight", s.Right, "VRSceneManager", s.Root, "TR", Of<TextReader>(q.Obj), "AnswerContainer", q.Answers, "QuizBG", q.Bg,
-            "FollowingGuideUI", s.Follow, "HideWhenMenuOpened", s.Hide);
-        return q;
-    }
 
     /// <summary>The nitric acid MSDS book (NitricAcidMSDSScript), shared by scenarios 1 and 2.</summary>
     static NitricAcidMSDSScript Book(S s)
@@ -87,7 +63,7 @@ public class VrPractice1to4Tests
         var bottle = Lit("NitricAcidBottle", null, typeof(Scenario1BottleScript));
         Io<Scenario1BottleScript>(bottle, true, false).ToolTips = s.Tips;
         var book = Book(s);
-        var q = MakeQuiz(s, "Scenario1Quiz", typeof(Scenario1QuizManager));
+        var q = MakePanel(s, "Scenario1Quiz", typeof(Scenario1QuizManager));
         Wire(m, "TooltipCollection", s.Tips, "HideWhenQuizShow", s.Hide, "NitricAcidBottle", bottle, "MSDS", Msds<Scenario1MSDSScript>(s, book), "MSDSBookUI", book.gameObject,
             "Scenario1Quiz", q.Obj, "ExperimentGoggle", C("ExperimentGoggle", null), "LeftDoor", Lit("LeftDoor", null), "RightDoor", Lit("RightDoor", null),
             "CabinetMark", Host.Make("CabinetMark"), "BottleMark", Host.Make("BottleMark"), "MSDSMark", Host.Make("MSDSMark"));
@@ -149,7 +125,7 @@ public class VrPractice1to4Tests
         for (int i = 0; i < 3; i++) Of<BoxCollider>(At(C(i + 1 + "BCollider", bottle, typeof(BoxCollider)), 3f, 1f + 0.3f * i, 0f)).size = Vector3.one * 0.1f;
         Wire(Io<BottleActionScript>(bottle, true, false), "GHSLabel", label, "Tooltips", s.Tips);
         At(s.Left, -1f, 1f, 0f); At(s.Right, 3f, 1f, 0f);
-        var q = MakeQuiz(s, "Scenario2Quiz", typeof(Scenario2QuizManager));
+        var q = MakePanel(s, "Scenario2Quiz", typeof(Scenario2QuizManager));
         Wire(m, "TooltipCollection", s.Tips, "HideWhenQuizShow", s.Hide, "ControllerLeft", s.Left, "ControllerRight", s.Right, "MSDS", Msds<MSDSActionScript>(s, book),
             "GHS_Label", label, "ChemicalBottle", bottle, "MSDSBookUI", book.gameObject, "MSDSMark", Host.Make("MSDSMark"), "GHSMark", Host.Make("GHSMark"),
             "Scenario2Quiz", q.Obj, "Quiz1QuestionText", q.Text, "QuizBG", q.Bg,
@@ -231,7 +207,7 @@ public class VrPractice1to4Tests
                 side + "BareHandModel", C(side + "BareHandModel", null), side + "GloveHandModel", C(side + "GloveHandModel", null));
             C("CustomGrabAttachPoint", Host.Get<GameObject>(m, side + "GloveHandModel"), typeof(Rigidbody));
         }
-        var q = MakeQuiz(s, "Scenario3Quiz", typeof(Scenario3QuizManager));
+        var q = MakePanel(s, "Scenario3Quiz", typeof(Scenario3QuizManager));
         Wire(m, "TooltipCollection", s.Tips, "HideWhenQuizShow", s.Hide, "CabinetDoorManager", cabinet, "LeftDoor", door, "RightDoor", Lit("RightDoor", null),
             "CabinetMark", Host.Make("CabinetMark"), "Scenario3Quiz", q.Obj, "SteamVRSDK", C("SDKSetup", null, typeof(VRTK_SDKSetup)));
 
@@ -277,8 +253,8 @@ public class VrPractice1to4Tests
         var s = Build<PracticeScenario4Manager>(4, 0);
         var m = Of<PracticeScenario4Manager>(s.Root);
         C("AmbientSoundManager", null, typeof(AudioSource), typeof(AmbientSoundManager));
-        var resp = MakeQuiz(s, "IncidentResponse", typeof(Scenario4Response));
-        var q = MakeQuiz(s, "Scenario4Quiz", typeof(Scenario5QuizManager));
+        var resp = MakePanel(s, "IncidentResponse", typeof(Scenario4Response));
+        var q = MakePanel(s, "Scenario4Quiz", typeof(Scenario5QuizManager));
         Wire(m, "MainAnimator", C("Incident", null, typeof(Animator)).GetComponent<Animator>(), "IncidentResponse", resp.Obj, "Scenario4Quiz", q.Obj);
 
         StartAndPressOk(s, 1f, "A colleague is carrying a bottle. Watch what happens.");

@@ -18,25 +18,6 @@ public class VrPractice5to8Tests
 
     static S Build<M>(int n) where M : MonoBehaviour { return Practice<M>(n, 0, handsApart: true, ambient: true); }
 
-    /// <summary>A quiz or response panel: Menu/BackgroundPanel (text), Menu/BotMenu/Answers (Answer1..4 with MenuBtn/Text), Menu/ResultMsg (Success/FailureMsg on quizzes).</summary>
-    static Panel MakePanel(S s, string name, Type script)
-    {
-        var q = new Panel { Obj = Host.Make(name, null, typeof(TextReader), script) };
-        var menu = C("Menu", q.Obj);
-        q.Bg = C("BackgroundPanel", menu, typeof(Image));
-        q.Text = C("Question", q.Bg, typeof(Text));
-        q.Answers = C("Answers", C("BotMenu", menu));
-        for (int i = 1; i <= 4; i++) C("Text", C("MenuBtn", C("Answer" + i, q.Answers), typeof(Image), typeof(Button)), typeof(Text));
-        q.Result = Host.Make("ResultMsg", menu);
-        var box = C("Container", q.Result);
-        var m = q.Obj.GetComponent(script);
-        Wire(m, "EyeCamera", s.Eye, "ControllerLeft", s.Left, "ControllerRight", s.Right, "VRSceneManager", s.Root, "TR", Of<TextReader>(q.Obj),
-            "AnswerContainer", q.Answers, "QuizBG", q.Bg, "FollowingGuideUI", s.Follow, "SteamVRLoadLevel", s.Load);
-        if (m is Scenario4Response) Wire(m, "ResponseTextObj", q.Text);
-        else Wire(m, "QuestionTextObj", q.Text, "QuizSuccessMsgImage", q.Ok = C("SuccessMsg", box, typeof(Image)), "QuizFailureMsgImage", q.No = C("FailureMsg", box, typeof(Image)));
-        return q;
-    }
-
     [Fact]
     public void Scenario5_DeskBookBottles_WrongFirstAndWrongPairRetry_RightPairToQuiz()
     {

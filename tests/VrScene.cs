@@ -1,5 +1,6 @@
 // The host-side builders the VR tests share: the practice scenes' rig, controllers, VRSceneManager with its
-// status panel, the quiz panel's answer/result checks, and the short helpers the VR tests are written with.
+// status panel, the quiz and response panels with their answer/result checks, and the short helpers the VR
+// tests are written with.
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -63,6 +64,33 @@ public static class VrScene
         Wire(Of<M>(s.Root), "CameraRig", s.Rig, "VRNormalHead", s.Eye, "UICameraEye", s.Eye, "FollowingUI", s.Follow, "FollowingGuideTextObj", s.FollowText,
             "BGMusicManager", bgm, "TR", Of<TextReader>(s.Root), "StatusExplainPanel", s.Status, "MainMenuUI", s.Menu, "SteamVRLoadLevel", s.Load);
         return s;
+    }
+
+    /// <summary>
+    /// A quiz or response panel, inactive: Menu/BackgroundPanel (text), Menu/BotMenu/Answers (Answer1..4 with MenuBtn/Text
+    /// and an inactive CheckMark), Menu/ResultMsg/Container (SuccessMsg, FailureMsg); the script's scene fields it has are wired.
+    /// </summary>
+    public static Panel MakePanel(S s, string name, Type script)
+    {
+        var q = new Panel { Obj = Host.Make(name, null, typeof(TextReader), script) };
+        var menu = C("Menu", q.Obj);
+        q.Bg = C("BackgroundPanel", menu, typeof(Image));
+        q.Text = C("Question", q.Bg, typeof(Text));
+        q.Answers = C("Answers", C("BotMenu", menu));
+        for (int i = 1; i <= 4; i++)
+        {
+            var a = C("Answer" + i, q.Answers);
+            C("Text", C("MenuBtn", a, typeof(Image), typeof(Button)), typeof(Text));
+            Host.Make("CheckMark", a, typeof(Image), typeof(Button));
+        }
+        q.Result = Host.Make("ResultMsg", menu);
+        var box = C("Container", q.Result);
+        q.Ok = C("SuccessMsg", box, typeof(Image)); q.No = C("FailureMsg", box, typeof(Image));
+        object[] kv = { "ResponseTextObj", q.Text, "QuestionTextObj", q.Text, "QuizSuccessMsgImage", q.Ok, "QuizFailureMsgImage", q.No, "SteamVRLoadLevel", s.Load,
+            "EyeCamera", s.Eye, "ControllerLeft", s.Left, "ControllerRight", s.Right, "VRSceneManager", s.Root, "TR", Of<TextReader>(q.Obj), "AnswerContainer", q.Answers,
+            "QuizBG", q.Bg, "FollowingGuideUI", s.Follow };
+        for (int i = 0; i < kv.Length; i += 2) try { Host.Set(q.Obj.GetComponent(script), (string)kv[i], kv[i + 1]); } catch (MissingMemberException) { }
+        return q;
     }
 
     /// <summary>Starts the scene, checks the status panel's text after wait seconds and presses its OK.</summary>

@@ -108,29 +108,29 @@ namespace LmsServer
                 {
                     List<byte> data = new List<byte>();
                     byte[] buffer = new byte[8192];
+                    string[] head = null;
                     int headEnd = -1, length = 0, n;
-                    while (headEnd < 0 || data.Count < headEnd + length)
+                    while (head == null || data.Count < headEnd + length)
                     {
                         if ((n = stream.Read(buffer, 0, buffer.Length)) <= 0) return;
                         data.AddRange(buffer.Take(n));
-                        if (headEnd < 0 && (headEnd = IndexOfHeadEnd(data)) >= 0)
+                        if (head == null && (headEnd = IndexOfHeadEnd(data)) >= 0)
                         {
-                            string len = Encoding.ASCII.GetString(data.Take(headEnd).ToArray()).Split("\r\n")
-                                .Where(h => h.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase)).Select(h => h.Substring(15).Trim()).FirstOrDefault();
+                            head = Encoding.ASCII.GetString(data.Take(headEnd).ToArray()).Split("\r\n");
+                            string len = head.Where(h => h.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase)).Select(h => h.Substring(15).Trim()).FirstOrDefault();
                             length = len == null ? 0 : int.Parse(len);
                         }
                     }
-                    string[] line = Encoding.ASCII.GetString(data.Take(headEnd).ToArray()).Split("\r\n")[0].Split(' ');
+                    string[] line = head[0].Split(' ');
                     string[] target = line[1].Split('?');
                     Dictionary<string, string> form = ParseForm(target.Length > 1 ? target[1] : "");
                     foreach (var kv in ParseForm(Encoding.UTF8.GetString(data.Skip(headEnd).Take(length).ToArray()))) form[kv.Key] = kv.Value;
 
-                    int status = 200;
-                    object answer = Handle(line[0], target[0], form, ref status);
+                    object answer = Handle(line[0], target[0], form);
                     byte[] body = Encoding.UTF8.GetBytes(answer == null ? "Not Found" : JsonSerializer.Serialize(answer));
-                    string head = "HTTP/1.1 " + status + (status == 200 ? " OK" : " Not Found") + "\r\nContent-Type: " + (answer == null ? "text/plain" : "application/json")
+                    string reply = "HTTP/1.1 " + (answer == null ? "404 Not Found" : "200 OK") + "\r\nContent-Type: " + (answer == null ? "text/plain" : "application/json")
                         + "; charset=utf-8\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n";
-                    stream.Write(Encoding.ASCII.GetBytes(head));
+                    stream.Write(Encoding.ASCII.GetBytes(reply));
                     stream.Write(body);
                 }
                 catch (Exception e) { Console.Error.WriteLine("LmsServer: " + e.Message); }
@@ -158,7 +158,8 @@ namespace LmsServer
 
         static long Now() { return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(); }
 
-        object Handle(string method, string path, Dictionary<string, string> form, ref int status)
+        /// <summary>The answer to a request; null for an unknown path (404).</summary>
+        object Handle(string method, string path, Dictionary<string, string> form)
         {
             string id;
             form.TryGetValue("memberId", out id);
@@ -188,7 +189,6 @@ namespace LmsServer
                             lectureId = r.LectureId, contentsId = r.ContentsId, accessInfo = r.AccessInfo, logstartDt = new { time = r.LogStart },
                             logtotalDt = new { time = r.LogTotal }, trainingValue = r.TrainingValue }).ToArray() };
                 }
-                status = 404;
                 return null;
             }
         }

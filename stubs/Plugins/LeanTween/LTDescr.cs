@@ -106,8 +106,7 @@ public class LTDescr
 
     private static float Delta(float a, float b)
     {
-        float d = ((b - a) % 360f + 540f) % 360f - 180f;
-        return d;
+        return ((b - a) % 360f + 540f) % 360f - 180f;
     }
 
     internal void Complete()

@@ -17,7 +17,7 @@ namespace Valve.VR
 
     public class CVRCompositor
     {
-        private ETrackingUniverseOrigin trackingSpace = ETrackingUniverseOrigin.TrackingUniverseStanding;
+        public ETrackingUniverseOrigin trackingSpace = ETrackingUniverseOrigin.TrackingUniverseStanding;
 
         public void SetTrackingSpace(ETrackingUniverseOrigin eOrigin) { trackingSpace = eOrigin; }
     }

@@ -34,7 +34,8 @@ namespace VRTK
             if (grabbedObject == io.gameObject) return true;
             if (grabbedObject != null) Release();
             GameObject other = io.GetGrabbingObject();
-            if (other != null && other.GetComponent<VRTK_InteractGrab>() != null) other.GetComponent<VRTK_InteractGrab>().ForceRelease();
+            VRTK_InteractGrab otherGrab = other != null ? other.GetComponent<VRTK_InteractGrab>() : null;
+            if (otherGrab != null) otherGrab.ForceRelease();
 
             VRTK_InteractTouch touch = Touch();
             if (touch != null) touch.Touch(io.gameObject);

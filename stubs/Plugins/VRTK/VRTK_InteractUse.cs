@@ -28,7 +28,7 @@ namespace VRTK
             VRTK_InteractUse other = io.GetUsingScript();
             if (other != null && other != this) other.ForceStopUsing();
 
-            VRTK_InteractTouch touch = interactTouch != null ? interactTouch : GetComponent<VRTK_InteractTouch>();
+            VRTK_InteractTouch touch = Touch();
             if (touch != null && !io.IsGrabbed(gameObject)) touch.Touch(io.gameObject);
 
             usingObject = io.gameObject;
@@ -51,7 +51,7 @@ namespace VRTK
         public void AttemptUse()
         {
             VRTK_InteractGrab grab = interactGrab != null ? interactGrab : GetComponent<VRTK_InteractGrab>();
-            VRTK_InteractTouch touch = interactTouch != null ? interactTouch : GetComponent<VRTK_InteractTouch>();
+            VRTK_InteractTouch touch = Touch();
             GameObject target = grab != null ? grab.GetGrabbedObject() : null;
             if (target == null && touch != null) target = touch.GetTouchedObject();
             if (target != null) Use(target);
@@ -89,6 +89,11 @@ namespace VRTK
                 hooked = null;
             }
             ForceStopUsing();
+        }
+
+        private VRTK_InteractTouch Touch()
+        {
+            return interactTouch != null ? interactTouch : GetComponent<VRTK_InteractTouch>();
         }
 
         private void Hook()

@@ -102,12 +102,7 @@ namespace VRTK
         /// <summary>The interactable on obj or its nearest ancestor, as VRTK finds it from a collider.</summary>
         internal static VRTK_InteractableObject Find(GameObject obj)
         {
-            for (Transform t = obj != null ? obj.transform : null; t != null; t = t.parent)
-            {
-                VRTK_InteractableObject io = t.GetComponent<VRTK_InteractableObject>();
-                if (io != null) return io;
-            }
-            return null;
+            return obj != null ? obj.GetComponentInParent<VRTK_InteractableObject>(true) : null;
         }
     }
 }

@@ -2,7 +2,6 @@
 // screen/viewport/world conversions (perspective or orthographic, screen size from Screen); and the
 // OnMouse* messages sent each frame to the collider under the mouse, seen from Camera.main.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -41,23 +40,13 @@ namespace UnityEngine
         public int pixelWidth => (int)(rect.width * TargetWidth);
         public int pixelHeight => (int)(rect.height * TargetHeight);
 
-        // ---- the camera list ----
-
-        static IEnumerable<Camera> Enabled()
-        {
-            foreach (var o in Engine.FindLive(typeof(Camera), false))
-            {
-                var c = (Camera)o;
-                if (c.m_Enabled) yield return c;
-            }
-        }
-
         /// <summary>The first enabled camera tagged "MainCamera".</summary>
         public static Camera main
         {
             get
             {
-                foreach (var c in Enabled()) if (c.CompareTag("MainCamera")) return c;
+                foreach (var o in Engine.FindLive(typeof(Camera), false))
+                    if (o is Camera c && c.m_Enabled && c.CompareTag("MainCamera")) return c;
                 return null;
             }
         }
@@ -149,7 +138,7 @@ namespace UnityEngine
 
         static void Send(GameObject go, string message)
         {
-            if (go && go.m_ActiveState) Messages.SendToObject(go, message, null, true);
+            if (go && go.m_ActiveState) Messages.SendToObject(go, message, null);
         }
 
         internal static void Reset() { s_Hover = null; s_Down = null; }

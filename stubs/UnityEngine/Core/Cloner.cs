@@ -14,7 +14,8 @@ namespace UnityEngine
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         static readonly Assembly s_Engine = typeof(Object).Assembly;
 
-        internal static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+        /// <summary>Instantiate(original): the clone is a root object at the original's world position and rotation.</summary>
+        internal static Object Clone(Object original)
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
@@ -27,13 +28,11 @@ namespace UnityEngine
 
             var map = new Dictionary<Object, Object>();
             var pairs = new List<(Component from, Component to)>();
-            var created = new List<GameObject>();
             GameObject Build(GameObject from, Transform newParent)
             {
                 var ft = from.transform;
                 var tt = ft is RectTransform ? new RectTransform() : new Transform();
                 var go = new GameObject(from.name, tt) { tag = from.tag, layer = from.layer, m_ActiveSelf = from.m_ActiveSelf };
-                created.Add(go);
                 map[from] = go;
                 map[ft] = tt;
                 tt.m_LocalPosition = ft.m_LocalPosition;
@@ -65,17 +64,8 @@ namespace UnityEngine
             }
             root.name = source.name + "(Clone)";
 
-            var rt = root.transform;
-            var st = source.transform;
-            if (parent != null)
-            {
-                rt.m_Parent = parent;
-                parent.m_Children.Add(rt);
-                if (position.HasValue) { rt.position = position.Value; rt.rotation = rotation.Value; }
-                else if (worldSpace) { rt.position = st.position; rt.rotation = st.rotation; }
-            }
-            else if (position.HasValue) { rt.position = position.Value; rt.rotation = rotation.Value; }
-            else { rt.position = st.position; rt.rotation = st.rotation; }
+            root.transform.position = source.transform.position;
+            root.transform.rotation = source.transform.rotation;
 
             Engine.RefreshActive(root);
             return original is Component oc ? (Object)map[oc] : root;
@@ -86,8 +76,7 @@ namespace UnityEngine
             if (f.IsStatic || f.IsInitOnly || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
             if (engineType) return true;
             if (f.IsPublic) return true;
-            foreach (var a in f.GetCustomAttributes(true)) if (a.GetType().Name == "SerializeField") return true;
-            return false;
+            return f.IsDefined(typeof(SerializeField), false);
         }
 
         static void CopyFields(object from, object to, Dictionary<Object, Object> map)
@@ -100,12 +89,6 @@ namespace UnityEngine
             }
         }
 
-        static bool IsUnityEvent(Type type)
-        {
-            for (var t = type; t != null; t = t.BaseType) if (t.Namespace == "UnityEngine.Events") return true;
-            return false;
-        }
-
         static object CopyValue(object v, Dictionary<Object, Object> map, int depth)
         {
             switch (v)
@@ -115,7 +98,7 @@ namespace UnityEngine
                 case string _: return v;
             }
             var type = v.GetType();
-            if (type.IsPrimitive || type.IsEnum || type.IsValueType) return v;
+            if (type.IsValueType) return v;
             if (depth > 8) return v;
             if (v is Array a)
             {
@@ -129,7 +112,7 @@ namespace UnityEngine
                 foreach (var e in (IList)v) list.Add(CopyValue(e, map, depth + 1));
                 return list;
             }
-            if (IsUnityEvent(type))
+            if (v is Events.UnityEventBase)
             {
                 // Listeners added at run time are not part of a clone.
                 try { return Activator.CreateInstance(type, true); } catch { return v; }

@@ -56,7 +56,8 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName, object value)
         {
-            var routine = Messages.Invoke(this, methodName, value, value != null) as IEnumerator;
+            var m = Messages.Find(GetType(), methodName, value);
+            var routine = m == null ? null : Messages.Call(this, m, value, false) as IEnumerator;
             if (routine == null)
             {
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");

@@ -42,13 +42,11 @@ namespace UnityEngine
         public bool isDone => m_IsDone;
         public float progress => m_Progress;
         public bool allowSceneActivation { get; set; } = true;
-        public event Action<AsyncOperation> completed;
 
         internal void Complete()
         {
             m_IsDone = true;
             m_Progress = 1f;
-            completed?.Invoke(this);
         }
     }
 
@@ -175,10 +173,7 @@ namespace UnityEngine
         internal static void RunUpdate()
         {
             foreach (var co in s_Running.ToArray())
-            {
-                if (co.m_Done || co.m_Wait == Coroutine.Wait.EndOfFrame || co.m_Wait == Coroutine.Wait.FixedUpdate) continue;
                 if (Ready(co)) Advance(co);
-            }
         }
 
         internal static void Run(Coroutine.Wait wait)
@@ -216,11 +211,9 @@ namespace UnityEngine
         {
             foreach (var e in s_Entries.ToArray())
             {
-                if (!s_Entries.Contains(e) || e.due > Time.time) continue;
-                if (!e.owner) { s_Entries.Remove(e); continue; }
-                s_Entries.Remove(e);
-                var m = Messages.Find(e.owner.GetType(), e.method, null);
-                if (m != null) Messages.Call(e.owner, m, null);
+                // Not due yet, or cancelled by an earlier call in this loop.
+                if (e.due > Time.time || !s_Entries.Remove(e)) continue;
+                if (e.owner) Messages.Invoke(e.owner, e.method);
             }
         }
 

@@ -1,6 +1,6 @@
 // Stand-in for the engine's native object registry and script lifecycle (the engine is not available here):
 // the live GameObjects, adding components, activation (Awake/OnEnable/OnDisable), Start queueing,
-// deferred and immediate destruction (OnDisable/OnDestroy), and message lookup by reflection.
+// destruction at the end of the frame or with a scene (OnDisable/OnDestroy), and message lookup by reflection.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -68,7 +68,6 @@ namespace UnityEngine
         {
             var old = go.transform;
             var rt = new RectTransform { m_GameObject = go };
-            rt.m_LocalPosition = old.m_LocalPosition;
             rt.m_LocalRotation = old.m_LocalRotation;
             rt.m_LocalScale = old.m_LocalScale;
             rt.m_Parent = old.m_Parent;
@@ -112,7 +111,7 @@ namespace UnityEngine
                 if (go.m_ActiveState) return;
                 if (c is Behaviour b && !b.m_Destroyed)
                 {
-                    if (b.m_EnableCalled) DisableBehaviour(b);
+                    DisableBehaviour(b);
                     if (b is MonoBehaviour mb) Coroutines.Stop(mb, co => true);
                 }
             }
@@ -135,10 +134,19 @@ namespace UnityEngine
             QueueStart(b);
         }
 
+        /// <summary>Sends OnDisable if OnEnable was sent.</summary>
         internal static void DisableBehaviour(Behaviour b)
         {
+            if (!b.m_EnableCalled) return;
             b.m_EnableCalled = false;
             Messages.Invoke(b, "OnDisable");
+        }
+
+        static void SendOnDestroy(Behaviour b)
+        {
+            if (!b.m_Awoken || b.m_DestroyCalled) return;
+            b.m_DestroyCalled = true;
+            Messages.Invoke(b, "OnDestroy");
         }
 
         static void QueueStart(Behaviour b)
@@ -170,9 +178,7 @@ namespace UnityEngine
         {
             foreach (var b in s_Behaviours.ToArray())
             {
-                if (b.m_Destroyed || !b.m_EnableCalled || !b.m_Started) continue;
-                var m = Messages.Find(b.GetType(), message, null);
-                if (m != null) Messages.Call(b, m, null);
+                if (!b.m_Destroyed && b.m_EnableCalled && b.m_Started) Messages.Invoke(b, message);
             }
         }
 
@@ -188,21 +194,21 @@ namespace UnityEngine
         {
             var due = s_PendingDestroy.FindAll(e => e.time <= Time.time);
             s_PendingDestroy.RemoveAll(e => e.time <= Time.time);
-            foreach (var e in due) DestroyNow(e.obj, true);
+            foreach (var e in due) DestroyNow(e.obj);
         }
 
-        internal static void DestroyNow(Object obj, bool messages)
+        internal static void DestroyNow(Object obj)
         {
             if (ReferenceEquals(obj, null) || obj.m_Destroyed) return;
             switch (obj)
             {
-                case GameObject go: DestroyGameObject(go, messages); break;
-                case Component c: DestroyComponent(c, messages); break;
+                case GameObject go: DestroyGameObject(go); break;
+                case Component c: DestroyComponent(c); break;
                 default: obj.m_Destroyed = true; obj.OnEngineDestroy(); break;
             }
         }
 
-        static void DestroyGameObject(GameObject go, bool messages)
+        static void DestroyGameObject(GameObject go)
         {
             var all = new List<GameObject>();
             void Collect(GameObject g) { all.Add(g); foreach (var c in g.transform.m_Children) Collect(c.gameObject); }
@@ -212,44 +218,35 @@ namespace UnityEngine
                 if (!g.m_ActiveState) continue;
                 g.m_ActiveState = false;
                 foreach (var c in g.m_Components.ToArray())
-                    if (c is Behaviour b && b.m_EnableCalled)
-                    {
-                        b.m_EnableCalled = false;
-                        if (messages) Messages.Invoke(b, "OnDisable");
-                    }
+                    if (c is Behaviour b) DisableBehaviour(b);
             }
-            if (messages)
-                foreach (var g in all)
-                    foreach (var c in g.m_Components.ToArray())
-                        if (c is Behaviour b && b.m_Awoken && !b.m_Destroyed && !b.m_DestroyCalled) { b.m_DestroyCalled = true; Messages.Invoke(b, "OnDestroy"); }
+            foreach (var g in all)
+                foreach (var c in g.m_Components.ToArray())
+                    if (c is Behaviour b && !b.m_Destroyed) SendOnDestroy(b);
             foreach (var g in all)
             {
                 g.m_Destroyed = true;
-                foreach (var c in g.m_Components.ToArray()) FinishComponent(c, messages);
+                foreach (var c in g.m_Components.ToArray()) FinishComponent(c);
             }
             var t = go.transform;
             t.m_Parent?.m_Children.RemoveRef(t);
             foreach (var g in all) s_Objects.RemoveRef(g);
         }
 
-        static void DestroyComponent(Component c, bool messages)
+        static void DestroyComponent(Component c)
         {
             if (c is Transform) return;
-            if (c is Behaviour b && b.m_EnableCalled)
-            {
-                b.m_EnableCalled = false;
-                if (messages) Messages.Invoke(b, "OnDisable");
-            }
-            FinishComponent(c, messages);
+            if (c is Behaviour b) DisableBehaviour(b);
+            FinishComponent(c);
             c.m_GameObject?.m_Components.RemoveRef(c);
         }
 
-        static void FinishComponent(Component c, bool messages)
+        static void FinishComponent(Component c)
         {
             if (c.m_Destroyed) return;
             if (c is Behaviour b)
             {
-                if (messages && b.m_Awoken && !b.m_DestroyCalled) { b.m_DestroyCalled = true; Messages.Invoke(b, "OnDestroy"); }
+                SendOnDestroy(b);
                 s_Behaviours.RemoveRef(b);
                 if (b is MonoBehaviour mb)
                 {
@@ -265,7 +262,7 @@ namespace UnityEngine
         internal static void DestroyScene(SceneData scene)
         {
             foreach (var go in s_Objects.ToArray())
-                if (!go.m_Destroyed && go.transform.m_Parent is null && go.m_Scene == scene) DestroyNow(go, true);
+                if (!go.m_Destroyed && go.transform.m_Parent is null && go.m_Scene == scene) DestroyNow(go);
         }
 
         /// <summary>Forgets every object at once, without messages (PlayerLoop.Reset).</summary>
@@ -330,7 +327,9 @@ namespace UnityEngine
             return none;
         }
 
-        internal static object Call(Component target, MethodInfo m, object arg)
+        /// <summary>Calls m (with arg if it takes one), logging what it throws; a returned IEnumerator runs as a
+        /// coroutine unless startRoutine is false.</summary>
+        internal static object Call(Component target, MethodInfo m, object arg, bool startRoutine = true)
         {
             object result = null;
             try
@@ -347,53 +346,27 @@ namespace UnityEngine
                 Debug.LogException(e);
                 return null;
             }
-            if (result is IEnumerator routine && target is MonoBehaviour mb && m.ReturnType == typeof(IEnumerator) && !mb.m_Destroyed)
+            if (startRoutine && result is IEnumerator routine && target is MonoBehaviour mb && m.ReturnType == typeof(IEnumerator) && !mb.m_Destroyed)
                 Coroutines.Start(mb, routine);
             return result;
         }
 
-        /// <summary>Calls a message if the component has it; a returned IEnumerator runs as a coroutine.</summary>
-        internal static bool Invoke(Component target, string name)
+        /// <summary>Calls a message if the component has it (see Find); a returned IEnumerator runs as a coroutine.
+        /// False if it has no such method.</summary>
+        internal static bool Invoke(Component target, string name, object arg = null)
         {
-            var m = Find(target.GetType(), name, null);
+            var m = Find(target.GetType(), name, arg);
             if (m == null) return false;
-            Call(target, m, null);
+            Call(target, m, arg);
             return true;
         }
 
-        internal static object Invoke(Component target, string name, object arg, bool hasArg)
-        {
-            var m = Find(target.GetType(), name, arg);
-            if (m == null) return null;
-            var ps = m.GetParameters();
-            object result = null;
-            try
-            {
-                result = m.Invoke(target, ps.Length == 1 ? new[] { arg } : null);
-            }
-            catch (TargetInvocationException e)
-            {
-                Debug.LogException(e.InnerException ?? e);
-            }
-            catch (Exception e)
-            {
-                Debug.LogException(e);
-            }
-            return result;
-        }
-
         /// <summary>SendMessage: calls name on every MonoBehaviour of go (enabled or not); true if one had it.</summary>
-        internal static bool SendToObject(GameObject go, string name, object arg, bool coroutines)
+        internal static bool SendToObject(GameObject go, string name, object arg)
         {
             bool found = false;
             foreach (var c in go.m_Components.ToArray())
-            {
-                if (c.m_Destroyed || !(c is MonoBehaviour)) continue;
-                var m = Find(c.GetType(), name, arg);
-                if (m == null) continue;
-                found = true;
-                Call(c, m, arg);
-            }
+                if (!c.m_Destroyed && c is MonoBehaviour && Invoke(c, name, arg)) found = true;
             return found;
         }
     }

@@ -73,7 +73,7 @@ namespace UnityEngine
 
         public Component GetComponent(Type type)
         {
-            foreach (var c in m_Components) if (!ReferenceEquals(c, null) && type.IsInstanceOfType(c)) return c;
+            foreach (var c in m_Components) if (type.IsInstanceOfType(c)) return c;
             return null;
         }
 
@@ -132,7 +132,7 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
-            bool found = activeInHierarchy && Messages.SendToObject(this, methodName, value, true);
+            bool found = activeInHierarchy && Messages.SendToObject(this, methodName, value);
             if (!found && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
@@ -171,12 +171,7 @@ namespace UnityEngine
         public static GameObject CreatePrimitive(PrimitiveType type)
         {
             var go = new GameObject(type.ToString());
-            // Renderers belong to another part of the stand-in; add them if it declares them.
-            foreach (var n in new[] { "UnityEngine.MeshFilter", "UnityEngine.MeshRenderer" })
-            {
-                var t = typeof(GameObject).Assembly.GetType(n);
-                if (t != null) go.AddComponent(t);
-            }
+            go.AddComponent<MeshRenderer>();
             switch (type)
             {
                 case PrimitiveType.Sphere: go.AddComponent<SphereCollider>(); break;

@@ -25,7 +25,7 @@ namespace UnityEngine
         public static void SetMouseButton(int button, bool down) => SetKey(KeyCode.Mouse0 + button, down);
         public static void SetMousePosition(Vector3 p) => s_MousePosition = p;
 
-        /// <summary>Sets an axis value until set again ("Mouse ScrollWheel" also feeds mouseScrollDelta.y).</summary>
+        /// <summary>Sets an axis value until set again (a non-zero value overrides the keys of Horizontal/Vertical).</summary>
         public static void SetAxis(string name, float value) => s_Axes[name] = value;
 
         /// <summary>Turns the changes since the last frame into this frame's Down/Up edges (PlayerLoop).</summary>

@@ -2,14 +2,13 @@
 // semantics for destroyed objects, Destroy at the end of the frame, Instantiate cloning a hierarchy,
 // DontDestroyOnLoad and FindObject(s)OfType over the live scene objects.
 using System;
-using System.Reflection;
 
 namespace UnityEngine
 {
     public partial class Object
     {
         static int s_NextId;
-        readonly int m_InstanceId = --s_NextId;
+        int m_InstanceId = --s_NextId;
         string m_Name = "";
         internal bool m_Destroyed;
 
@@ -84,7 +83,7 @@ namespace UnityEngine
 
         // ---- instantiation ----
 
-        public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null, null);
+        public static Object Instantiate(Object original) => Cloner.Clone(original);
 
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
 
@@ -92,7 +91,7 @@ namespace UnityEngine
         internal Object ShallowClone()
         {
             var copy = (Object)MemberwiseClone();
-            typeof(Object).GetField(nameof(m_InstanceId), BindingFlags.Instance | BindingFlags.NonPublic).SetValue(copy, --s_NextId);
+            copy.m_InstanceId = --s_NextId;
             copy.m_Destroyed = false;
             return copy;
         }

@@ -130,7 +130,7 @@ namespace UnityEngine
                     collider = ground,
                     point = new Vector3(t.position.x, top, t.position.z)
                 };
-                Messages.SendToObject(m_GameObject, "OnControllerColliderHit", hit, true);
+                Messages.SendToObject(m_GameObject, "OnControllerColliderHit", hit);
             }
             return flags;
         }
@@ -319,21 +319,13 @@ namespace UnityEngine
 
         static void SendTo(Collider self, Collider other, bool trigger, string phase)
         {
-            object arg;
-            if (trigger) arg = other;
-            else
-            {
-                arg = new Collision
-                {
-                    m_Other = other
-                };
-            }
+            object arg = trigger ? other : new Collision { m_Other = other };
             string message = (trigger ? "OnTrigger" : "OnCollision") + phase;
             var go = self.m_GameObject;
-            Messages.SendToObject(go, message, arg, true);
+            Messages.SendToObject(go, message, arg);
             var rb = self.attachedRigidbody;
             if (rb != null && !ReferenceEquals(rb.m_GameObject, go) && rb.m_GameObject.m_ActiveState)
-                Messages.SendToObject(rb.m_GameObject, message, arg, true);
+                Messages.SendToObject(rb.m_GameObject, message, arg);
         }
 
         internal static void Reset()

@@ -37,35 +37,26 @@ namespace UnityEngine.SceneManagement
         public static List<string> buildScenes = new List<string>();
 
         static int s_NextHandle = 1;
-        static readonly List<SceneData> s_Loaded = new List<SceneData>();
-        static readonly List<(string name, LoadSceneMode mode, AsyncOperation op)> s_Pending = new List<(string, LoadSceneMode, AsyncOperation)>();
+        static readonly List<(string name, AsyncOperation op)> s_Pending = new List<(string, AsyncOperation)>();
+        /// <summary>The only loaded scene (loads are single, never additive).</summary>
         internal static SceneData ActiveSceneData = NewScene("");
         internal static readonly SceneData DontDestroyOnLoadScene = new SceneData { handle = -1, name = "DontDestroyOnLoad" };
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static event UnityAction<Scene> sceneUnloaded;
-        public static event UnityAction<Scene, Scene> activeSceneChanged;
 
-        static SceneData NewScene(string name)
-        {
-            var data = new SceneData { handle = s_NextHandle++, name = name };
-            s_Loaded.Add(data);
-            return data;
-        }
+        static SceneData NewScene(string name) => new SceneData { handle = s_NextHandle++, name = name };
 
         public static Scene GetActiveScene() => new Scene(ActiveSceneData);
 
-        public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
-        public static void LoadScene(string sceneName, LoadSceneMode mode) => Queue(sceneName, mode);
+        public static void LoadScene(string sceneName) => Queue(sceneName);
 
-        public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => Queue(sceneName, mode);
+        public static AsyncOperation LoadSceneAsync(string sceneName) => Queue(sceneName);
 
-        static AsyncOperation Queue(string name, LoadSceneMode mode)
+        static AsyncOperation Queue(string name)
         {
             if (name == null) return null;
             var op = new AsyncOperation();
-            s_Pending.Add((name, mode, op));
+            s_Pending.Add((name, op));
             return op;
         }
 
@@ -74,50 +65,34 @@ namespace UnityEngine.SceneManagement
         {
             while (s_Pending.Count > 0)
             {
-                var (name, mode, op) = s_Pending[0];
+                var (name, op) = s_Pending[0];
                 if (!op.allowSceneActivation)
                 {
                     op.m_Progress = 0.9f;
                     return;
                 }
                 s_Pending.RemoveAt(0);
-                Switch(name, mode);
+                Switch(name);
                 op.Complete();
             }
         }
 
-        static void Switch(string name, LoadSceneMode mode)
+        static void Switch(string name)
         {
-            if (mode == LoadSceneMode.Additive)
-            {
-                var added = NewScene(name);
-                sceneLoaded?.Invoke(new Scene(added), mode);
-                return;
-            }
-            foreach (var data in s_Loaded.ToArray())
-            {
-                Engine.DestroyScene(data);
-                s_Loaded.Remove(data);
-                sceneUnloaded?.Invoke(new Scene(data));
-            }
-            var old = GetActiveScene();
+            Engine.DestroyScene(ActiveSceneData);
             ActiveSceneData = NewScene(name);
             var scene = GetActiveScene();
-            activeSceneChanged?.Invoke(old, scene);
             foreach (var b in Engine.s_Behaviours.ToArray())
                 if (!b.m_Destroyed && b is MonoBehaviour && b.m_GameObject.m_ActiveState)
-                    Messages.Invoke(b, "OnLevelWasLoaded", scene.buildIndex, true);
-            sceneLoaded?.Invoke(scene, mode);
+                    Messages.Invoke(b, "OnLevelWasLoaded", scene.buildIndex);
+            sceneLoaded?.Invoke(scene, LoadSceneMode.Single);
         }
 
-        /// <summary>Forgets loaded scenes and pending loads; the active scene becomes sceneName (PlayerLoop.Reset).</summary>
+        /// <summary>Forgets the loaded scene and pending loads; the active scene becomes sceneName (PlayerLoop.Reset).</summary>
         internal static void Reset(string sceneName)
         {
             s_Pending.Clear();
-            s_Loaded.Clear();
             sceneLoaded = null;
-            sceneUnloaded = null;
-            activeSceneChanged = null;
             ActiveSceneData = NewScene(sceneName ?? "");
         }
     }

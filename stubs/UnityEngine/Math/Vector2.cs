@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Vector2: 2D vector maths, as Unity documents it (== is approximate).
+// Stand-in for Unity's UnityEngine.Vector2: 2D vector maths, as Unity documents it.
 using System;
 using System.Globalization;
 

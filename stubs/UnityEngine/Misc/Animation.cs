@@ -12,8 +12,8 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A controller: named states (with their length) and transitions between them, on a trigger, a
-    /// bool, a number compared with a threshold, or the end of the state (exit time).
+    /// A controller: named states (with their length) and transitions between them, on a trigger or a
+    /// bool, or the end of the state (exit time).
     /// </summary>
     public partial class RuntimeAnimatorController : Object
     {
@@ -25,17 +25,16 @@ namespace UnityEngine
             public float speed = 1f;
         }
 
-        public enum ConditionMode { If = 1, IfNot = 2, Greater = 3, Less = 4, Equals = 6, NotEqual = 7 }
+        public enum ConditionMode { If = 1, IfNot = 2 }
 
         public partial class Transition
         {
             /// <summary>Source state name; null for any state.</summary>
             public string from;
             public string to;
-            /// <summary>Parameter tested (a trigger or bool for If/IfNot); null for none.</summary>
+            /// <summary>Parameter tested (a trigger or bool); null for none.</summary>
             public string parameter;
             public ConditionMode mode = ConditionMode.If;
-            public float threshold;
             /// <summary>Normalized time the source state must reach first; negative for none.</summary>
             public float exitTime = -1f;
         }
@@ -52,9 +51,9 @@ namespace UnityEngine
             return this;
         }
 
-        public RuntimeAnimatorController AddTransition(string from, string to, string parameter, ConditionMode mode = ConditionMode.If, float threshold = 0f, float exitTime = -1f)
+        public RuntimeAnimatorController AddTransition(string from, string to, string parameter, ConditionMode mode = ConditionMode.If, float exitTime = -1f)
         {
-            transitions.Add(new Transition { from = from, to = to, parameter = parameter, mode = mode, threshold = threshold, exitTime = exitTime });
+            transitions.Add(new Transition { from = from, to = to, parameter = parameter, mode = mode, exitTime = exitTime });
             return this;
         }
 
@@ -82,8 +81,6 @@ namespace UnityEngine
 
     public partial class Animator : Behaviour
     {
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         readonly HashSet<string> triggers = new HashSet<string>();
         RuntimeAnimatorController controller;
@@ -102,7 +99,7 @@ namespace UnityEngine
                 if (value != null)
                 {
                     string first = value.defaultState ?? (value.states.Count > 0 ? value.states[0].name : null);
-                    if (first != null) Enter(value.Find(first) ?? new RuntimeAnimatorController.State { name = first }, 0f);
+                    if (first != null) Enter(first, 0f);
                 }
             }
         }
@@ -113,10 +110,11 @@ namespace UnityEngine
             set { Advance(); speedField = value; }
         }
 
-        void Enter(RuntimeAnimatorController.State next, float normalizedTime)
+        // A state the controller does not list plays as a blank one of the default length.
+        void Enter(string name, float time)
         {
-            state = next;
-            stateTime = normalizedTime * next.length;
+            state = controller.Find(name) ?? new RuntimeAnimatorController.State { name = name };
+            stateTime = time;
         }
 
         // Brings the current state up to the present time, then follows transitions.
@@ -132,12 +130,9 @@ namespace UnityEngine
                 foreach (var t in controller.transitions)
                     if ((t.from == null || t.from == state.name) && t.to != state.name && Passes(t)) { taken = t; break; }
                 if (taken == null) return;
-                float over = 0f;
-                if (taken.exitTime >= 0f) over = stateTime - taken.exitTime * state.length;
-                if (taken.parameter != null && triggers.Contains(taken.parameter)) triggers.Remove(taken.parameter);
-                RuntimeAnimatorController.State next = controller.Find(taken.to) ?? new RuntimeAnimatorController.State { name = taken.to };
-                Enter(next, 0f);
-                stateTime = Mathf.Max(0f, over);
+                float over = taken.exitTime >= 0f ? stateTime - taken.exitTime * state.length : 0f;
+                if (taken.parameter != null) triggers.Remove(taken.parameter);
+                Enter(taken.to, Mathf.Max(0f, over));
             }
         }
 
@@ -145,24 +140,14 @@ namespace UnityEngine
         {
             if (t.exitTime >= 0f && (state.length <= 0f ? 0f : stateTime / state.length) < t.exitTime) return false;
             if (t.parameter == null) return t.exitTime >= 0f;
-            switch (t.mode)
-            {
-                case RuntimeAnimatorController.ConditionMode.If: return triggers.Contains(t.parameter) || GetBool(t.parameter);
-                case RuntimeAnimatorController.ConditionMode.IfNot: return !GetBool(t.parameter);
-                case RuntimeAnimatorController.ConditionMode.Greater: return Number(t.parameter) > t.threshold;
-                case RuntimeAnimatorController.ConditionMode.Less: return Number(t.parameter) < t.threshold;
-                case RuntimeAnimatorController.ConditionMode.Equals: return Number(t.parameter) == t.threshold;
-                default: return Number(t.parameter) != t.threshold;
-            }
+            if (t.mode == RuntimeAnimatorController.ConditionMode.IfNot) return !GetBool(t.parameter);
+            return triggers.Contains(t.parameter) || GetBool(t.parameter);
         }
-
-        float Number(string name) { return ints.TryGetValue(name, out int i) ? i : GetFloat(name); }
 
         public void SetTrigger(string name) { triggers.Add(name); Advance(); }
         public bool GetTrigger(string name) { return triggers.Contains(name); }
         public void SetBool(string name, bool value) { bools[name] = value; Advance(); }
         public bool GetBool(string name) { return bools.TryGetValue(name, out bool b) && b; }
-        public float GetFloat(string name) { return floats.TryGetValue(name, out float f) ? f : 0f; }
 
         /// <summary>The state playing now; an empty info (no name, length 0) when in no state.</summary>
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)

@@ -93,7 +93,7 @@ namespace UnityEngine
         public void SetColor(string name, Color value) { values[name] = value; }
         public Color GetColor(string name) { return Get<Color>(name); }
         public void SetFloat(string name, float value) { values[name] = value; }
-        public float GetFloat(string name) { return values.TryGetValue(name, out object v) && v is int i ? i : Get<float>(name); }
+        public float GetFloat(string name) { return Get<float>(name); }
         public void SetInt(string name, int value) { values[name] = (float)value; }
         public int GetInt(string name) { return (int)GetFloat(name); }
         public void SetVector(string name, Vector4 value) { values[name] = value; }

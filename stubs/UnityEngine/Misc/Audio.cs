@@ -4,8 +4,6 @@ namespace UnityEngine
 {
     public partial class AudioClip : Object
     {
-        public AudioClip() { }
-
         /// <summary>Length in seconds (0 for a placeholder loaded from Resources).</summary>
         public float length { get; set; }
     }
@@ -34,13 +32,10 @@ namespace UnityEngine
             }
         }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public bool playOnAwake { get; set; } = true;
 
-        float Rate => Mathf.Abs(pitch) < 1e-6f ? 0f : Mathf.Abs(pitch);
-
-        float Elapsed => (paused ? pausedAt : Time.time - startTime) * Rate;
+        float Elapsed => paused ? pausedAt : Time.time - startTime;
 
         bool ClipRunning()
         {

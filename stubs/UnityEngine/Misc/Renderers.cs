@@ -1,6 +1,5 @@
-// Stand-in for Unity's renderers and lights: they hold their materials, colours and points and draw
+// Stand-in for Unity's renderers and lights: they hold their materials and colours and draw
 // nothing. A renderer starts with one default material, as the scene's renderers have one.
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -61,28 +60,13 @@ namespace UnityEngine
 
     public partial class LineRenderer : Renderer
     {
-        readonly List<Vector3> points = new List<Vector3> { Vector3.zero, Vector3.zero };
-
         public Color startColor { get; set; } = Color.white;
         public Color endColor { get; set; } = Color.white;
         public float startWidth { get; set; } = 1f;
         public float endWidth { get; set; } = 1f;
 
-        public int positionCount
-        {
-            get { return points.Count; }
-            set
-            {
-                while (points.Count < value) points.Add(Vector3.zero);
-                if (points.Count > value) points.RemoveRange(value, points.Count - value);
-            }
-        }
-
-        public void SetPosition(int index, Vector3 position)
-        {
-            if (index >= points.Count) positionCount = index + 1;
-            points[index] = position;
-        }
+        /// <summary>Nothing is drawn, so the line's points are not kept.</summary>
+        public void SetPosition(int index, Vector3 position) { }
     }
 
     public partial class Light : Behaviour { }

@@ -43,7 +43,6 @@ namespace UnityEngine
         readonly Task task;
         byte[] body = new byte[0];
         string failure;
-        Dictionary<string, string> headersIn = new Dictionary<string, string>();
         bool disposed;
 
         public string url { get; }
@@ -92,11 +91,7 @@ namespace UnityEngine
             {
                 using (HttpResponseMessage response = await client.SendAsync(request, cancel.Token).ConfigureAwait(false))
                 {
-                    var h = new Dictionary<string, string> { { "STATUS", "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase } };
-                    foreach (var x in response.Headers) h[x.Key.ToUpperInvariant()] = string.Join(", ", x.Value);
-                    foreach (var x in response.Content.Headers) h[x.Key.ToUpperInvariant()] = string.Join(", ", x.Value);
                     body = await response.Content.ReadAsByteArrayAsync(cancel.Token).ConfigureAwait(false);
-                    headersIn = h;
                     if ((int)response.StatusCode >= 400) failure = (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
             }

@@ -11,21 +11,18 @@ namespace UnityEngine
         public float scaleFactor { get; set; } = 1f;
         public float referencePixelsPerUnit { get; set; } = 100f;
 
-        /// <summary>The nearest enabled Canvas above this one, or null.</summary>
-        private Canvas parentCanvas
+        /// <summary>The nearest enabled Canvas on t or above it, or null.</summary>
+        internal static Canvas Nearest(Transform t)
         {
-            get
+            for (; t != null; t = t.parent)
             {
-                for (var t = transform.parent; t != null; t = t.parent)
-                {
-                    var c = t.GetComponent<Canvas>();
-                    if (c != null && c.enabled) return c;
-                }
-                return null;
+                var c = t.GetComponent<Canvas>();
+                if (c != null && c.enabled) return c;
             }
+            return null;
         }
 
-        public bool isRootCanvas { get { return parentCanvas == null; } }
+        public bool isRootCanvas { get { return Nearest(transform.parent) == null; } }
 
         void OnEnable() { DriveRect(); }
 

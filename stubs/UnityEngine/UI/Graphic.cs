@@ -15,30 +15,10 @@ namespace UnityEngine.UI
         public virtual Material defaultMaterial { get { return null; } }
         public virtual Material material { get { return m_Material != null ? m_Material : defaultMaterial; } set { m_Material = value; } }
 
-        /// <summary>Draw order within the canvas, set by the raycaster; -1 until it is drawn.</summary>
-        public int depth { get; internal set; } = -1;
-
         public RectTransform rectTransform { get { return transform as RectTransform; } }
 
         /// <summary>The nearest enabled Canvas on this object or above.</summary>
-        public Canvas canvas
-        {
-            get
-            {
-                for (var t = transform; t != null; t = t.parent)
-                {
-                    var c = t.GetComponent<Canvas>();
-                    if (c != null && c.enabled) return c;
-                }
-                return null;
-            }
-        }
-
-        public virtual bool Raycast(Vector2 sp, Camera eventCamera)
-        {
-            if (!IsActive()) return false;
-            return true;
-        }
+        public Canvas canvas { get { return Canvas.Nearest(transform); } }
     }
 
     public abstract partial class MaskableGraphic : Graphic { }

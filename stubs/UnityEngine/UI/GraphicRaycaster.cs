@@ -11,15 +11,13 @@ namespace UnityEngine.UI
 
         private Canvas canvas { get { return GetComponent<Canvas>(); } }
 
-        /// <summary>None for an overlay canvas (its rect positions are screen pixels); otherwise the canvas camera or the main camera.</summary>
+        /// <summary>None for an overlay canvas (its rect positions are screen pixels), else the canvas's camera (none when unset).</summary>
         public override Camera eventCamera
         {
             get
             {
                 var c = canvas;
-                if (c == null || c.renderMode == RenderMode.ScreenSpaceOverlay) return null;
-                if (c.renderMode == RenderMode.ScreenSpaceCamera && c.worldCamera == null) return null;
-                return c.worldCamera != null ? c.worldCamera : Camera.main;
+                return c == null || c.renderMode == RenderMode.ScreenSpaceOverlay ? null : c.worldCamera;
             }
         }
 
@@ -32,32 +30,15 @@ namespace UnityEngine.UI
             Vector2 point = eventData.position;
 
             var drawn = new List<Graphic>();
-            int depth = 0;
-            Collect(c.transform, true, drawn, ref depth);
+            Collect(c.transform, true, drawn);
 
-            var hits = new List<Graphic>();
-            foreach (var g in drawn)
+            // Topmost (drawn last) first. The rect test also drops graphics behind the camera.
+            for (int i = drawn.Count - 1; i >= 0; i--)
             {
-                if (!g.raycastTarget || g.rectTransform == null) continue;
-                if (!RectTransformUtility.RectangleContainsScreenPoint(g.rectTransform, point, cam)) continue;
-                if (!g.Raycast(point, cam)) continue;
-                hits.Add(g);
-            }
-            hits.Sort((a, b) => b.depth.CompareTo(a.depth));
-
-            Ray ray = cam != null ? cam.ScreenPointToRay(point) : new Ray();
-            foreach (var g in hits)
-            {
-                float distance = 0f;
-                var t = g.transform;
-                if (cam != null)
-                {
-                    Vector3 forward = t.rotation * Vector3.forward;
-                    if (m_IgnoreReversedGraphics && Vector3.Dot(cam.transform.rotation * Vector3.forward, forward) <= 0f) continue;
-                    float denom = Vector3.Dot(forward, ray.direction);
-                    if (Mathf.Abs(denom) > 1e-6f) distance = Vector3.Dot(forward, t.position - ray.origin) / denom;
-                    if (distance < 0f) continue;
-                }
+                var g = drawn[i];
+                if (!g.raycastTarget || !RectTransformUtility.RectangleContainsScreenPoint(g.rectTransform, point, cam)) continue;
+                if (cam != null && m_IgnoreReversedGraphics
+                    && Vector3.Dot(cam.transform.rotation * Vector3.forward, g.transform.rotation * Vector3.forward) <= 0f) continue;
                 resultAppendList.Add(new RaycastResult
                 {
                     gameObject = g.gameObject,
@@ -67,7 +48,7 @@ namespace UnityEngine.UI
         }
 
         /// <summary>The canvas's enabled Graphics on active objects in draw order (depth-first, later siblings on top); nested canvases are left to their own raycasters.</summary>
-        private static void Collect(Transform t, bool isRoot, List<Graphic> drawn, ref int depth)
+        private static void Collect(Transform t, bool isRoot, List<Graphic> drawn)
         {
             if (!t.gameObject.activeInHierarchy) return;
             if (!isRoot)
@@ -76,12 +57,8 @@ namespace UnityEngine.UI
                 if (nested != null && nested.enabled) return;
             }
             foreach (var g in t.GetComponents<Graphic>())
-            {
-                if (!g.enabled) continue;
-                g.depth = depth++;
-                drawn.Add(g);
-            }
-            for (int i = 0; i < t.childCount; i++) Collect(t.GetChild(i), false, drawn, ref depth);
+                if (g.enabled) drawn.Add(g);
+            for (int i = 0; i < t.childCount; i++) Collect(t.GetChild(i), false, drawn);
         }
     }
 }

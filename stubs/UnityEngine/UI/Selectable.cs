@@ -45,7 +45,7 @@ namespace UnityEngine.UI
         public Navigation navigation { get { return m_Navigation; } set { m_Navigation = value; } }
         public SpriteState spriteState { get { return m_SpriteState; } set { m_SpriteState = value; OnSetProperty(); } }
 
-        /// <summary>The graphic the transitions act on; the Graphic on the same object when not set, as Awake picks it.</summary>
+        /// <summary>The graphic the transitions act on; the Graphic on the same object when not set, as Unity's Awake picks it.</summary>
         public Graphic targetGraphic
         {
             get { if (m_TargetGraphic == null && this != null) m_TargetGraphic = GetComponent<Graphic>(); return m_TargetGraphic; }
@@ -55,11 +55,6 @@ namespace UnityEngine.UI
         public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
 
         public bool interactable { get { return m_Interactable; } set { if (m_Interactable == value) return; m_Interactable = value; OnSetProperty(); } }
-
-        protected override void Awake()
-        {
-            if (m_TargetGraphic == null) m_TargetGraphic = GetComponent<Graphic>();
-        }
 
         protected override void OnEnable()
         {
@@ -76,11 +71,7 @@ namespace UnityEngine.UI
             base.OnDisable();
         }
 
-        public virtual bool IsInteractable()
-        {
-            if (!m_Interactable) return false;
-            return true;
-        }
+        public virtual bool IsInteractable() { return m_Interactable; }
 
         protected SelectionState currentSelectionState
         {
@@ -159,12 +150,10 @@ namespace UnityEngine.UI
             return new Vector3(r.center.x + r.width * dx * 0.5f, r.center.y + r.height * dy * 0.5f, 0f);
         }
 
-        public virtual Selectable FindSelectableOnDown() { return Find(m_Navigation.selectOnDown, Navigation.Mode.Vertical, Vector3.down); }
-
-        private Selectable Find(Selectable explicitTarget, Navigation.Mode axis, Vector3 dir)
+        public virtual Selectable FindSelectableOnDown()
         {
-            if (m_Navigation.mode == Navigation.Mode.Explicit) return explicitTarget;
-            if ((m_Navigation.mode & axis) != 0) return FindSelectable(transform.rotation * dir);
+            if (m_Navigation.mode == Navigation.Mode.Explicit) return m_Navigation.selectOnDown;
+            if ((m_Navigation.mode & Navigation.Mode.Vertical) != 0) return FindSelectable(transform.rotation * Vector3.down);
             return null;
         }
 
