@@ -214,10 +214,11 @@ public class LoginTests : System.IDisposable
         Assert.True(Host.Until(Idle, 1));
         silent.Stop();
 
-        Assert.Collection(h.results,
-            s => Assert.StartsWith("ok Time {\"result\":\"SUCCESS\"", s),
-            s => Assert.Contains("Web Load Error", s),
-            s => Assert.Contains("Time Out", s));
+        // The three answers come in whatever order the network gives them.
+        Assert.Equal(3, h.results.Count);
+        Assert.Contains(h.results, s => s.StartsWith("ok Time {\"result\":\"SUCCESS\""));
+        Assert.Contains(h.results, s => s.StartsWith("fail Missing") && s.Contains("Web Load Error"));
+        Assert.Contains(h.results, s => s.StartsWith("fail Silent") && s.Contains("Time Out"));
         Assert.Contains(Debug.errors, e => e.Contains("[ Time ] is already processing"));
         Assert.True(new WebHTTPRequest(silentUrl, HTTPRequestMethod.Get, "Silent", 0.2f, h).SendRequest());
     }
