@@ -57,12 +57,12 @@ public class Obj3DViewer : MonoBehaviour
     }
 
     /// <summary>
-    /// Marks UI as open before activating, so input handlers that read UI_IsOpen treat the viewer
-    /// as modal.
+    /// Turns the viewer on (UI open, so input handlers that read UI_IsOpen treat it as modal), then
+    /// shows the object and its title.
     /// </summary>
     public void SetActive_3D_Object(CsvQuestContent csvQuestContent, ObjectName objectName)
     {
-        Manager.Instance.UI_IsOpen = true;
+        ViewerActive(true);
         TargetObjectData = csvQuestContent;
         TargetObjectNames = objectName;
 
@@ -74,8 +74,6 @@ public class Obj3DViewer : MonoBehaviour
                 SeletedObject = Obj3DList[i];
             }
         }
-        // Sets the title only if ShowContent is already active; otherwise the title stays stale
-        // until the next Init.
         Init();
     }
 

@@ -23,7 +23,7 @@ public class TutorialTests
         public Obj3DSilder Silder;
     }
 
-    static Scene Build(Level level = Level.TUTO, bool korean = false)
+    static Scene Build(Level level = Level.TUTO, bool korean = false, System.Type clicked = null)
     {
         Host.Reset("Tutorial_PC");
         if (korean) PlayerPrefs.SetInt("isKorean", 1);
@@ -110,7 +110,7 @@ public class TutorialTests
 
         // Quest targets: the beaker and the door stand in the room, the area appears at its step.
         var targets = Host.Make("QuestTargets", null, typeof(QuestTargetManager));
-        s.Beaker = Child("Beaker", targets, typeof(BoxCollider), typeof(Tuto_ClickedObj));
+        s.Beaker = Child("Beaker", targets, typeof(BoxCollider), clicked ?? typeof(Tuto_ClickedObj));
         s.Beaker.transform.position = new Vector3(0, 1.8f, 3);
         var door = Child("Door", targets, typeof(BoxCollider), typeof(Animator), typeof(ActionObj));
         door.transform.position = new Vector3(0, 1.8f, 6);
@@ -304,21 +304,29 @@ public class TutorialTests
     }
 
     [Fact]
-    public void ViewerCloseOutsideTutorialHidesViewAndRestoresObject()
+    public void ViewerOutsideTutorialOpensOnClickAndCloseHidesViewAndRestoresObject()
     {
-        var s = Build(Level.TRAINING);
+        // Outside the tutorial the viewer is closable, so its Content starts hidden.
+        var s = Build(Level.TRAINING, clicked: typeof(ClickedObj));
+        s.Content.SetActive(false);
         s.Confirm.onClick.Invoke();
         s.Next.onClick.Invoke();
         s.Next.onClick.Invoke();
         s.QuestOk.onClick.Invoke();
         ClickCentre();
-        Assert.True(Host.Until(() => s.BeakerModel.activeSelf, 1));
+        Assert.True(s.Content.activeSelf);
+        Assert.True(s.BeakerModel.activeSelf);
+        Assert.Equal("Beaker", s.ViewerTitle.text);
+        Assert.False(s.Beaker.activeSelf);
 
         s.Close.onClick.Invoke();
         Assert.False(s.BeakerModel.activeSelf);
         Assert.False(s.Content.activeSelf);
         Assert.True(s.Beaker.activeSelf);
-        Assert.Equal(4, s.Manager.stepCount);
+
+        ClickCentre();
+        Assert.True(s.Content.activeSelf);
+        Assert.True(s.BeakerModel.activeSelf);
     }
 
     [Fact]
