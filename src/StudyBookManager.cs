@@ -158,9 +158,9 @@ public class StudyBookManager : MonoBehaviour
                 StudyNarr.Add(Resources.Load<AudioClip>("Narration/StudyRoom/Scenario" + SelectedScenarioNum.ToString() + "/THE_SC" + SelectedScenarioNum.ToString() + "_" + (i + 1).ToString() + "_En"));
             }
         }
-        CurrentNarr = StudyNarr[currentPage - 1];
+        CurrentNarr = currentPage <= StudyNarr.Count ? StudyNarr[currentPage - 1] : null;
 
-        Debug.Log("StudyNarr Count = " + StudyNarr.Count + "/clip name = " + CurrentNarr.name);
+        Debug.Log("StudyNarr Count = " + StudyNarr.Count + "/clip name = " + (CurrentNarr != null ? CurrentNarr.name : ""));
     }
     void LoadSprite()
     {
@@ -220,7 +220,10 @@ public class StudyBookManager : MonoBehaviour
     }
     void PlayNarration()
     {
-        VRSceneManager.GetComponent<StudyRoomSceneManager>().PlayNarration(CurrentNarr);
+        if (CurrentNarr != null)
+        {
+            VRSceneManager.GetComponent<StudyRoomSceneManager>().PlayNarration(CurrentNarr);
+        }
     }
     void StopNarration()
     {

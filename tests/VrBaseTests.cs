@@ -235,9 +235,22 @@ public class VrBaseTests
         b.TurnToFirstPage();
         Assert.Equal("- 1/4 -", Of<Text>(b.PageNum).text);
 
-        b.GoToScenarioPractice(1);
+        // Book 7 closed on page 5, which has no narration, reopens on that page.
+        b.CloseBookOfIndex(1);
+        s.OpenStudyContent(7);
+        for (int i = 0; i < 4; i++) b.TurnToNextPage();
+        b.CloseBookOfIndex(7);
+        Debug.ClearLogs();
+        Host.ResetSaves();
+        s.OpenStudyContent(7);
+        Assert.Equal("- 5/5 -", Of<Text>(b.PageNum).text);
+        Assert.Equal("TheoryS7_5", Of<Image>(b.Page).sprite.name);
+        Assert.Equal("", string.Join("\n", Debug.errors));
+        Assert.Equal("1", Host.SaveLine("Theory", 7));
+
+        b.GoToScenarioPractice(7);
         Host.Frames(0.1f);
-        Assert.Equal("Practice_Scenario1", Scene());
+        Assert.Equal("Practice_Scenario7", Scene());
     }
 
     [Fact]
