@@ -227,9 +227,13 @@ public class PracticePc5to8Tests
         Assert.False(loop.activeSelf);
         Assert.True(main.activeSelf && Manager.Instance.UI_IsOpen);
 
-        // After 16 s the screen goes dark, the player is moved, and it clears again over 5 s.
-        Host.Frames(16.6f);
-        Assert.Equal(new Vector3(-12.77091f, 1.329f, -0.0237801f), s.pc.transform.position);
+        // After 16 s the screen darkens over 5 s; once it is dark the player is moved, and it clears again over 5 s.
+        var moved = new Vector3(-12.77091f, 1.329f, -0.0237801f);
+        Host.Frames(17.3f);
+        Assert.InRange(Host.Get<float>(fading, "alpha"), 0.1f, 0.5f);
+        Assert.NotEqual(moved, s.pc.transform.position);
+        Assert.True(Host.Until(() => s.pc.transform.position == moved, 5));
+        Assert.True(Host.Get<float>(fading, "alpha") > 0.99f);
         Assert.False(main.transform.GetChild(0).gameObject.activeSelf);
         Assert.False(fading.IsEnd);
         Assert.Equal(2, Step());
