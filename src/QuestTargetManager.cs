@@ -30,8 +30,8 @@ public class QuestTargetManager : Singleton<QuestTargetManager>
     }
 
     /// <summary>
-    /// True while the current state of PlayAnimator has not run through its length, compared as
-    /// FHAFrame does; false without an animator.
+    /// True while the current state of PlayAnimator has not played through once (normalizedTime
+    /// below 1); false without an animator.
     /// </summary>
     public bool AnimatorIsPlaying()
     {
@@ -39,7 +39,6 @@ public class QuestTargetManager : Singleton<QuestTargetManager>
         {
             return false;
         }
-        return PlayAnimator.GetCurrentAnimatorStateInfo(0).length >
-               PlayAnimator.GetCurrentAnimatorStateInfo(0).normalizedTime;
+        return PlayAnimator.GetCurrentAnimatorStateInfo(0).normalizedTime < 1f;
     }
 }

@@ -290,6 +290,7 @@ public class PracticePc1to4Tests
         Assert.Equal("OK", response.Buttonscript.text);
         response.ButtonClick();
         Assert.Equal("You have seen how to respond. Now take the quiz.", fht.text.text);
+        Assert.Equal("SC4_GUI_1_En", s.gm.GetComponent<AudioSource>().clip.name);
         fht.ConfirmButton.onClick.Invoke();
         QuizOpened(s, 4);
     }
