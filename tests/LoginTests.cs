@@ -201,11 +201,12 @@ public class LoginTests : System.IDisposable
     {
         Host.Reset("Login_PC");
         Host.Make("WebHTTPRequestManager", null, typeof(WebHTTPRequestManager)).SetActive(true);
+        var h = new Handler();
+        Assert.True(new WebHTTPRequest(server.Url + "time", HTTPRequestMethod.Get, "Early", 5f, h).SendRequest());   // before the manager's Start
         Host.Frames(0.02f);
         var silent = new TcpListener(IPAddress.Loopback, 0);   // takes the connection, never answers
         silent.Start();
         string silentUrl = "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/time";
-        var h = new Handler();
         var post = new Dictionary<string, string>();
         Assert.True(new WebHTTPRequest(server.Url + "time", HTTPRequestMethod.Get, "Time", 5f, h).SendRequest());
         Assert.False(new WebHTTPRequest(server.Url + "time", HTTPRequestMethod.Get, "Time", 5f, h).SendRequest());
@@ -214,8 +215,9 @@ public class LoginTests : System.IDisposable
         Assert.True(Host.Until(Idle, 1));
         silent.Stop();
 
-        // The three answers come in whatever order the network gives them.
-        Assert.Equal(3, h.results.Count);
+        // The four answers come in whatever order the network gives them.
+        Assert.Equal(4, h.results.Count);
+        Assert.Contains(h.results, s => s.StartsWith("ok Early {\"result\":\"SUCCESS\""));
         Assert.Contains(h.results, s => s.StartsWith("ok Time {\"result\":\"SUCCESS\""));
         Assert.Contains(h.results, s => s.StartsWith("fail Missing") && s.Contains("Web Load Error"));
         Assert.Contains(h.results, s => s.StartsWith("fail Silent") && s.Contains("Time Out"));

@@ -40,12 +40,12 @@ namespace TorvaTec.WebHTTP
         /// 초기 프로퍼티 값 설정
         void Start()
         {
-            // Created in Start, so a request sent before Start runs would hit a null list.
-            m_requestList = new List<string>();
         }
 
         public void Awake()
         {
+            // Created in Awake, so a request sent from another object's Start finds the list.
+            m_requestList = new List<string>();
             DontDestroyOnLoad(gameObject);
         }
 
@@ -186,14 +186,13 @@ namespace TorvaTec.WebHTTP
             /* time out */
             if (!web.isDone)
             {
-                // Stops the download; the response still holds this disposed WWW, so reading its
-                // data on failure is not reliable.
-                web.Dispose();
+                // Stops the download once the caller has read the failure.
                 m_requestList.Remove(request.RequestName);
                 string message = "< HTTP Request Result > Request - Time Out! : [ " + request.RequestName + " ] URL = " + web.url + "\n[ Time Out Second ] : " + request.TimeOut;
 
                 WebHTTPResponse response = new WebHTTPResponse(web.url, request.RequestName, request.TimeOut, web, message);
                 request.RequestFailDelegate(response);
+                web.Dispose();
 
                 yield break;
             }
@@ -201,12 +200,12 @@ namespace TorvaTec.WebHTTP
             /* error */
             if (web.error != null)
             {
-                web.Dispose();
                 m_requestList.Remove(request.RequestName);
                 string message = "< HTTP Request Result > Request - Web Load Error : [ " + request.RequestName + " ] URL = " + web.url + "\n[ Error Message ] : " + web.error;
 
                 WebHTTPResponse response = new WebHTTPResponse(web.url, request.RequestName, request.TimeOut, web, message);
                 request.RequestFailDelegate(response);
+                web.Dispose();
 
                 yield break;
             }
