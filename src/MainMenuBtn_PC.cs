@@ -11,7 +11,9 @@ public class MainMenuBtn_PC : MonoBehaviour {
 		// The third character of the object's name must be a digit; "xx3..." gives scenario 3.
 		scenarionum = int.Parse (this.gameObject.name.Substring (2, 1));
 
-		this.gameObject.GetComponent<Button> ().onClick.AddListener(() => this.OnClick());
+		// Removed first so that enabling the button again keeps one listener.
+		this.gameObject.GetComponent<Button> ().onClick.RemoveListener(this.OnClick);
+		this.gameObject.GetComponent<Button> ().onClick.AddListener(this.OnClick);
 
 		mainMenuManager = GameObject.Find("[MainMenu]").GetComponent<MainMenuManager_PC>();
 	}

@@ -167,7 +167,9 @@ public class PcCoreTests
             main.TheoryButton();
             Assert.Equal("Theory", s.Bar.transform.Find("MenuKindButton").GetComponentInChildren<Text>().text);
             Assert.True(On(s, "SN1_On") && !On(s, "SN3_On"));
+            Debug.ClearLogs();
             s.Bar.transform.Find("SN2_TitleBtn_En").GetComponent<Button>().onClick.Invoke();
+            Assert.Single(Debug.logs, l => l.StartsWith("LoadScenarioScene"));   // the map opened twice loads once
             Host.Frames(0.1f);
             Assert.Equal("StudyRoom_PC", Scene);
             Assert.Equal(2, AppSingleton.Instance.StudyScenarioNum);
