@@ -48,8 +48,7 @@ public class QuizManager_PC : MonoBehaviour
     private GameObject BottomMainMenuPanel;
 
     /// <summary>
-    /// Unsubscribes once here, but Init subscribes again on every call, so repeated Init calls
-    /// leave extra handlers behind.
+    /// Init keeps itself subscribed once, so this one removal drops it.
     /// </summary>
     private void OnDisable()
     {
@@ -63,7 +62,6 @@ public class QuizManager_PC : MonoBehaviour
     {
         gameObject.SetActive(true);
         Manager.Instance.UI_IsOpen = true;
-        // Init also adds itself to this event, so one SetActive call registers Init twice.
         TopMenuGUIManager.Instance.Kr_En_Init_event += Init;
         Init();
 
@@ -98,6 +96,7 @@ public class QuizManager_PC : MonoBehaviour
     /// </summary>
     public virtual void Init()
     {
+        TopMenuGUIManager.Instance.Kr_En_Init_event -= Init;
         TopMenuGUIManager.Instance.Kr_En_Init_event += Init;
 
         TargetSceneName = PracticeDefaultManager.Instance.TargetSceneName;
@@ -631,10 +630,11 @@ public class QuizManager_PC : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears only the visible check marks; Select3Answer keeps the learner's picks.
+    /// Clears the check marks and the learner's picks behind them.
     /// </summary>
     public void ResetCheckMark()
     {
+        Array.Clear(Select3Answer, 0, Select3Answer.Length);
         for (int i = 0; i < QuizAnswers.Length; i++)
         {
             MultipleAnswer.Clear();

@@ -182,6 +182,9 @@ public class PcQuizTests
         Assert.Equal("쏟아진 물질에 대해 먼저 확인할 것은?", quiz.QuizText.text);
         Assert.Equal("물질안전보건자료", Label(quiz.AnswerContainer, 1));
         Assert.Equal("SC1_QUI_1", GameObject.Find("[GameManager]").GetComponent<AudioSource>().clip.name);
+        TopMenuGUIManager.Instance.KR_EN_Key();
+        TopMenuGUIManager.Instance.KR_EN_Key();
+        Assert.Single(Host.Get<Delegate>(TopMenuGUIManager.Instance, "Kr_En_Init_event").GetInvocationList(), d => d.Target == quiz);
 
         quiz.CheckUserAnswer(2);
         Assert.True(quiz.ResultMsg.activeSelf);
@@ -223,6 +226,8 @@ public class PcQuizTests
         Assert.Equal("Quiz_X_En", quiz.ResultMsgImage.sprite.name);
         Assert.False(quiz.AnswerContainer_Multiple.Find("Answer2/CheckMark").gameObject.activeSelf);
         Host.Frames(5.1f);
+        quiz.CheckUserMultipleAnswers(2);
+        quiz.ResetCheckMark();
         done(new[] { 3, 1 });
         Assert.Equal("Quiz_O_En", quiz.ResultMsgImage.sprite.name);
         Assert.Equal("1", Host.SaveLine("Practice", 3));
