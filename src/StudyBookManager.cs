@@ -422,11 +422,12 @@ public class StudyBookManager : MonoBehaviour
             {
                 HomeMenu.SetActive(true);
             }
+            // The book closes first, as its OnDisable hides the pointer canvas.
+            gameObject.SetActive(false);
             if (PointerCanvas)
             {
                 PointerCanvas.SetActive(true);
             }
-            gameObject.SetActive(false);
         }
         else
         {

@@ -251,6 +251,12 @@ public class VrBaseTests
         b.GoToScenarioPractice(7);
         Host.Frames(0.1f);
         Assert.Equal("Practice_Scenario7", Scene());
+
+        // In HomeMenu the book goes home in place and leaves the pointer shown.
+        s = BuildStudyRoom(Build("HomeMenu", 1, 2, 1));
+        s.OpenStudyContent(1);
+        Of<StudyBookManager>(s.StudyContent).GoToHomeMenu();
+        Assert.True(Of<StudyBookManager>(s.StudyContent).PointerCanvas.activeSelf && !s.StudyContent.activeSelf);
     }
 
     [Fact]
