@@ -304,8 +304,9 @@ public class StudyBookManager_PC : MonoBehaviour {
         // loads HomeMenu.
         if (SceneManager.GetActiveScene().name == "HomeMenu") {
             if (HomeMenu) HomeMenu.SetActive(true);
-            if (PointerCanvas) PointerCanvas.SetActive(true);
+            // The book closes first, as its OnDisable hides the pointer canvas.
             transform.gameObject.SetActive(false);
+            if (PointerCanvas) PointerCanvas.SetActive(true);
         } else {
             StartCoroutine("LoadHomeMenuScene");
         }
