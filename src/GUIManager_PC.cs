@@ -344,6 +344,7 @@ public class GUIManager_PC : MonoBehaviour
         // Lists are cleared first because the loaders append. LoadText runs before LoadObjectText
         // to set the language and text path, and FrameCheck then shows the current step.
         MainCsvReaderDatas.Clear();
+        CommonCsvReaderDatas.Clear();
         CsvQuestContentDatas.Clear();
         CsvObejctDatas.Clear();
         LoadText();

@@ -272,6 +272,8 @@ public class PcCoreTests
         Assert.Equal(ArrowDirection.NONE, rows[1].arrowDirection);
         Assert.Equal(8, s.Gui.CommonCsvReaderDatas.Count);
         Assert.Contains(s.Gui.CommonCsvReaderDatas, c => c.Level == Level.THEORY && c.Content == TopButtonFunc.CLOSE);
+        s.Gui.Init();
+        Assert.Equal(8, s.Gui.CommonCsvReaderDatas.Count);
 
         s.Manager.PreStep();
         Assert.Equal(0, s.Manager.stepCount);
