@@ -317,14 +317,17 @@ public class StudyRoomSceneManager_PC : MonoBehaviour {
 
 		Manager.Instance.UI_IsOpen = true;
 		InstructObjective.SetActive(true);
+		// Narration follows the StepUp sound's length plus 0.25 s, as both share one AudioSource.
+		float ClipLength = GetUISoundLength("StepUp");
 		PlayUISound("StepUp");
-		PlaySubjectNarration();
+		Invoke("PlaySubjectNarration", ClipLength + 0.25f);
 	}
 
 	void HideObjective()
     {
 		Manager.Instance.UI_IsOpen = false;
 		InstructObjective.SetActive(false);
+		CancelInvoke("PlaySubjectNarration");
 		StopNarration();
 	}
 

@@ -93,7 +93,7 @@ public class StudyRoomTests
         Func<string> pageNum = () => book.PageNum.GetComponent<Text>().text;
 
         // Scenario 1's place, its objective panel with narration; OK hides it.
-        Host.Frames(0.6f);
+        Host.Frames(0.8f);   // the objective at 0.5 s, its narration after the StepUp sound and 0.25 s
         Assert.Equal(new Vector3(1.76f, 0, -3.5f), player.transform.localPosition);
         Assert.True(objective.activeSelf);
         Assert.Equal("Learn what to do in a nitric acid spill.", objText.GetComponent<Text>().text);

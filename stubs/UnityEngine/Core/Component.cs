@@ -72,6 +72,7 @@ namespace UnityEngine
         // ---- invokes ----
 
         public void Invoke(string methodName, float time) => Invokes.Add(this, methodName, time);
+        public void CancelInvoke(string methodName) => Invokes.Cancel(this, methodName);
     }
 
     public partial class UnityException : Exception
