@@ -253,6 +253,7 @@ public class GroundPlacementController : Singleton<GroundPlacementController>
 
 	public void ReleaseSelfClicked()
 	{
+		GameObject releasedObject = currentPlacebleObject;
 		Set3DModelColorChange(0);
 		currentPlacebleObject = null;
 
@@ -261,7 +262,7 @@ public class GroundPlacementController : Singleton<GroundPlacementController>
 			isReuseDelay = true;
 
 			Set3DModelColorChange(0);
-			currentPlacebleObject.GetComponent<CollisionCheck>().MakeColCheckChild(false);
+			releasedObject.GetComponent<CollisionCheck>().MakeColCheckChild(false);
 			currentPlacebleObject = null;
 			isGripObject = false;
 			StartCoroutine(DelayReUseOneSecond());

@@ -122,8 +122,12 @@ public class PlacementTests
         Assert.Equal(Color.green, BodyMaterial(cube).color);
 
         hand.GetComponent<VRTK_ControllerEvents>().Raise("GripReleased");
+        Input.SetMouseButton(0, true);                    // used on the ground as the mouse goes down
+        gpc.isGround = true;
+        PlayerLoop.Step();
         hand.GetComponent<VRTK_ControllerEvents>().Raise("TriggerPressed");
         Assert.False(gpc.isCPO);
+        Assert.False(cube.transform.Find("Body").GetComponent<BoxCollider>().isTrigger);
         Assert.Equal("Standard", BodyMaterial(cube).shader.name);
         Assert.Equal(Wood, BodyMaterial(cube).color);
         Host.Frames(0.1f);
