@@ -305,13 +305,14 @@ public class TutorialManager : MonoBehaviour
 
         else if (tobeStep == 6 && nowStep == 6)
         {
-            // Either the public flag or the handle's own UsedOnce opens the door. DoorOpening
-            // leaves for the home menu 3 seconds later.
+            // Either the public flag or the handle's own UsedOnce opens the door once and moves on
+            // to step 7. DoorOpening leaves for the home menu 3 seconds later.
             if (bDoorHandleUsed == true || DoorHandle.GetComponent<TutorialDoorHandleScript>().UsedOnce == true)
             {
                 Debug.Log("UsedOnce = true");
                 Door.GetComponent<TutorialDoorManager>().OpenTheDoor();
                 Invoke("DoorOpening", 3);
+                tobeStep = tobeStep + 1;
             }
             
             if (GuideCanvas.activeInHierarchy == false && MainMenu.activeInHierarchy == false)

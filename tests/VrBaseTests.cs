@@ -328,6 +328,8 @@ public class VrBaseTests
         reach(6);
         Assert.False(t.Desk.activeSelf);
         Of<VRTK_InteractUse>(r.Right).Use(t.DoorHandle);
+        Host.Frames(0.5f);
+        Assert.Equal(7, t.tobeStep);                      // the door opens once and the step moves on
         Assert.True(Host.Until(() => Scene() == "HomeMenu", 5f));
     }
 }
