@@ -89,7 +89,8 @@ public class AreaQbj : DefaultObj
 
     protected virtual void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.tag == "Player")
+        // Before the area's own step the Player passes through and the area stays for that step.
+        if (other.gameObject.tag == "Player" && GUIManager_PC.Instance.QuestNumber == ObjectQuestData.Number)
         {
             Debug.Log("***** Player가 Area 안에 들어 갔음.");
             IsClear = true;
