@@ -103,7 +103,10 @@ namespace VRTK.Examples
         protected override void OnEnable()
         {
             base.OnEnable();
-            // Clears both flags on re-enable so the item can be worn again after it was disabled.
+            // Clears both flags on re-enable, and gives back the collider the flight turned off, so
+            // the item can be worn again after it was disabled.
+            if (UsedOnce)
+                this.GetComponent<Collider>().enabled = true;
             UsedOnce = false;
             WearThis = false;
         }
