@@ -111,12 +111,14 @@ namespace VRTK.Examples
         }
 
         /// <summary>
-        /// Resets the wear state when the object is enabled again, because DisableTransform only
-        /// deactivates it.
+        /// Resets the wear state and the collider the flight turned off when the object is enabled
+        /// again, because DisableTransform only deactivates it.
         /// </summary>
         protected override void OnEnable()
         {
             base.OnEnable();
+            if (UsedOnce)
+                transform.GetComponent<Collider>().enabled = true;
             UsedOnce = false;
             WearThis = false;
         }
