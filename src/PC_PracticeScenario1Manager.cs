@@ -304,9 +304,7 @@ public class PC_PracticeScenario1Manager : MonoBehaviour {
                 break;
             case 4:
                 PlayNarrationByStep(tobeStep);
-                // The highlight switched on in case 3 sits on ProtectCoat's first child, not on
-                // ProtectCoat.
-                ProtectCoat.GetComponent<HighlightingObject>().isHighlighting = false;
+                ProtectCoat.transform.GetChild(0).GetComponent<HighlightingObject>().isHighlighting = false;
                 ExperimentGloves.transform.GetChild(0).GetComponent<HighlightingObject>().isHighlighting = true;
                 break;
             case 5:
