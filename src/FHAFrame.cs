@@ -64,8 +64,8 @@ public class FHAFrame : DefaultFrame
             QuizManager        = GameObject.Find("[GUIManager]").transform.Find("Quiz_PC").GetComponent<QuizManager_PC>();
             MainAnimator       = QuestTargetManager.Instance.PlayAnimator;
 
-            // Added on every non-language Init; repeated step entries add duplicate handlers, and
-            // none is ever removed.
+            // Removed before it is added, so a step entered again keeps a single handler.
+            TopMenuGUIManager.Instance.Kr_En_Init_event -=  Init_Lanaguage;
             TopMenuGUIManager.Instance.Kr_En_Init_event +=  Init_Lanaguage;
             temp_Data = csvReaderContent;
 

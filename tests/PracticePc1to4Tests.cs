@@ -286,6 +286,9 @@ public class PracticePc1to4Tests
         Assert.Equal(1, Step());
         Host.Frames(1f);
         Assert.Equal(2, Step());
+        Manager.Instance.PreStep();                           // back to the animation, which plays again
+        Assert.Single(Host.Get<System.Delegate>(TopMenuGUIManager.Instance, "Kr_En_Init_event").GetInvocationList(), d => d.Target is FHAFrame);
+        Assert.True(Host.Until(() => Step() == 2, 21));
         Assert.Equal("His clothes caught fire.\nStop, drop and roll!", response.MainScript.text);
         Assert.Equal("OK", response.Buttonscript.text);
         response.ButtonClick();
