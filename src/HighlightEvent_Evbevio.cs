@@ -28,8 +28,8 @@ public class HighlightEvent_Evbevio : MonoBehaviour
 
     void Start()
     {
-        // Start and Init both capture the original shaders and colors before any tint, so
-        // ResetShader can restore them.
+        // Whichever of Start and Init runs first captures the original shaders and colors; the
+        // later one keeps them, since by then Show or Update may have tinted the materials.
         _Renderers = gameObject.GetComponentsInChildren<Renderer>();
         GetShader();
         ShowAni();
@@ -96,6 +96,8 @@ public class HighlightEvent_Evbevio : MonoBehaviour
 
     void GetShader()
     {
+        if (_Colors.Count > 0)
+            return;
         _Shaders.Clear();
         _Colors.Clear();
         // The lists are flat, one entry per material in renderer order; ResetShader and

@@ -203,6 +203,7 @@ public class PracticePc5to8Tests
             main.SetActive(false);
             var area = Box("TargetWashStand", sc.world, new Vector3(-12.77f, 1.3f, 2f), Vector3.one, typeof(Scen8WashAreaObj));
             area.GetComponent<Collider>().isTrigger = true;
+            area.AddComponent<MeshRenderer>().sharedMaterial.color = Color.blue;
             area.SetActive(false);
             water = Child("Water", sc.world);
             water.SetActive(false);
@@ -244,6 +245,7 @@ public class PracticePc5to8Tests
         Input.SetAxis("Vertical", 1f);
         Assert.True(Host.Until(() => Step() == 4, 3));
         Input.SetAxis("Vertical", 0f);
+        Assert.Equal(Color.blue, GameObject.Find("TargetWashStand").GetComponent<MeshRenderer>().material.color);   // highlight gone
         Assert.Equal("Click the water tap.", fhq.text.text);
         fhq.ButtonClick();
         Click(s, tap);
