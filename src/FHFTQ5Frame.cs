@@ -59,8 +59,7 @@ public class FHFTQ5Frame : FHQFrame
             yield return new WaitForSeconds(6f);
             WaringMessage.Disabled();
             Manager.Instance.UI_IsOpen = false;
-            // Clears the page list after a wrong answer. LoadText refills it without clearing, so
-            // repeated Inits append duplicate pages.
+            // Clears the page list after a wrong answer; LoadText fills it again on the next Init.
             CorrectPageNum.Clear();
             Practice5Manager.Instance.WrongAnswer();
         }
@@ -69,6 +68,7 @@ public class FHFTQ5Frame : FHQFrame
     public virtual void LoadText()
     {
         Msds_waring_strings.Clear();
+        CorrectPageNum.Clear();
 
         if (GUIManager_PC.Instance.ScenData.Count != 0)
         {
