@@ -240,7 +240,10 @@ public class PracticeScenario3Manager : MonoBehaviour
 
 
 		// Equipment tooltips stay hidden until the cabinet is opened in step 2; the cabinet
-		// tooltip is left visible.
+		// tooltip is left visible. From step 3 on they stay as the steps set them.
+		if (tobeStep >= 3)
+			return;
+
 		if (TooltipCollection.transform.Find("ProtectCoatTooltip"))
 			TooltipCollection.transform.Find("ProtectCoatTooltip").gameObject.SetActive(false);
 
@@ -692,11 +695,11 @@ public class PracticeScenario3Manager : MonoBehaviour
 		LoadAudio();
 		ArrangeUI();
 
-        // Only steps 2 to 7 have a guide line; the text is refreshed and then the panel is hidden
-        // below.
+        // Only steps 2 to 7 have a guide line; the text is refreshed and stays shown, and at
+        // other steps the panel is hidden.
         if (tobeStep >= 2 && tobeStep <= 7 )   //only when it was step-up state 
             ShowFollowingGuideText(tobeStep);
-
-        FollowingUI.SetActive(false);
+        else
+            FollowingUI.SetActive(false);
 	}
 }
