@@ -474,14 +474,16 @@ public class PracticeScenario7Manager : MonoBehaviour
 		LoadSprite();
 		LoadAudio();
 		ArrangeUI();
-		// The guide text is rewritten in the new language only at step 3. In every case
-		// FollowingUI ends hidden.
+		// The guide text is rewritten in the new language only at step 3, where FollowingUI
+		// stays shown; at other steps it ends hidden.
 		if (tobeStep == 3)
 		{
 			ShowFollowingGuideText(tobeStep);
 		}
-
-		FollowingUI.SetActive(false);
+		else
+		{
+			FollowingUI.SetActive(false);
+		}
 	}
 	#endregion
 }
