@@ -474,16 +474,14 @@ public class PracticeScenario7Manager : MonoBehaviour
 		LoadSprite();
 		LoadAudio();
 		ArrangeUI();
-		// The guide text is rewritten in the new language only at step 3, where FollowingUI
-		// stays shown; at other steps it ends hidden.
+		// The guide text is rewritten in the new language only at step 3. In every case
+		// FollowingUI ends hidden.
 		if (tobeStep == 3)
 		{
 			ShowFollowingGuideText(tobeStep);
 		}
-		else
-		{
-			FollowingUI.SetActive(false);
-		}
+
+		FollowingUI.SetActive(false);
 	}
 	#endregion
 }
