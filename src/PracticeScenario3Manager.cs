@@ -695,11 +695,11 @@ public class PracticeScenario3Manager : MonoBehaviour
 		LoadAudio();
 		ArrangeUI();
 
-        // Only steps 2 to 7 have a guide line; the text is refreshed and stays shown, and at
-        // other steps the panel is hidden.
+        // Only steps 2 to 7 have a guide line; the text is refreshed and then the panel is hidden
+        // below, as the main menu hid it and shows it again when it closes.
         if (tobeStep >= 2 && tobeStep <= 7 )   //only when it was step-up state 
             ShowFollowingGuideText(tobeStep);
-        else
-            FollowingUI.SetActive(false);
+
+        FollowingUI.SetActive(false);
 	}
 }
