@@ -113,6 +113,9 @@ namespace VRTK.Examples
         protected override void OnEnable()
         {
             base.OnEnable();
+            // Gives back the collider the flight turned off, so the item can be used again.
+            if (UsedOnce)
+                GetComponent<Collider>().enabled = true;
             UsedOnce = false;
             WearThis = false;
         }
