@@ -109,12 +109,11 @@ public class BGMusicM : MonoBehaviour
     }
 
     /// <summary>
-    /// Play only runs while isPlaying is true, which a paused source is not, so a source paused by
-    /// BGMusicPause stays paused.
+    /// A source paused by BGMusicPause reports that it is not playing; Play resumes it.
     /// </summary>
     public void BGMusicResume()
     {
-        if (GetComponent<AudioSource>().isPlaying)
+        if (!GetComponent<AudioSource>().isPlaying)
         {
             GetComponent<AudioSource>().Play();
         }
