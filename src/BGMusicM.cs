@@ -14,7 +14,7 @@ public class BGMusicM : MonoBehaviour
 
     /// <summary>
     /// Runs every physics step: during a duck period volume is held at 0.1, otherwise forced back
-    /// to PlayingVolume, so volumes set elsewhere last only until the next step.
+    /// to PlayingVolume.
     /// </summary>
     void FixedUpdate()
     {
@@ -120,13 +120,13 @@ public class BGMusicM : MonoBehaviour
     }
 
     /// <summary>
-    /// These two set volume directly, but FixedUpdate overwrites it on the next step.
+    /// These two set the level FixedUpdate restores to, so the change lasts.
     /// </summary>
     public void BGMusicVolumeDown()
     {
         if (GetComponent<AudioSource>().isPlaying)
         {
-            GetComponent<AudioSource>().volume = 0.1f;
+            GetComponent<AudioSource>().volume = PlayingVolume = 0.1f;
         }
     }
 
@@ -134,7 +134,7 @@ public class BGMusicM : MonoBehaviour
     {
         if (GetComponent<AudioSource>().isPlaying)
         {
-            GetComponent<AudioSource>().volume = 1.0f;
+            GetComponent<AudioSource>().volume = PlayingVolume = 1.0f;
         }
     }
 
