@@ -320,7 +320,7 @@ public class Camera3DViewer : MonoBehaviour , IPointerClickHandler, IDragHandler
         m_fPanPosX = _fPan_X;
         m_fPanPosY = _fPan_Y;
 
-        m_fDistance = _fDistance;
+        DistanceToObj = _fDistance;
 
         OnMoveCameraOperation();
     }
@@ -390,6 +390,6 @@ public class Camera3DViewer : MonoBehaviour , IPointerClickHandler, IDragHandler
         m_fPanPosX = m_vec2SavePan.x;
         m_fPanPosY = m_vec2SavePan.y;
 
-        m_fDistance = m_fSaveDistance;
+        DistanceToObj = m_fSaveDistance;
     }
 }

@@ -269,6 +269,14 @@ public class TutorialTests
         s.Silder.SetReduceBtn();
         Assert.Equal(30f, s.ViewerCamera.fieldOfView, 3);
 
+        // A camera tween ends at its orbit distance; the next drag keeps it and the zoom's field of view.
+        s.Viewer3D.m_bMovableCam = true;
+        s.Viewer3D.SetCameraAnim(2f, 0, 0, 0, 0, 0.1f);
+        Host.Frames(0.2f);
+        s.Viewer3D.OnDrag(drag);
+        Assert.Equal(2f, Vector3.Distance(s.ViewerCamera.transform.position, s.Viewer3D.Target.transform.position), 3);
+        Assert.Equal(55.5f, s.ViewerCamera.fieldOfView, 3);
+
         // In the tutorial the close button leaves the view up and finishes the quest step.
         s.Close.onClick.Invoke();
         Assert.True(s.Content.activeSelf);
