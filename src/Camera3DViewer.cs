@@ -50,7 +50,7 @@ public class Camera3DViewer : MonoBehaviour , IPointerClickHandler, IDragHandler
     Vector2 m_vec2SaveRot = new Vector2();
     //-------------------------------
 
-    static GameObject s_Target3D = null;
+    GameObject s_Target3D = null;
     public GameObject Target { get { return s_Target3D; } }
 
     public GameObject goParent;

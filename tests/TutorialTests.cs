@@ -262,6 +262,13 @@ public class TutorialTests
         Input.SetAxis("Mouse ScrollWheel", 0);
         Assert.Equal(55.5f, s.ViewerCamera.fieldOfView, 3);
 
+        // A second viewer with its own target leaves this viewer's pivot alone.
+        var other = Host.Make("OtherView", null, typeof(Camera), typeof(Camera3DViewer)).GetComponent<Camera3DViewer>();
+        other.m_camera = other.GetComponent<Camera>();
+        var otherPivot = Host.Make("OtherPivot", null);
+        other.Init(otherPivot, otherPivot, 1f, 0, 0, 0, 0);
+        Assert.Equal(new Vector3(100, 0, 0), s.Viewer3D.Target.transform.position);
+
         s.Slider.value = 0.5f;
         Assert.Equal(30f, s.ViewerCamera.fieldOfView, 3);
         s.Silder.SetExpandBtn();
