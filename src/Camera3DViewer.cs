@@ -302,7 +302,7 @@ public class Camera3DViewer : MonoBehaviour , IPointerClickHandler, IDragHandler
     }
 
     //마우스 휠
-    void FixedUpdate()
+    void Update()
     {
 
         if (Input.GetAxis("Mouse ScrollWheel") != 0)
