@@ -32,7 +32,7 @@ public class PC_MouseLock : MouseLook
 	public override void SetCursorLock(bool IsLocked)
 	{
 		m_cursorIsLocked = IsLocked;
-		if (IsLocked)
+		if (!IsLocked)
 		{
 			CursorManager.Instance.DefaultCursorImage();
 			Cursor.lockState = CursorLockMode.None;
