@@ -336,9 +336,12 @@ public class PC_CharacterManager : MonoBehaviour
 		body.AddForceAtPosition(m_CharacterController.velocity*0.1f, hit.point, ForceMode.Impulse);
 	}
 
+	/// <summary>
+	/// The top menu passes whether it is open: the cursor locks only while it is closed and no UI is open.
+	/// </summary>
 	public void SetCursorLocked(bool IsLocked)
 	{
-		m_MouseLock.SetCursorLock((!Manager.Instance.UI_IsOpen || !IsLocked));
+		m_MouseLock.SetCursorLock((!Manager.Instance.UI_IsOpen && !IsLocked));
 	}
 
 	public void SetCursorLocked()
