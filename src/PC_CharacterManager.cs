@@ -154,7 +154,7 @@ public class PC_CharacterManager : MonoBehaviour
 
 	private void FixedUpdate()
 	{
-		if ((!IsActiveTopUI && !Manager.Instance.UI_IsOpen) | !Manager.Instance.UI_IsOpen)
+		if (!IsActiveTopUI && !Manager.Instance.UI_IsOpen)
 		{
 			float speed;
 			GetInput(out speed);
