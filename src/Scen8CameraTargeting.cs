@@ -77,6 +77,13 @@ public class Scen8CameraTargeting : CameraTargeting {
                 }
 
                 CurrentTarget = hit.collider.transform;
+            } else {
+                // A ray that hits nothing has left every DefaultObj too.
+                if (preCollider != null) {
+                    preCollider.StopHighLighting();
+                    preCollider = null;
+                }
+                CursorManager.Instance.LockOff();
             }
         }
     }
