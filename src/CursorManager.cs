@@ -66,10 +66,12 @@ public class CursorManager : MonoBehaviour
         }
 
         CursorImage.gameObject.SetActive(!IsActive);
+        // The rings' endless tweens stop here and start again below, so they never stack.
+        LeanTween.cancel(pauseRing1.gameObject);
+        LeanTween.cancel(pauseRing2.gameObject);
         if (!IsActive)
         {
-            // Each call starts new endless tweens on the rings; the two rings turn opposite ways
-            // at different periods (12 s and 22 s per turn).
+            // The two rings turn opposite ways at different periods (12 s and 22 s per turn).
             LeanTween.rotateAroundLocal(pauseRing1.gameObject, Vector3.forward, 360, 12.0f).setRepeat(-1);
             LeanTween.rotateAroundLocal(pauseRing2.gameObject, Vector3.forward, -360, 22.0f).setRepeat(-1);
         }
