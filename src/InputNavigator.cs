@@ -21,7 +21,7 @@ public class InputNavigator : MonoBehaviour
     void Update()
     {
         // Tab Key
-        if (Input.GetKeyDown(KeyCode.Tab))
+        if (Input.GetKeyDown(KeyCode.Tab) && system.currentSelectedGameObject != null)
         {
             Selectable next = system.currentSelectedGameObject.GetComponent<Selectable>().FindSelectableOnDown();
             if (next != null)
