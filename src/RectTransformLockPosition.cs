@@ -38,8 +38,9 @@ public class RectTransformLockPosition : MonoBehaviour
 			Debug.Log("yPosition = " + transform.localPosition.y);
 		}
 
-		// calculate position
+		// calculate position; local y is read before the reset so it keeps its move
+		float y = rectTransform.localPosition.y;
 		rectTransform.position = startPosition;
-		rectTransform.localPosition = new Vector3(startLocalPosition.x, rectTransform.localPosition.y, startLocalPosition.z);
+		rectTransform.localPosition = new Vector3(startLocalPosition.x, y, startLocalPosition.z);
 	}
 }
