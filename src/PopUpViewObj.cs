@@ -14,9 +14,12 @@ public class PopUpViewObj : MonoBehaviour
         // both the pivot and the look target.
         Pivot = transform.GetChild(0).gameObject;
 
-        // This only logs. The Init call below still runs with a null viewer.
+        // Without a viewer there is nothing to set up.
         if (camera3DViewer == null)
+        {
             Debug.Log("Error...");
+            return;
+        }
 
         camera3DViewer.Init(Pivot, Pivot, DistanceToCameraValue, 0, 0, 0, 0);
     }
