@@ -22,12 +22,13 @@ public class Fading : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Resets alpha to 1 in either direction and returns fadeSpeed to the caller.
+	/// A fade-in (-1) starts from a covered screen, a fade-out (1) from the current alpha; returns
+	/// fadeSpeed to the caller.
 	/// </summary>
 	public float BeginFade(int direction)
 	{
 		fadeDir = direction;
-		alpha = 1;
+		if (direction < 0) alpha = 1;
 		return (fadeSpeed);
 	}
 
