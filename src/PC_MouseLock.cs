@@ -13,7 +13,7 @@ public class PC_MouseLock : MouseLook
 	}
 
 	/// <summary>
-	/// Applies the stored lock state on every FixedUpdate while lockCursor is set, so a value
+	/// Applies the stored lock state on every FixedUpdate while lockCursor is set, so a lock
 	/// written by SetCursorLock takes effect on the next tick.
 	/// </summary>
 	public void PC_CharaterLockUpdateTest()
