@@ -22,13 +22,12 @@ public class Fading : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A fade-in (-1) starts from a covered screen, a fade-out (1) from the current alpha; returns
-	/// fadeSpeed to the caller.
+	/// Resets alpha to 1 in either direction and returns fadeSpeed to the caller.
 	/// </summary>
 	public float BeginFade(int direction)
 	{
 		fadeDir = direction;
-		if (direction < 0) alpha = 1;
+		alpha = 1;
 		return (fadeSpeed);
 	}
 
