@@ -114,7 +114,6 @@ public class Scen2CameraTargeting : CameraTargeting
                 else
                 {
                     // A hit without DefaultObj stops the last highlight and unlocks the cursor.
-                    // Missing everything changes nothing.
                     if (preCollider != null)
                     {
                         preCollider.StopHighLighting();
@@ -123,6 +122,16 @@ public class Scen2CameraTargeting : CameraTargeting
                     CursorManager.Instance.LockOff();
                 }
                 target = hit.collider.transform;
+            }
+            else
+            {
+                // A ray that hits nothing has left every DefaultObj too.
+                if (preCollider != null)
+                {
+                    preCollider.StopHighLighting();
+                    preCollider = null;
+                }
+                CursorManager.Instance.LockOff();
             }
         }
     }

@@ -112,6 +112,16 @@ public class Scen3CameraTargeting : CameraTargeting
                 }
                 target = hit.collider.transform;
             }
+            else
+            {
+                // A ray that hits nothing has left every DefaultObj too.
+                if (preCollider != null)
+                {
+                    preCollider.StopHighLighting();
+                    preCollider = null;
+                }
+                CursorManager.Instance.LockOff();
+            }
         }
     }
 

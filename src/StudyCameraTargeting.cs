@@ -64,6 +64,13 @@ public class StudyCameraTargeting : CameraTargeting {
                 }
 
                 CurrentTarget = hit.collider.transform;
+            } else if (!Manager.Instance.UI_IsOpen) {
+                // A ray that hits nothing has left every book too.
+                if (preCollider != null) {
+                    preCollider.StopHighLighting();
+                    preCollider = null;
+                }
+                CursorManager.Instance.LockOff();
             }
         }
     }
