@@ -26,11 +26,11 @@ public class CartColliderScript : MonoBehaviour
     void Update()
     {
         // Once set, TwoBottlesMoved stays true until InitializeStatus, even if bottles are later
-        // removed. The log reads index 0 of both lists, so it assumes one of each kind.
+        // removed.
         if (CollidedObjNumber >= 2)
         {
             TwoBottlesMoved = true;
-            Debug.Log(CollisionObjectList1[0] + "/ " + CollisionObjectList2[0]);
+            Debug.Log(string.Join(", ", CollisionObjectList1) + "/ " + string.Join(", ", CollisionObjectList2));
         }
 
         // For CollisionCheckDelay seconds after a bottle is added, exits are ignored so a bottle

@@ -122,6 +122,10 @@ public class VrPractice5to8Tests
 
         put("ChemicalBottle1_1");
         Reach(() => m.nowStep == 9, 2.5f, "step 9 again");
+        put("ChemicalBottle1_2");
+        failsAndPutsBack("ChemicalBottle1_2");
+        put("ChemicalBottle1_1");
+        Reach(() => m.nowStep == 9, 2.5f, "step 9 after two green bottles");
         put("ChemicalBottle2_3");
         Reach(() => m.nowStep == 10, 3f, "success step");
         Assert.Equal("Right. These two can be stored together. Now take the quiz.", Txt(s.FollowText));
