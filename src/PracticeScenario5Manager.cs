@@ -758,9 +758,9 @@ public class PracticeScenario5Manager : MonoBehaviour {
 	}
 
 	public void MissionSuccessStep(){
-		// Sets the same 8/7 pair as the retry path, so the bottle steps run again from step 8.
-		tobeStep = 8;
-		nowStep = 7;
+		// Takes the retry path, so the bottles, cart and latch are reset and the bottle steps run
+		// again from step 8.
+		GetBackToRetryStep ();
 	}
 
 	// show messageBox 

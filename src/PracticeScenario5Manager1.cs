@@ -619,12 +619,12 @@ public class PracticeScenario5Manager1 : MonoBehaviour
     }
 
     /// <summary>
-    /// This sets the pair to 8 and 7, so the bottle step is set up again.
+    /// This resets the bottles, the cart and the latch and sets the pair to 8 and 7, so the bottle
+    /// step is set up again.
     /// </summary>
     public void MissionSuccessStep()  // MissionSuccessStep < 퀴즈 맞췄을 때 진행.
     {
-        tobeStep = 8;
-        nowStep = 7;
+        GetBackToRetryStep();
     }
 
     void ShowMessageBoxWithString(string msg)

@@ -132,6 +132,12 @@ public class VrPractice5to8Tests
         Reach(() => q.Obj.activeSelf, 8.5f, "quiz");
         Assert.False(s.Hide.activeSelf);
         Assert.Equal("Where do you go when toxic gas leaks?", Txt(q.Text));
+        m.MissionSuccessStep();
+        Reach(() => m.nowStep == 8, 0.5f, "bottle step after the quiz");
+        put("ChemicalBottle1_1");
+        Reach(() => m.nowStep == 9, 2.5f, "step 9 after the quiz");
+        put("ChemicalBottle2_3");
+        Reach(() => m.nowStep == 10, 3f, "success after the quiz");
         Assert.Equal("", string.Join("\n", Debug.errors));
     }
 
