@@ -298,10 +298,11 @@ public class PracticeScenario8Manager : MonoBehaviour
                 Start2ndAnimation();
             }
 
-            // Opening the valve here plays the tap sound and starts the water. The step number
+            // Opening the valve here plays the tap sound and starts the water once. The step number
             // does not change in this branch.
             if (WaterValveOpened)
             {
+                WaterValveOpened = false;
                 LeftLongArmModel.GetComponent<BoxCollider>().isTrigger = false;
                 RightLongArmModel.GetComponent<BoxCollider>().isTrigger = false;
 

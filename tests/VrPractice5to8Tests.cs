@@ -214,6 +214,9 @@ public class VrPractice5to8Tests
         Reach(() => m.nowStep == 2, 1.5f, "step 2");
         Assert.Equal("Walk to the desk.", Txt(s.FollowText));
         Assert.True(m.DeskMark.activeSelf && m.MainAnimator.GetBool("StartAni"));
+        Use(s.Right, tap);
+        Host.Frames(3f);
+        Assert.NotEqual(0.1f, Of<AudioSource>(m.BGMusicManager).volume);
         s.Rig.transform.position = new Vector3(0f, 0f, 3.5f);
         Reach(() => m.nowStep == 3, 1f, "step 3");
         Assert.True(second.activeSelf && !m.AniObject1st.activeSelf && !m.DeskMark.activeSelf && !s.Follow.activeSelf);
