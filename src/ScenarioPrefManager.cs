@@ -25,7 +25,7 @@ public class ScenarioPrefManager : MonoBehaviour
         // Write TheorySene Save
         string path = Application.dataPath + "/Resources/Texts/ScenarioSave/" + ID + "_" + "Theory.txt";
         // Deletes the old file before writing, so a crash in between leaves no file, and the next
-        // ReadScenarioSave then throws.
+        // ReadScenarioSave then starts the player over.
         if(File.Exists(path))
         {
             File.Delete(path);
@@ -63,8 +63,15 @@ public class ScenarioPrefManager : MonoBehaviour
     {
         // Read TheorySene Save
         string path = Application.dataPath + "/Resources/Texts/ScenarioSave/" + ID + "_" + "Theory.txt";
-        // The file must exist and hold at least 8 integer lines. A missing file, a short file
-        // (ReadLine returns null) or a non-number line throws, and the reader is left open.
+        // A player without a save yet starts with no scenario done, and the files are written.
+        if (!File.Exists(path))
+        {
+            TheoryScenarioFinishSave = new int[8];
+            PracticeScenarioFinishSave = new int[8];
+            WriteScenarioSave();
+        }
+        // The file must hold at least 8 integer lines. A short file (ReadLine returns null) or a
+        // non-number line throws, and the reader is left open.
         StreamReader reader = new StreamReader(path);
 
         for (int i = 0; i < TheoryScenarioFinishSave.Length; i++)

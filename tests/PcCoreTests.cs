@@ -301,8 +301,15 @@ public class PcCoreTests
             Assert.Equal(new[] { 0, 1, 0, 0, 0, 0, 0, 0 }, ScenarioPrefManager.PracticeScenarioFinishSave);
 
             ScenarioPrefManager.ID = "nobody";
-            Assert.Throws<FileNotFoundException>(() => ScenarioPrefManager.ReadScenarioSave());
+            ScenarioPrefManager.ReadScenarioSave();
+            Assert.Equal(new int[8], ScenarioPrefManager.TheoryScenarioFinishSave);
+            Assert.Equal(new int[8], ScenarioPrefManager.PracticeScenarioFinishSave);
+            Assert.True(File.Exists(Application.dataPath + "/Resources/Texts/ScenarioSave/nobody_Practice.txt"));
         }
-        finally { ScenarioPrefManager.ID = "tempID"; }
+        finally
+        {
+            foreach (var k in new[] { "Theory", "Practice" }) File.Delete(Application.dataPath + "/Resources/Texts/ScenarioSave/nobody_" + k + ".txt");
+            ScenarioPrefManager.ID = "tempID";
+        }
     }
 }
