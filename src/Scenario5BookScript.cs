@@ -160,6 +160,7 @@ public class Scenario5BookScript : MonoBehaviour
         // other path leaves it unchanged.
         Page.GetComponent<Image>().sprite = BookPageImages[currentPage - 1];
         PageNum.GetComponent<Text>().text = "- " + currentPage.ToString() + "/" + PageCount.ToString() + " -";
+        ShowCheckMarkOfPage();
         switch (step)
         {
             case 1:
@@ -168,6 +169,18 @@ public class Scenario5BookScript : MonoBehaviour
             default:
                 break;
         }
+    }
+
+    /// <summary>
+    /// The check mark is shared by all pages, so it shows the tick stored for the current page.
+    /// </summary>
+    private void ShowCheckMarkOfPage()
+    {
+        string state = CheckMarkList[currentPage - 1] ? "On" : "Off";
+        CheckMark.transform.Find("MenuBtn").GetComponent<Image>().sprite = Resources.Load<Sprite>("CheckMarkUI/Btn_Check" + state + "_normal");
+        SpriteState st = new SpriteState();
+        st.highlightedSprite = Resources.Load<Sprite>("CheckMarkUI/Btn_Check" + state + "_over");
+        CheckMark.transform.Find("MenuBtn").GetComponent<Button>().spriteState = st;
     }
 
     #endregion
@@ -200,6 +213,7 @@ public class Scenario5BookScript : MonoBehaviour
         }
 
         PageNum.GetComponent<Text>().text = "- " + currentPage.ToString() + "/" + PageCount.ToString() + " -";
+        ShowCheckMarkOfPage();
         VRSceneManager.GetComponent<PracticeScenario5Manager>().PlayUISound("PageFlipping");
 
         if (numText)
@@ -224,6 +238,7 @@ public class Scenario5BookScript : MonoBehaviour
         }
 
         PageNum.GetComponent<Text>().text = "- " + currentPage.ToString() + "/" + PageCount.ToString() + " -";
+        ShowCheckMarkOfPage();
         VRSceneManager.GetComponent<PracticeScenario5Manager>().PlayUISound("PageFlipping");
         if (numText)
         {
@@ -239,6 +254,7 @@ public class Scenario5BookScript : MonoBehaviour
             currentPage = 1;
         }
         PageNum.GetComponent<Text>().text = "- " + currentPage.ToString() + "/" + PageCount.ToString() + " -";
+        ShowCheckMarkOfPage();
         VRSceneManager.GetComponent<PracticeScenario5Manager>().PlayUISound("PageFlipping");
         if (numText)
         {

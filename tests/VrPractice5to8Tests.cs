@@ -101,6 +101,7 @@ public class VrPractice5to8Tests
         Assert.Equal("Scenario5Book_2_En", Sprite(ui.Page));
         ui.TurnToNextPage();
         Assert.Equal("Scenario5Book_3_En", Sprite(ui.Page));
+        Assert.Equal("Btn_CheckOff_normal", Sprite(ui.CheckMark.transform.Find("MenuBtn").gameObject));
         ui.CloseBookOfIndex(5);
         Assert.True(s.Follow.activeSelf && !bookUI.activeSelf);
 
