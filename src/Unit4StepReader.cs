@@ -219,10 +219,13 @@ public class Unit4StepReader : CsvReader
 					parseBlock = CVSBLOCK.Sympton;
 
 					datas = line.Split(new char[] { '=' });
-					// The value after '=' is not stored.
 					if (datas.Length < 2)
 					{
 						Debug.LogError(" #SYMPTON must have '= string index' " + line);
+					}
+					else
+					{
+						_sympton = datas[1].Trim();
 					}
 				}
 				else if (line.Contains("#CORRECT"))

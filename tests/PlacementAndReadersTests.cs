@@ -230,6 +230,7 @@ public class StepFileTests
         Assert.Equal(Unit4StepActionItem.Unit4StepAction.CS, actions[1].Action);
         Assert.Equal("F001", reader.FailtCode);
         Assert.Equal("2", reader.FailtLevel);
+        Assert.Equal("3", reader.Sympton);
         Assert.Equal(1, reader.CauseCount);
         Assert.Equal("Loose wire", reader.GetCause(0));
         Assert.Equal("Replace the fuse", reader.GetCorrect(1));
