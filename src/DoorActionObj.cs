@@ -24,6 +24,9 @@ public class DoorActionObj : ActionObj
                     animator.SetBool("Open", false);
                     animator.SetBool("Close", true);
                 }
+                // A click during the animation restarts the wait, so the state flips and the answer
+                // is sent once.
+                StopAllCoroutines();
                 StartCoroutine(DelayActive());
             }
 
@@ -43,7 +46,7 @@ public class DoorActionObj : ActionObj
             yield return new WaitForSeconds(1.0f);
         }
         // State flips only after the wait, so a second click during the animation still sees the
-        // old state.
+        // old state and sets the same animation again.
         IsOpen = !IsOpen;
 
         if (CheckObjAnswerDelegate != null)

@@ -218,7 +218,9 @@ public class PracticePc1to4Tests
         fht.ConfirmButton.onClick.Invoke();
         Assert.Equal("보호구 보관함의 문을 여세요.", quest.text.text);
         Click(s, door);
+        Click(s, door);
         Assert.True(Host.Until(() => Step() == 2, 2));
+        Assert.True(Host.Get<bool>(door.transform.parent.GetComponent<DoorActionObj>(), "IsOpen"));
         // Pointing at the coat turns the cursor green; pointing at nothing turns it back.
         CursorManager.Instance.GreenGazer = Resources.Load<Sprite>("Green");
         Input.SetMousePosition(Screen(s, gear[0].transform.position));
