@@ -23,13 +23,13 @@ public abstract class DefaultObj : MonoBehaviour
 
     protected virtual void Start()
     {
-        // Quest data arrives through GetObjectEvent. Start runs once per object, so this
-        // subscription is made only at first start.
-        GUIManager_PC.Instance.GetObjectEvent += SetObjectData;
     }
 
     protected virtual void OnEnable()
     {
+        // Quest data arrives through GetObjectEvent. OnDisable drops this subscription, so it is
+        // made on every enable.
+        GUIManager_PC.Instance.GetObjectEvent += SetObjectData;
         // Init is registered on every enable, so the quest state resets each time the object comes
         // back into a step.
         GUIManager_PC.Instance.RegistrationStepObjCheck(Init);

@@ -84,7 +84,7 @@ public class DoorActionObj : ActionObj
 
     protected override void Start()
     {
-        // Base Start is skipped; data is loaded when the GUI manager raises its object event.
-        GUIManager_PC.Instance.GetObjectEvent += SetObjectData;
+        // Base Start is skipped; data is loaded when the GUI manager raises its object event,
+        // which the base OnEnable subscribes to.
     }
 }
