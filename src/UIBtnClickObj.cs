@@ -13,8 +13,8 @@ public class UIBtnClickObj : DefaultObj
     }
 
     /// <summary>
-    /// Each Init adds another onClick listener. After repeated Inits, one click calls CheckIsClear
-    /// that many times.
+    /// Each Init takes its onClick listener off before adding it, so one click calls CheckIsClear
+    /// once however often Init runs.
     /// </summary>
     public override void Init()
     {
@@ -27,6 +27,7 @@ public class UIBtnClickObj : DefaultObj
             highlighting2dUi = transform.GetComponent<Highlighting2DUI>();
         }
 
+        button.onClick.RemoveListener(CheckIsClear);
         button.onClick.AddListener(CheckIsClear);
         Highlighting(ObjectQuestData.IsHighlight);
     }
