@@ -184,7 +184,7 @@ public class PcQuizTests
         Assert.Equal("SC1_QUI_1", GameObject.Find("[GameManager]").GetComponent<AudioSource>().clip.name);
         TopMenuGUIManager.Instance.KR_EN_Key();
         TopMenuGUIManager.Instance.KR_EN_Key();
-        Assert.Single(Host.Get<Delegate>(TopMenuGUIManager.Instance, "Kr_En_Init_event").GetInvocationList(), d => d.Target == quiz);
+        Assert.Single(Host.Get<Delegate>(TopMenuGUIManager.Instance, "Kr_En_Init_event").GetInvocationList(), d => ReferenceEquals(d.Target, quiz));
 
         quiz.CheckUserAnswer(2);
         Assert.True(quiz.ResultMsg.activeSelf);
