@@ -290,25 +290,12 @@ public class Scenario5BookScript : MonoBehaviour
         if (CheckMarkList[currentPage - 1] == false)
         {
             CheckMarkList[currentPage - 1] = true;
-
-            CheckMark.transform.Find("MenuBtn").GetComponent<Image>().sprite = Resources.Load<Sprite>("CheckMarkUI/Btn_CheckOn_normal");
-            Sprite img = Resources.Load<Sprite>("CheckMarkUI/Btn_CheckOn_over");
-            SpriteState st = new SpriteState();
-            st.highlightedSprite = img;
-            CheckMark.transform.Find("MenuBtn").GetComponent<Button>().spriteState = st;
-
         }
         else if (CheckMarkList[currentPage - 1] == true)
         {
             CheckMarkList[currentPage - 1] = false;
-
-            CheckMark.transform.Find("MenuBtn").GetComponent<Image>().sprite = Resources.Load<Sprite>("CheckMarkUI/Btn_CheckOff_normal");
-            Sprite img = Resources.Load<Sprite>("CheckMarkUI/Btn_CheckOff_over");
-            SpriteState st = new SpriteState();
-            st.highlightedSprite = img;
-            CheckMark.transform.Find("MenuBtn").GetComponent<Button>().spriteState = st;
-
         }
+        ShowCheckMarkOfPage();
 
         VRSceneManager.GetComponent<PracticeScenario5Manager>().PlayUISound("CheckBtnOnOff");
     }
