@@ -98,8 +98,6 @@ public class HighlightEvent_Evbevio : MonoBehaviour
     {
         if (_Colors.Count > 0)
             return;
-        _Shaders.Clear();
-        _Colors.Clear();
         // The lists are flat, one entry per material in renderer order; ResetShader and
         // SetColorLoop walk the same order by index.
         for (int i = 0; i < _Renderers.Length; i++)
