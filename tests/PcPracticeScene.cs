@@ -228,6 +228,18 @@ public static class PcPracticeScene
         PlayerLoop.Step();
     }
 
+    /// <summary>Points the mouse at target, where the cursor turns green, then at nothing, where it turns back.</summary>
+    public static void PointAtThenAway(Scene s, GameObject target)
+    {
+        CursorManager.Instance.GreenGazer = Resources.Load<Sprite>("Green");
+        Input.SetMousePosition(Screen(s, target.transform.position));
+        PlayerLoop.Step();
+        Assert.Equal("Green", CursorManager.Instance.pauseRing1.sprite.name);
+        Input.SetMousePosition(new Vector3(0, UnityEngine.Screen.height, 0));
+        PlayerLoop.Step();
+        Assert.Null(CursorManager.Instance.pauseRing1.sprite);
+    }
+
     /// <summary>A left click at the centre of the screen, where the first-person camera looks.</summary>
     public static void ClickCentre()
     {

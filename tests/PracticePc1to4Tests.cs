@@ -221,14 +221,7 @@ public class PracticePc1to4Tests
         Click(s, door);
         Assert.True(Host.Until(() => Step() == 2, 2));
         Assert.True(Host.Get<bool>(door.transform.parent.GetComponent<DoorActionObj>(), "IsOpen"));
-        // Pointing at the coat turns the cursor green; pointing at nothing turns it back.
-        CursorManager.Instance.GreenGazer = Resources.Load<Sprite>("Green");
-        Input.SetMousePosition(Screen(s, gear[0].transform.position));
-        PlayerLoop.Step();
-        Assert.Equal("Green", CursorManager.Instance.pauseRing1.sprite.name);
-        Input.SetMousePosition(new Vector3(0, UnityEngine.Screen.height, 0));
-        PlayerLoop.Step();
-        Assert.Null(CursorManager.Instance.pauseRing1.sprite);
+        PointAtThenAway(s, gear[0]);
 
         // Gloves clicked in the coat's step stay where they are.
         Click(s, gear[1]);

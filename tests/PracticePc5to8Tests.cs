@@ -248,15 +248,7 @@ public class PracticePc5to8Tests
         Assert.Equal(Color.blue, GameObject.Find("TargetWashStand").GetComponent<MeshRenderer>().material.color);   // highlight gone
         Assert.Equal("Click the water tap.", fhq.text.text);
         fhq.ButtonClick();
-        // Pointing at the tap turns the cursor green; pointing at nothing turns it back.
-        var ring = CursorManager.Instance.pauseRing1;
-        CursorManager.Instance.GreenGazer = Resources.Load<Sprite>("Green");
-        Input.SetMousePosition(Screen(s, tap.transform.position));
-        PlayerLoop.Step();
-        Assert.Equal("Green", ring.sprite.name);
-        Input.SetMousePosition(new Vector3(0, UnityEngine.Screen.height, 0));
-        PlayerLoop.Step();
-        Assert.Null(ring.sprite);
+        PointAtThenAway(s, tap);
         Click(s, tap);
         Assert.True(water.activeSelf && waterCam.activeSelf && !s.cam.gameObject.activeSelf);
 
