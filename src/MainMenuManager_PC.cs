@@ -491,28 +491,28 @@ public class MainMenuManager_PC : MonoBehaviour {
 		switch(ScNum)
 		{
 		case 1:
-			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioTop_Clear01") as Sprite;
+			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioTop_Clear01");
 			break;
 		case 2:
-			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioBottom_Clear01") as Sprite;
+			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioBottom_Clear01");
 			break;
 		case 3:
-			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioTop_Clear02") as Sprite;
+			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioTop_Clear02");
 			break;
 		case 4:
-			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioBottom_Clear02") as Sprite;
+			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioBottom_Clear02");
 			break;
 		case 5:
-			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioTop_Clear03") as Sprite;
+			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioTop_Clear03");
 			break;
 		case 6:
-			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioBottom_Clear04") as Sprite;
+			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioBottom_Clear04");
 			break;
 		case 7:
-			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioTop_Clear05") as Sprite;
+			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioTop_Clear05");
 			break;
 		case 8:
-			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioBottom_Clear05") as Sprite;
+			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioBottom_Clear05");
 			break;
 		}
 		return ReturnSprite;
@@ -525,28 +525,28 @@ public class MainMenuManager_PC : MonoBehaviour {
 		switch(ScNum)
 		{
 		case 1:
-			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioTop_Normal") as Sprite;
+			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioTop_Normal");
 			break;
 		case 2:
-			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioBottom_Normal") as Sprite;
+			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioBottom_Normal");
 			break;
 		case 3:
-			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioTop_Normal") as Sprite;
+			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioTop_Normal");
 			break;
 		case 4:
-			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioBottom_Normal") as Sprite;
+			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioBottom_Normal");
 			break;
 		case 5:
-			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioTop_Normal") as Sprite;
+			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioTop_Normal");
 			break;
 		case 6:
-			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioBottom_Normal") as Sprite;
+			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioBottom_Normal");
 			break;
 		case 7:
-			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioTop_Normal") as Sprite;
+			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioTop_Normal");
 			break;
 		case 8:
-			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioBottom_Normal") as Sprite;
+			ReturnSprite = Resources.Load<Sprite>("MainMenuUI/ScenarioBottom_Normal");
 			break;
 		}
 		return ReturnSprite;

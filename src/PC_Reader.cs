@@ -88,7 +88,7 @@ public class PC_Reader : MonoBehaviour
         }
         catch (Exception e)
         {
-            Debug.Log(e.Message.ToString());
+            Debug.Log(e.Message);
             Console.WriteLine("{0}\n", e.Message);
             return false;
         }

@@ -129,7 +129,7 @@ public class StudyRoomSceneManager_PC : MonoBehaviour {
 		{
 			for (int i = 0; i < 8; i++)
 			{
-				GameObject GO = (GameObject)Instantiate(ToolTipObj);
+				GameObject GO = Instantiate(ToolTipObj);
 				Transform TF = GO.transform;
 				GO.GetComponent<BookUIToolTip>().scenarionum = i + 1;
 				TF.SetParent(ToolTipCollection.transform);
@@ -214,15 +214,15 @@ public class StudyRoomSceneManager_PC : MonoBehaviour {
 
 		if (PlayerPrefs.HasKey("isKorean") && PlayerPrefs.GetInt("isKorean") == 1)
 		{
-			ObjectiveBG = (Sprite)Resources.Load<Sprite>("StudyRoom/UI/InstructionalObjectives_BG");
-			ObjectiveOKBtn.Add((Sprite)Resources.Load<Sprite>("GuideUI/Ok_kr_normal"));
-			ObjectiveOKBtn.Add((Sprite)Resources.Load<Sprite>("GuideUI/Ok_kr_over"));
+			ObjectiveBG = Resources.Load<Sprite>("StudyRoom/UI/InstructionalObjectives_BG");
+			ObjectiveOKBtn.Add(Resources.Load<Sprite>("GuideUI/Ok_kr_normal"));
+			ObjectiveOKBtn.Add(Resources.Load<Sprite>("GuideUI/Ok_kr_over"));
 		}
 		else
 		{
-			ObjectiveBG = (Sprite)Resources.Load<Sprite>("StudyRoom/UI/InstructionalObjectives_Eng_BG");
-			ObjectiveOKBtn.Add((Sprite)Resources.Load<Sprite>("GuideUI/Ok_eng_normal"));
-			ObjectiveOKBtn.Add((Sprite)Resources.Load<Sprite>("GuideUI/Ok_eng_over"));
+			ObjectiveBG = Resources.Load<Sprite>("StudyRoom/UI/InstructionalObjectives_Eng_BG");
+			ObjectiveOKBtn.Add(Resources.Load<Sprite>("GuideUI/Ok_eng_normal"));
+			ObjectiveOKBtn.Add(Resources.Load<Sprite>("GuideUI/Ok_eng_over"));
 		}
 	}
 

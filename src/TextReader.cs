@@ -54,7 +54,7 @@ public class TextReader : MonoBehaviour {
 		}
 		catch (Exception e)
 		{
-			Debug.Log (e.Message.ToString());
+			Debug.Log (e.Message);
 			Console.WriteLine("{0}\n", e.Message);
 
 			return false;
