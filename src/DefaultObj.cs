@@ -94,15 +94,12 @@ public abstract class DefaultObj : MonoBehaviour
     /// </summary>
     public virtual void CheckHighlightAction()
     {
-        bool tempCondition = true;
         if (transform.GetComponent<HighlighterController>() != null &&
             GUIManager_PC.Instance.CsvQuestContentDatas.Count > 0 && IsGetQuestData)
         {
             // The object counts as the current target only when the active quest number equals its
             // row's Number.
-            tempCondition =
-                GUIManager_PC.Instance.QuestNumber == ObjectQuestData.Number;
-            if (tempCondition == true)
+            if (GUIManager_PC.Instance.QuestNumber == ObjectQuestData.Number)
             {
                 CursorManager.Instance.LockOn();
                 GetComponent<HighlighterController>().MouseOver();

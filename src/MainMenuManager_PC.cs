@@ -557,9 +557,7 @@ public class MainMenuManager_PC : MonoBehaviour {
 	/// </summary>
 	Color GetBarBtnTextColorForScenario(int ScNum)
 	{
-		Color ReturnColor = Color.white;
-
-		return ReturnColor;
+		return Color.white;
 	}
 
 	public void QuitVR()

@@ -510,9 +510,7 @@ public class PC_PracticeScenario1Manager : MonoBehaviour {
     //참고할 코드
     bool GetResultOfLabelWorks()
     {
-        bool result = false;
-
-        return result;
+        return false;
     }
 
     public void MissionFailStep()
@@ -558,11 +556,7 @@ public class PC_PracticeScenario1Manager : MonoBehaviour {
 
     float GetDistanceBetweenTwoObjects(GameObject object1, GameObject object2)
     {
-        float result = 0;
-
-        result = Vector3.Distance(object1.transform.position, object2.transform.position);
-
-        return result;
+        return Vector3.Distance(object1.transform.position, object2.transform.position);
     }
 
     /// <summary>

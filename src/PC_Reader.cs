@@ -50,7 +50,6 @@ public class PC_Reader : MonoBehaviour
     {
         try
         {
-            int count = 1;
             string str;
             // Opened before the list is cleared, so a missing file throws here and leaves the
             // previous contents of resultListString untouched.
@@ -76,8 +75,6 @@ public class PC_Reader : MonoBehaviour
                     {
                         resultListString.Add(str);
                     }
-
-                    count++;
 
                 } while (str != null);
                 reader.Close();

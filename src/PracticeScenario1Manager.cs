@@ -762,9 +762,7 @@ public class PracticeScenario1Manager : MonoBehaviour {
 
     private bool GetResultOfLabelWorks()
     {
-        bool result = false;
-        
-        return result;
+        return false;
     }
 
     public void MissionFailStep()
@@ -899,9 +897,7 @@ public class PracticeScenario1Manager : MonoBehaviour {
     //Get distance between two objects
     private float GetDistanceBetweenTwoObjects(GameObject object1, GameObject object2)
     {
-        float distance = 0.0f;
-        distance = Vector3.Distance(object1.transform.position, object2.transform.position);
-        return distance;
+        return Vector3.Distance(object1.transform.position, object2.transform.position);
     }
 
     /// <summary>

@@ -778,8 +778,6 @@ void Update () {
 
     private bool GetResultOfLabelWorks()
     {
-        bool results = false;
-
         // Only label page 3 counts as correct; it matches RightLabelNum, which this check does not
         // read. Any other page, including a bottle with no label change, leads to the retry
         // branch.
@@ -806,7 +804,7 @@ void Update () {
         }
         // Always returns false; the outcome is kept in missionSuccessOrNot and carried on by the
         // delayed MissionSuccessStep or MissionFailStep.
-        return results;
+        return false;
     }
 
     public void MissionFailStep()
@@ -968,10 +966,7 @@ void Update () {
 
     private float GetDistanceBetweenTwoObjects(GameObject object1, GameObject object2)
     {
-        float results = 0;
-        results = Vector3.Distance(object1.transform.position, object2.transform.position);
-
-        return results;
+        return Vector3.Distance(object1.transform.position, object2.transform.position);
     }
 
     /// <summary>

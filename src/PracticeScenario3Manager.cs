@@ -679,11 +679,7 @@ public class PracticeScenario3Manager : MonoBehaviour
 
 	float GetDistanceBetweenTwoObjects(GameObject object1, GameObject object2)
 	{
-		float result = 0.0f;
-
-		result = Vector3.Distance(object1.transform.position, object2.transform.position);
-
-		return result;
+		return Vector3.Distance(object1.transform.position, object2.transform.position);
 	}
 
 	//Change Languag

@@ -461,9 +461,7 @@ public class PracticeScenario4Manager : MonoBehaviour
 
     private float GetDistanceBetweenTwoObjects(GameObject object1, GameObject object2)
     {
-        float fdist = 0.0f;
-        fdist = Vector3.Distance(object1.transform.position, object2.transform.position);
-        return fdist;
+        return Vector3.Distance(object1.transform.position, object2.transform.position);
     }
 
     /// <summary>

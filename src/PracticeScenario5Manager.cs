@@ -822,9 +822,7 @@ public class PracticeScenario5Manager : MonoBehaviour {
 	}
 
 	float GetDistanceBetweenTwoObjects(GameObject object1, GameObject object2){
-		float distance = 0.0f;
-		distance = UnityEngine.Vector3.Distance (object1.transform.position, object2.transform.position);
-		return distance;
+		return UnityEngine.Vector3.Distance (object1.transform.position, object2.transform.position);
 	}
 
 

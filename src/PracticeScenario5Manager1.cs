@@ -676,9 +676,7 @@ public class PracticeScenario5Manager1 : MonoBehaviour
 
     float GetDistanceBetweenTwoObjects(GameObject object1, GameObject object2)
     {
-        float result = 0;
-        result = Vector3.Distance(object1.transform.position, object2.transform.position);
-        return result;
+        return Vector3.Distance(object1.transform.position, object2.transform.position);
     }
 
     /// <summary>

@@ -534,9 +534,7 @@ public class PracticeScenario5Manager_backup : MonoBehaviour {
 	}
 	
 	private float GetDistanceBetweenTwoObjects(GameObject object1, GameObject object2){
-		float distanceBetweenObject = 0.0f;
-		distanceBetweenObject = Vector3.Distance(object1.transform.position, object2.transform.position);
-		return distanceBetweenObject;
+		return Vector3.Distance(object1.transform.position, object2.transform.position);
 	}
 
 

@@ -465,9 +465,7 @@ public class PracticeScenario6Manager : MonoBehaviour
 
 	float GetDistanceBetweenTwoObjects(GameObject object1, GameObject object2)
 	{
-		float distance = 0;
-		distance = Vector3.Distance(object1.transform.position, object2.transform.position);
-		return distance;
+		return Vector3.Distance(object1.transform.position, object2.transform.position);
 	}
 	
 	public void ChangeLanguage()

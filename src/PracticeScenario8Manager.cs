@@ -828,10 +828,7 @@ public class PracticeScenario8Manager : MonoBehaviour
 
     private float GetDistanceBetweenTwoObjects(GameObject object1, GameObject object2)
     {
-        float distance = 0f;
-        distance = Vector3.Distance(object1.transform.position, object2.transform.position);
-
-        return distance;
+        return Vector3.Distance(object1.transform.position, object2.transform.position);
     }
 
     /// <summary>

@@ -485,9 +485,7 @@ public class PracticeScenario8TestManager : MonoBehaviour {
     private float GetDistanceBetweenTwoObjects(GameObject object1, GameObject object2)
     {
         // Golobal Postion 기준으로 체크한다.
-        float distance = 0f;
-        distance = Vector3.Distance(object1.transform.position, object2.transform.position);
-        return distance;
+        return Vector3.Distance(object1.transform.position, object2.transform.position);
     }
 
     public void ChangeLanguage()
