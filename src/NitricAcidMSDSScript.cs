@@ -21,8 +21,7 @@ public class NitricAcidMSDSScript : MonoBehaviour
     public TextReader TR;
 
     /// <summary>
-    /// The page count sizes CheckMarkList and the sprite list; the wrap in TurnToPrevPage uses
-    /// index 12, so the two must change together.
+    /// The page count sizes CheckMarkList and the sprite list.
     /// </summary>
     const int PageCount = 13;
 
@@ -325,7 +324,7 @@ public class NitricAcidMSDSScript : MonoBehaviour
         }
         else
         {
-            Page.GetComponent<Image>().sprite = MSDSPageImages[12];
+            Page.GetComponent<Image>().sprite = MSDSPageImages[PageCount - 1];
             currentPage = PageCount;
         }
         if (CheckMarkList[currentPage - 1] == false)

@@ -778,10 +778,9 @@ void Update () {
 
     private bool GetResultOfLabelWorks()
     {
-        // Only label page 3 counts as correct; it matches RightLabelNum, which this check does not
-        // read. Any other page, including a bottle with no label change, leads to the retry
-        // branch.
-        if(ChemicalBottle.GetComponent<VRTK.Examples.BottleActionScript>().AttachedLabelPage == 3)
+        // Only label page RightLabelNum counts as correct. Any other page, including a bottle with
+        // no label change, leads to the retry branch.
+        if(ChemicalBottle.GetComponent<VRTK.Examples.BottleActionScript>().AttachedLabelPage == RightLabelNum)
         {
             PlayUISound("MissionComplete");
             string messageString = ResultMsgText[0];

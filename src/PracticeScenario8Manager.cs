@@ -415,14 +415,14 @@ public class PracticeScenario8Manager : MonoBehaviour
     }
 
     /// <summary>
-    /// Timeline from the call: the fade to black takes 3 s, the scene swap happens while black,
-    /// then the fade back starts. GoToNextStep fires at the same 3 s mark, so the next step begins
-    /// as the view clears.
+    /// Timeline from the call: the fade to black takes _fadeDuration, the scene swap happens while
+    /// black, then the fade back starts. GoToNextStep fires at the same mark, so the next step
+    /// begins as the view clears.
     /// </summary>
     void AnimationPlayed()
     {
         StartCoroutine("FadeInFadeOut");
-        Invoke("GoToNextStep", 3f);
+        Invoke("GoToNextStep", _fadeDuration);
     }
 
     /// <summary>

@@ -225,7 +225,7 @@ public class Scenario5BookScript : MonoBehaviour
 
     public void TurnToPrevPage()
     {
-        // From page 1 it wraps to the last page; the hardcoded 2 and 3 assume PageCount is 3.
+        // From page 1 it wraps to the last page.
         if (currentPage > 1 && currentPage <= PageCount)
         {
             Page.GetComponent<Image>().sprite = BookPageImages[currentPage - 2];
@@ -233,8 +233,8 @@ public class Scenario5BookScript : MonoBehaviour
         }
         else
         {
-            Page.GetComponent<Image>().sprite = BookPageImages[2];
-            currentPage = 3;
+            Page.GetComponent<Image>().sprite = BookPageImages[PageCount - 1];
+            currentPage = PageCount;
         }
 
         PageNum.GetComponent<Text>().text = "- " + currentPage.ToString() + "/" + PageCount.ToString() + " -";
