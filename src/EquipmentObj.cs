@@ -83,10 +83,10 @@ public class EquipmentObj : ClickedObj
     {
         transform.Rotate(new Vector3(0f, 0f, spinSpeed * Time.deltaTime));
 
-        float distCovered = 1.5f;
+        float speed = 1.5f;
         // Moves 1.5 units per second; e.g. a 3-unit journey gives a fraction of 0.5 after 1 s.
         // Lerp clamps past 1.
-        float fractionOfJourney = (Time.time - startingTime) * distCovered;
+        float fractionOfJourney = (Time.time - startingTime) * speed;
         fractionOfJourney = fractionOfJourney / JourLength;
         transform.position = Vector3.Lerp(currPosition, NexPosition, fractionOfJourney);
     }

@@ -254,10 +254,10 @@ public class GUIManager_PC : MonoBehaviour
 			{
 				// Columns are split on ',', so '^' stands for a comma inside columns 2 and 3;
 				// "a^b" becomes "a,b". Each line needs at least seven columns or indexing throws.
-				string[] assistManager = PC_Reader.Instance.resultListString[i].Split(',');
-				MainCsvReaderDatas.Add(new CsvReaderContent(assistManager[0], assistManager[1],
-					assistManager[2].Replace('^', ','), assistManager[3].Replace('^', ','), assistManager[4], assistManager[5],
-					assistManager[6])); // DB에 넣기
+				string[] columns = PC_Reader.Instance.resultListString[i].Split(',');
+				MainCsvReaderDatas.Add(new CsvReaderContent(columns[0], columns[1],
+					columns[2].Replace('^', ','), columns[3].Replace('^', ','), columns[4], columns[5],
+					columns[6])); // DB에 넣기
 			}
 			PC_Reader.Instance.resultListString.Clear();
 			//씬마다 가지고 있는 스탭 카운트를 Manager에 전달 시킴 => 스탭마다 화살표 및 오브젝트 표시를 매니저의 스틱 카운트로 판단 시킴
@@ -268,11 +268,11 @@ public class GUIManager_PC : MonoBehaviour
 			PC_Reader.Instance.ReadFile(defaultTextPath + CommonTextPath);
 			for (int i = 0; i < PC_Reader.Instance.resultListString.Count; i++)
 			{
-				string[] assistManager = PC_Reader.Instance.resultListString[i].Split(',');
+				string[] columns = PC_Reader.Instance.resultListString[i].Split(',');
 				// Common lines need at least five columns and follow the same '^' rule in columns
 				// 2 and 3.
-				CommonCsvReaderDatas.Add(new CsvCommonReaderContent(assistManager[0], assistManager[1],
-					assistManager[2].Replace('^', ','), assistManager[3].Replace('^', ','), assistManager[4])); // DB에 넣기
+				CommonCsvReaderDatas.Add(new CsvCommonReaderContent(columns[0], columns[1],
+					columns[2].Replace('^', ','), columns[3].Replace('^', ','), columns[4])); // DB에 넣기
 			}
 		}
 		if (Manager.Instance == null)
@@ -333,9 +333,9 @@ public class GUIManager_PC : MonoBehaviour
     {
         for (int i = 0; i < PC_Reader.Instance.resultListString.Count; i++)
         {
-            string[] assistManager = PC_Reader.Instance.resultListString[i].Split(',');
-            CsvQuestContentDatas.Add(new CsvQuestContent(assistManager[0], assistManager[1], assistManager[2],
-                assistManager[3], assistManager[4], assistManager[5])); // DB에 넣기
+            string[] columns = PC_Reader.Instance.resultListString[i].Split(',');
+            CsvQuestContentDatas.Add(new CsvQuestContent(columns[0], columns[1], columns[2],
+                columns[3], columns[4], columns[5])); // DB에 넣기
         }
         PC_Reader.Instance.resultListString.Clear();
     }

@@ -265,14 +265,14 @@ public class GroundPlacementController : Singleton<GroundPlacementController>
 			releasedObject.GetComponent<CollisionCheck>().MakeColCheckChild(false);
 			currentPlacebleObject = null;
 			isGripObject = false;
-			StartCoroutine(DelayReUseOneSecond());
+			StartCoroutine(DelayReUse());
 		}
 	}
 
 	/// <summary>
-	/// The wait is 0.1 seconds, whatever the name says.
+	/// The wait is 0.1 seconds.
 	/// </summary>
-	IEnumerator DelayReUseOneSecond()
+	IEnumerator DelayReUse()
 	{
 		yield return new WaitForSeconds(0.1f);
 		isReuseDelay = false;

@@ -29,9 +29,9 @@ public class MainGUIManager : GUIManager_PC
         for (int i = 0; i < PC_Reader.Instance.resultListString.Count; i++)
         {
             // Each line needs at least five columns, and '^' becomes ',' in columns 2 and 3.
-            string[] assistManager = PC_Reader.Instance.resultListString[i].Split(',');
-            CommonCsvReaderDatas.Add(new CsvCommonReaderContent(assistManager[0], assistManager[1],
-                assistManager[2].Replace('^', ','), assistManager[3].Replace('^', ','), assistManager[4])); // DB에 넣기
+            string[] columns = PC_Reader.Instance.resultListString[i].Split(',');
+            CommonCsvReaderDatas.Add(new CsvCommonReaderContent(columns[0], columns[1],
+                columns[2].Replace('^', ','), columns[3].Replace('^', ','), columns[4])); // DB에 넣기
         }
 
         if (AppSingleton.Instance.FirstTimeExecute)

@@ -364,30 +364,30 @@ public class MainMenuManager_PC : MonoBehaviour {
 		if (AudioListener.volume == 0) {
 			AudioListener.volume = 1;
 			SoundOnOffBtn.GetComponent<Image> ().sprite = Resources.Load<Sprite> ("MenuUI/Option_Sound_normal");
-			Sprite MenuSprite011;
+			Sprite soundImage;
 
-			MenuSprite011 = Resources.Load<Sprite> ("MenuUI/Option_Sound_over");
-			SpriteState SoundButton;
+			soundImage = Resources.Load<Sprite> ("MenuUI/Option_Sound_over");
+			SpriteState soundButtonState;
 
-			SoundButton = new SpriteState ();
+			soundButtonState = new SpriteState ();
 
-			SoundButton.highlightedSprite = MenuSprite011;
+			soundButtonState.highlightedSprite = soundImage;
 
-			SoundOnOffBtn.GetComponent<Button> ().spriteState = SoundButton;
+			SoundOnOffBtn.GetComponent<Button> ().spriteState = soundButtonState;
 
 		} else {
 			AudioListener.volume = 0;
 			SoundOnOffBtn.GetComponent<Image> ().sprite = Resources.Load<Sprite> ("MenuUI/Option_SoundOff_normal");
-			Sprite MenuSprite011;
+			Sprite soundImage;
 
-			MenuSprite011 = Resources.Load<Sprite> ("MenuUI/Option_SoundOff_over");
-			SpriteState SoundButton;
+			soundImage = Resources.Load<Sprite> ("MenuUI/Option_SoundOff_over");
+			SpriteState soundButtonState;
 
-			SoundButton = new SpriteState ();
+			soundButtonState = new SpriteState ();
 
-			SoundButton.highlightedSprite = MenuSprite011;
+			soundButtonState.highlightedSprite = soundImage;
 
-			SoundOnOffBtn.GetComponent<Button> ().spriteState = SoundButton;
+			SoundOnOffBtn.GetComponent<Button> ().spriteState = soundButtonState;
 		}
 	}
 

@@ -455,15 +455,15 @@ public class NitricAcidMSDSScript : MonoBehaviour
             VRSceneManager.GetComponent<PracticeScenario2Manager>().PlayUISound("CheckBtnOnOff");
         }
         Debug.Log("Checkmark count = " + CheckMarkList.Count);
-        int correctCount = 0;
+        int checkCount = 0;
         for(int i = 0; i < PageCount; i++)
         {
             if (CheckMarkList[i])
             {
-                correctCount++;
+                checkCount++;
             }
         }
-        if(correctCount >= 4)
+        if(checkCount >= 4)
         {
             CloseBookOfIndex(1);
         }

@@ -339,9 +339,9 @@ public class PC_CharacterManager : MonoBehaviour
 	/// <summary>
 	/// The top menu passes whether it is open: the cursor locks only while it is closed and no UI is open.
 	/// </summary>
-	public void SetCursorLocked(bool IsLocked)
+	public void SetCursorLocked(bool IsTopMenuOpen)
 	{
-		m_MouseLock.SetCursorLock((!Manager.Instance.UI_IsOpen && !IsLocked));
+		m_MouseLock.SetCursorLock((!Manager.Instance.UI_IsOpen && !IsTopMenuOpen));
 	}
 
 	public void SetCursorLocked()

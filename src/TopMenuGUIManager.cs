@@ -58,9 +58,9 @@ public class TopMenuGUIManager : MonoBehaviour
     public event Kr_En_Init Kr_En_Init_event;
 
     /// <summary>
-    /// Despite its name, this tracks whether an Alt key is held.
+    /// Whether an Alt key is held.
     /// </summary>
-    private bool IsShiftKey;
+    private bool IsAltKey;
     /// <summary>
     /// Blocks repeats until Return is released, so holding Alt+Enter toggles only once.
     /// </summary>
@@ -70,13 +70,13 @@ public class TopMenuGUIManager : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.LeftAlt) || Input.GetKeyDown(KeyCode.RightAlt))
         {
-            IsShiftKey = true;
+            IsAltKey = true;
         }
         if (Input.GetKeyUp(KeyCode.LeftAlt) || Input.GetKeyUp(KeyCode.RightAlt))
         {
-            IsShiftKey = false;
+            IsAltKey = false;
         }
-        if (Input.GetKeyDown(KeyCode.Return) && IsShiftKey && !IsActiveFullscreen)
+        if (Input.GetKeyDown(KeyCode.Return) && IsAltKey && !IsActiveFullscreen)
         {
             IsActiveFullscreen = true;
             // The toggle is delayed by 0.1 s instead of running inside this key handler.
