@@ -52,7 +52,7 @@ public class PC_PracticeScenario1Manager : MonoBehaviour {
     public GameObject MainMenuUI;
 
     /// <summary>
-    /// Read by no shown code; AllCheckMarkRight is what decides the MSDS outcome.
+    /// Nothing reads it; AllCheckMarkRight is what decides the MSDS outcome.
     /// </summary>
     public int[] RightCheckMarkList = { 1, 3, 9, 10 };
     public bool AllCheckMarkRight;

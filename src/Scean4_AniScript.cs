@@ -2,8 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Public methods are invoked from animation events and each fires one voice line, effect sound,
-/// effect object or pause at a point in the timeline. Only the shown Update body reads state across
-/// frames.
+/// effect object or pause at a point in the timeline. Only the Update body reads state across frames.
 /// </summary>
 public class Scean4_AniScript : MonoBehaviour
 {

@@ -1,4 +1,4 @@
-// Issue 3: the PC core. HomeMenu_PC's map and the top menu of the PC scenes, built as their scenes hold them,
+// The PC core: HomeMenu_PC's map and the top menu of the PC scenes, built as their scenes hold them,
 // plus the rules they rest on (step CSV parsing, step bounds, the scenario save files).
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Issue 4: Tutorial_PC from its first step to StudyRoom_PC, walking and clicking in a PC scene, and
+// Tutorial_PC from its first step to StudyRoom_PC, walking and clicking in a PC scene, and
 // the 3D object viewer. The tests build the Tutorial_PC scene's objects as the scene holds them.
 using UnityEngine;
 using UnityEngine.EventSystems;

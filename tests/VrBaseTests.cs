@@ -1,4 +1,4 @@
-// Issue 8, the VR variant: HomeMenu, the in-scene main menu, StudyRoom and Tutorial, with the host
+// The VR variant: HomeMenu, the in-scene main menu, StudyRoom and Tutorial, with the host
 // doing what the controllers would through the VRTK stand-in.
 using System;
 using System.IO;

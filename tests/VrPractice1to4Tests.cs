@@ -1,4 +1,4 @@
-// Issue 9, VR practice scenarios 1 to 4: each test builds its Practice_ScenarioN scene (objects inactive
+// VR practice scenarios 1 to 4: each test builds its Practice_ScenarioN scene (objects inactive
 // with their scene names, fields set as the scene would, then activated), starts from the manager's
 // Start and plays it as the controllers would, through the VRTK stand-in, to its quiz and the save.
 using System;

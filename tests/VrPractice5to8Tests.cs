@@ -1,4 +1,4 @@
-// Issue 10, VR practice scenarios 5 to 8: each test builds its Practice_ScenarioN scene (objects inactive
+// VR practice scenarios 5 to 8: each test builds its Practice_ScenarioN scene (objects inactive
 // with their scene names, fields set as the scene would, then activated), starts from the manager's
 // Start and plays it as the controllers would, through the VRTK stand-in; the last test plays the quiz
 // (Scenario5QuizManager) of scenarios 5 to 8 to the save and StudyRoom (scenario 4's branch is played
